@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using MahJong;
 
-public class GameConfig {
+public partial class GameConfig {
     private Dictionary<string, RoomData> mRoomData = new Dictionary<string, RoomData>();
     private Dictionary<string, GameData> mGameData = new Dictionary<string, GameData>();
     List<GameData> mGameList = new List<GameData>();  //游戏列表

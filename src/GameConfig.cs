@@ -215,22 +215,6 @@ public partial class GameConfig
     private Dictionary<string, RoomData> mDictRoomData = new Dictionary<string, RoomData>();
 
 
-    static GameConfig mInst = null;
-    /// <summary>
-    /// Lazy singleton without locking, like the other config classes.
-    /// </summary>
-    public static GameConfig Instance
-    {
-        get
-        {
-            if (mInst == null)
-            {
-                mInst = new GameConfig();
-            }
-            return mInst;
-        }
-    }
-
     /// <summary>
     /// 是否苹果审核
     /// </summary>

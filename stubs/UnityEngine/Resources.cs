@@ -1,0 +1,272 @@
+// Stand-in for the Unity engine's assets: Resources.Load from src/Resources, prefab files and Instantiate.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute { }
+
+    public class TextAsset : Object
+    {
+        public string text { get; internal set; }
+        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text ?? ""); } }
+    }
+
+    public static class Resources
+    {
+        static readonly Dictionary<string, Object> mCache = new Dictionary<string, Object>();
+
+        /// <summary>The folder that stands for Assets/Resources: UNITY_RESOURCES_PATH, or Resources beside the program.</summary>
+        public static string RootPath
+        {
+            get { return Environment.GetEnvironmentVariable("UNITY_RESOURCES_PATH") ?? Path.Combine(AppContext.BaseDirectory, "Resources"); }
+        }
+
+        public static Object Load(string path) { return Load(path, null); }
+        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+
+        /// <summary>A TextAsset from .xml/.txt/.json, a prefab from .prefab, else a blank placeholder.</summary>
+        public static Object Load(string path, Type type)
+        {
+            string key = path + "|" + type;
+            Object o;
+            if (mCache.TryGetValue(key, out o)) return o;
+            string file = Path.Combine(RootPath, path);
+            string name = Path.GetFileName(path);
+            if (type == null || type == typeof(TextAsset) || type == typeof(Object))
+            {
+                foreach (string ext in new[] { ".xml", ".txt", ".json" })
+                    if (File.Exists(file + ext)) o = new TextAsset { name = name, text = File.ReadAllText(file + ext) };
+            }
+            if (o == null && (type == null || type == typeof(GameObject) || type == typeof(Object)))
+            {
+                GameObject go = new GameObject(name, false);
+                go.mPrefab = File.Exists(file + ".prefab") ? PrefabSpec.Parse(File.ReadAllLines(file + ".prefab")) : new PrefabSpec();
+                o = go;
+            }
+            if (o == null && type != typeof(TextAsset) && typeof(Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type))
+            {
+                o = (Object)Activator.CreateInstance(type);
+                o.name = name;
+            }
+            mCache[key] = o;
+            return o;
+        }
+
+        public static void UnloadUnusedAssets() { }
+    }
+
+    /// <summary>
+    /// A prefab file: one line per component type on the root, "field N" for a list or array field that needs
+    /// N entries, and "field Type ..." for the component types that the child made for that field carries.
+    /// </summary>
+    internal class PrefabSpec
+    {
+        internal readonly List<Type> Components = new List<Type>();
+        internal readonly Dictionary<string, int> Counts = new Dictionary<string, int>();
+        internal readonly Dictionary<string, List<Type>> FieldTypes = new Dictionary<string, List<Type>>();
+
+        internal static PrefabSpec Parse(string[] lines)
+        {
+            PrefabSpec spec = new PrefabSpec();
+            foreach (string raw in lines)
+            {
+                string line = raw.Trim();
+                if (line.Length == 0 || line.StartsWith("#")) continue;
+                string[] parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                int n;
+                if (parts.Length == 1) spec.Components.Add(Prefabs.FindType(parts[0]));
+                else if (parts.Length == 2 && int.TryParse(parts[1], out n)) spec.Counts[parts[0]] = n;
+                else
+                {
+                    List<Type> types = new List<Type>();
+                    for (int i = 1; i < parts.Length; i++) types.Add(Prefabs.FindType(parts[i]));
+                    spec.FieldTypes[parts[0]] = types;
+                }
+            }
+            return spec;
+        }
+    }
+
+    internal static class Prefabs
+    {
+        static readonly Dictionary<string, Type> mTypes = new Dictionary<string, Type>();
+
+        internal static Type FindType(string name)
+        {
+            Type t;
+            if (mTypes.TryGetValue(name, out t)) return t;
+            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                foreach (Type x in SafeTypes(a))
+                    if ((x.FullName == name || x.Name == name) && typeof(Component).IsAssignableFrom(x)) { t = x; break; }
+                if (t != null) break;
+            }
+            if (t == null) throw new UnityException("prefab: no component type " + name);
+            mTypes[name] = t;
+            return t;
+        }
+
+        static Type[] SafeTypes(Assembly a)
+        {
+            try { return a.GetTypes(); }
+            catch (ReflectionTypeLoadException e) { return Array.FindAll(e.Types, x => x != null); }
+        }
+
+        internal static Object Instantiate(Object original)
+        {
+            GameObject go = original as GameObject;
+            Component comp = original as Component;
+            if (comp != null) go = comp.gameObject;
+            if (go == null) return original;
+            GameObject copy;
+            if (go.mPrefab != null)
+            {
+                copy = new GameObject(go.name + "(Clone)");
+                foreach (Type t in go.mPrefab.Components) copy.AddComponentInternal(t, false);
+                Wire(copy, go.mPrefab, new List<Type>(go.mPrefab.Components));
+            }
+            else
+            {
+                Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+                copy = CloneTree(go, null, map);
+                copy.name = go.name + "(Clone)";
+                foreach (KeyValuePair<Object, Object> kv in map)
+                    if (kv.Key is Component && !(kv.Key is Transform)) CopyFields((Component)kv.Key, (Component)kv.Value, map);
+            }
+            Engine.AwakenTree(copy);
+            if (comp != null) return copy.GetComponent(comp.GetType());
+            return copy;
+        }
+
+        static bool Wireable(Type t)
+        {
+            return t == typeof(GameObject) || t == typeof(Transform)
+                || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component));
+        }
+
+        static IEnumerable<FieldInfo> Fields(Type type, bool all)
+        {
+            BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(flags))
+                    if (f.IsPublic || f.IsDefined(typeof(SerializeField), false) || (all && !f.IsInitOnly)) yield return f;
+        }
+
+        /// <summary>Fills every null reference field of the object's components with a new child, as the editor's wiring would.</summary>
+        static void Wire(GameObject go, PrefabSpec spec, List<Type> chain)
+        {
+            foreach (Component c in go.mComponents.ToArray())
+            {
+                if (c is Transform) continue;
+                foreach (FieldInfo f in Fields(c.GetType(), false))
+                {
+                    if (!f.IsPublic) continue;
+                    Type ft = f.FieldType;
+                    object value = f.GetValue(c);
+                    if (ft == typeof(string))
+                    {
+                        if (value == null) f.SetValue(c, "");
+                    }
+                    else if (Wireable(ft))
+                    {
+                        if (value == null) f.SetValue(c, MakeChild(go, f.Name, ft, spec, chain));
+                    }
+                    else if (ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
+                    {
+                        Type et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
+                        IList list = value as IList;
+                        if (list != null && list.Count > 0) continue;
+                        int n;
+                        spec.Counts.TryGetValue(f.Name, out n);
+                        if (ft.IsArray) list = Array.CreateInstance(et, n);
+                        else { list = list ?? (IList)Activator.CreateInstance(ft); for (int i = 0; i < n; i++) list.Add(et.IsValueType ? Activator.CreateInstance(et) : null); }
+                        if (Wireable(et))
+                            for (int i = 0; i < n; i++) list[i] = MakeChild(go, f.Name + i, et, spec, chain, f.Name);
+                        f.SetValue(c, list);
+                    }
+                }
+            }
+        }
+
+        static object MakeChild(GameObject parent, string name, Type type, PrefabSpec spec, List<Type> chain, string specName = null)
+        {
+            List<Type> types = new List<Type>();
+            List<Type> extra;
+            if (spec.FieldTypes.TryGetValue(specName ?? name, out extra)) types.AddRange(extra);
+            if (type != typeof(GameObject) && type != typeof(Transform) && !types.Exists(t => type.IsAssignableFrom(t))) types.Insert(0, type);
+            foreach (Type t in types) if (chain.Contains(t)) return null;
+            GameObject child = new GameObject(name, false);
+            Attach(child.transform, parent.transform);
+            foreach (Type t in types) child.AddComponentInternal(t, false);
+            chain.AddRange(types);
+            Wire(child, spec, chain);
+            chain.RemoveRange(chain.Count - types.Count, types.Count);
+            if (type == typeof(GameObject)) return child;
+            if (type == typeof(Transform)) return child.transform;
+            return child.GetComponent(type);
+        }
+
+        static void Attach(Transform child, Transform parent)
+        {
+            Engine.Roots.Remove(child.gameObject);
+            child.mParent = parent;
+            parent.mChildren.Add(child);
+        }
+
+        static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
+        {
+            GameObject go = new GameObject(src.name, parent == null);
+            if (parent != null) Attach(go.transform, parent);
+            go.mActiveSelf = src.mActiveSelf;
+            go.tag = src.tag;
+            go.layer = src.layer;
+            Transform st = src.transform, dt = go.transform;
+            dt.localPosition = st.localPosition;
+            dt.localScale = st.localScale;
+            dt.localEulerAngles = st.localEulerAngles;
+            map[src] = go;
+            map[st] = dt;
+            foreach (Component c in src.mComponents)
+            {
+                if (c is Transform || c.mDestroyed) continue;
+                Component n = go.AddComponentInternal(c.GetType(), false);
+                if (c is Behaviour) ((Behaviour)n).mEnabled = ((Behaviour)c).mEnabled;
+                map[c] = n;
+            }
+            foreach (Transform t in st.mChildren) CloneTree(t.gameObject, dt, map);
+            return go;
+        }
+
+        static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
+        {
+            foreach (FieldInfo f in Fields(src.GetType(), false))
+            {
+                object v = f.GetValue(src);
+                if (v is Object)
+                {
+                    Object mapped;
+                    f.SetValue(dst, map.TryGetValue((Object)v, out mapped) ? mapped : v);
+                }
+                else if (v is IList && (f.FieldType.IsArray || f.FieldType.IsGenericType))
+                {
+                    IList from = (IList)v;
+                    IList to = f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), from.Count) : (IList)Activator.CreateInstance(f.FieldType);
+                    for (int i = 0; i < from.Count; i++)
+                    {
+                        object e = from[i];
+                        Object mapped;
+                        if (e is Object && map.TryGetValue((Object)e, out mapped)) e = mapped;
+                        if (f.FieldType.IsArray) to[i] = e; else to.Add(e);
+                    }
+                    f.SetValue(dst, to);
+                }
+                else f.SetValue(dst, v);
+            }
+        }
+    }
+}
