@@ -1,0 +1,59 @@
+// Stand-in for the game server: an account, kept in memory only.
+using System.Collections.Generic;
+using SolnoVia;
+
+namespace GameServer
+{
+    public class Account
+    {
+        public const uint ROOM_CARD = 5009001;   // 房卡道具
+
+        public string mAccountId;                // 账号（微信 openid）
+        public ulong mPid;
+        public string mName;
+        public long mMoney = 1000;
+        public uint mSex = 1;
+        public ulong mRoomId;
+        public Dictionary<uint, ulong> mItems = new Dictionary<uint, ulong>();   // 背包：道具 id → 数量
+
+        public Account(string accountId, ulong pid)
+        {
+            mAccountId = accountId;
+            mPid = pid;
+            mName = "玩家" + pid;
+            mItems[ROOM_CARD] = 10;
+        }
+
+        /// 玩家信息，每个字段都带上
+        public MsgPlayerInfo ToPlayerInfo()
+        {
+            MsgPlayerInfo info = new MsgPlayerInfo();
+            info.pid = mPid;
+            info.uid = (uint)mPid;
+            info.name = mName;
+            info.username = mAccountId;
+            info.money = mMoney;
+            info.sex = mSex;
+            info.level = 1;
+            info.exp = 0;
+            info.rmb = 0;
+            info.safe_box = 0;
+            info.last_ip = 0;
+            info.vip_time = 0;
+            info.vip_level = 0;
+            info.vip_exp = 0;
+            info.flag_bit = 0;
+            info.channel_id = 0;
+            info.dynamic_msg = "";
+            info.create_time = 0;
+            info.head_portrait = 0;
+            info.get_bonus_count = 0;
+            info.reward_7day_time = 0;
+            info.checkin_7day_count = 0;
+            info.last_get_bonus_time = 0;
+            info.like = 0;
+            info.room_id = mRoomId;
+            return info;
+        }
+    }
+}
