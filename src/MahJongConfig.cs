@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using SolnoVia;
 
 public class FaPaiTime
 {
@@ -26,6 +27,12 @@ public class MahJongConfig
     public static Dictionary<int, Dictionary<string, int>> mDicAudioGroup = new Dictionary<int, Dictionary<string, int>>();
     public static Dictionary<int, FaPaiTime> mDicFaPaiTime = new Dictionary<int, FaPaiTime>();
     public static Dictionary<string, HuType> mHuType = new Dictionary<string, HuType>();
+    //房间、座位初始化、通用、状态时间、结算事件
+    static Dictionary<string, MahJongRoomData> mDictRoomData = new Dictionary<string, MahJongRoomData>();
+    static Dictionary<int, MahJongInitData> mDictInitData = new Dictionary<int, MahJongInitData>();
+    static MahJongCommonData mCommonData = null;
+    static Dictionary<TMahJongState, MahJongStateTime> mDictStateTime = new Dictionary<TMahJongState, MahJongStateTime>();
+    static Dictionary<uint, MahJongShowDownEvent> mDictShowDownEvent = new Dictionary<uint, MahJongShowDownEvent>();
 
     static MahJongConfig mInst = null;
     public static MahJongConfig Instance
@@ -64,6 +71,11 @@ public class MahJongConfig
         mDicFaPaiTime.Clear();
         mDicAudioGroup.Clear();
         mHuType.Clear();
+        mDictRoomData.Clear();
+        mDictInitData.Clear();
+        mCommonData = null;
+        mDictStateTime.Clear();
+        mDictShowDownEvent.Clear();
 
         root_node = root_node.NextSibling; // resources
         XmlNodeList xNodeList = root_node.ChildNodes;
@@ -82,6 +94,108 @@ public class MahJongConfig
             AnalysisResourcePrefabPlayer(roomelem);
 
             AnalysisResourceBackship(roomelem);
+            AnalysisMahJongData(roomelem);
+        }
+    }
+
+    public MahJongRoomData GetMahJongRoomData(string room_type)
+    {
+        if (room_type == null || !mDictRoomData.ContainsKey(room_type))
+        {
+            return null;
+        }
+        return mDictRoomData[room_type];
+    }
+
+    public MahJongInitData GetMahJongInitData(int seats)
+    {
+        if (!mDictInitData.ContainsKey(seats))
+        {
+            return null;
+        }
+        return mDictInitData[seats];
+    }
+
+    public MahJongCommonData GetMahJongCommonData()
+    {
+        return mCommonData;
+    }
+
+    public Dictionary<uint, MahJongShowDownEvent> GetMahjongShowDownEventData()
+    {
+        return mDictShowDownEvent;
+    }
+
+    /// <summary>
+    /// 状态倒计时(秒)；私人房(room_kind 1)取 private_room，其余取 free_room，没配置的状态为0
+    /// </summary>
+    public uint GetStateTime(TMahJongState state, string room_type)
+    {
+        if (!mDictStateTime.ContainsKey(state))
+        {
+            return 0;
+        }
+        MahJongRoomData room = GetMahJongRoomData(room_type);
+        return (room != null && room.room_kind == 1) ? mDictStateTime[state].private_room : mDictStateTime[state].free_room;
+    }
+
+    //解析麻将房间、座位、通用数据、状态时间、结算事件，属性名即字段名
+    private static void AnalysisMahJongData(XmlElement rootNode)
+    {
+        if (rootNode.Name == "mahjong_room")
+        {
+            MahJongRoomData data = new MahJongRoomData();
+            AnalysisFields(data, rootNode);
+            mDictRoomData.Add(data.room_type, data);
+        }
+        else if (rootNode.Name == "mahjong_init")
+        {
+            MahJongInitData data = new MahJongInitData();
+            AnalysisFields(data, rootNode);
+            mDictInitData.Add(data.seats, data);
+        }
+        else if (rootNode.Name == "mahjong_common")
+        {
+            mCommonData = new MahJongCommonData();
+            AnalysisFields(mCommonData, rootNode);
+        }
+        else if (rootNode.Name == "mahjong_state_time")
+        {
+            MahJongStateTime data = new MahJongStateTime();
+            AnalysisFields(data, rootNode);
+            mDictStateTime.Add((TMahJongState)Enum.Parse(typeof(TMahJongState), rootNode.Attributes["state"].Value), data);
+        }
+        else if (rootNode.Name == "mahjong_showdown_event")
+        {
+            MahJongShowDownEvent data = new MahJongShowDownEvent();
+            AnalysisFields(data, rootNode);
+            mDictShowDownEvent.Add(data.val, data);
+        }
+    }
+
+    //把属性写进同名字段；Vector2/Vector3 写成 "x,y" / "x,y,z"，没有同名字段的属性(如 state)跳过
+    private static void AnalysisFields(object data, XmlElement rootNode)
+    {
+        foreach (XmlAttribute attr in rootNode.Attributes)
+        {
+            System.Reflection.FieldInfo field = data.GetType().GetField(attr.Name);
+            if (field == null)
+            {
+                continue;
+            }
+            string[] v = attr.Value.Split(',');
+            if (field.FieldType == typeof(Vector3))
+            {
+                field.SetValue(data, new Vector3(float.Parse(v[0]), float.Parse(v[1]), float.Parse(v[2])));
+            }
+            else if (field.FieldType == typeof(Vector2))
+            {
+                field.SetValue(data, new Vector2(float.Parse(v[0]), float.Parse(v[1])));
+            }
+            else
+            {
+                field.SetValue(data, Convert.ChangeType(attr.Value, field.FieldType));
+            }
         }
     }
     

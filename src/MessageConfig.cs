@@ -42,6 +42,12 @@ public class MessageConfig
         return mDictTipsMessageData1[key];
     }
 
+    //按消息id取tips文字，没有时为null
+    public string GetString(int id)
+    {
+        return GetTipMessageData(id.ToString());
+    }
+
     public void Load()
     {
         XmlDocument xDoc = StaticFunction.LoadXml("Config/MessageConfig");

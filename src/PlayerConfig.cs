@@ -45,6 +45,7 @@ public class PlayerConfig
     private Dictionary<int, int> mDictJiFenDefine = new Dictionary<int, int>();
     private Dictionary<int, int> mDictVIPDefine = new Dictionary<int, int>();
     private Dictionary<int, SpineResData> mDictSpineRes = new Dictionary<int, SpineResData>();
+    private Dictionary<string, string> mDictResString = new Dictionary<string, string>();   //性别、方位图标名等，键为 元素名+id
 
     //重连是否需要过度场景
     private bool mNeedLoadTransitionScene = true;
@@ -132,6 +133,33 @@ public class PlayerConfig
         return mDictVIPDefine[Key];
     }
 
+    //性别图标
+    public string GetSexString(int sex)
+    {
+        return GetResString("sex_string" + sex);
+    }
+
+    //麻将方位图标(1东 2南 3西 4北)
+    public string GetDirectString(int direct)
+    {
+        return GetResString("direct_string" + direct);
+    }
+
+    //头像贴图路径
+    public string GetHeadString(int id)
+    {
+        return GetResString("head_string" + id);
+    }
+
+    string GetResString(string key)
+    {
+        if (!mDictResString.ContainsKey(key))
+        {
+            return string.Empty;
+        }
+        return mDictResString[key];
+    }
+
     public void Load()
     {
         XmlDocument xDoc = StaticFunction.LoadXml("Config/PlayerInfo");
@@ -152,6 +180,7 @@ public class PlayerConfig
         mDictPlayerOpenPrivateRoom.Clear();
         mDictJiFenDefine.Clear();
         mDictVIPDefine.Clear();
+        mDictResString.Clear();
 
         root_node = root_node.NextSibling; // resources
         XmlNodeList xNodeList = root_node.ChildNodes;
@@ -173,6 +202,7 @@ public class PlayerConfig
             AnalyPlayerJiFenTypeDefine(roomelem);
             AnalyPlayerVipTypeDefine(roomelem);
             AnalyPlayerSet(roomelem);
+            AnalyResString(roomelem);
         }
     }
 
@@ -316,5 +346,15 @@ public class PlayerConfig
         }
         mPlayerSet.del_ershou = Convert.ToInt32(rootNode.Attributes["del_ershou"].Value);
         mPlayerSet.jinyuanzi_fanhui = Convert.ToInt32(rootNode.Attributes["jinyuanzi_fanhui"].Value);
+    }
+
+    //解析性别、方位、头像的资源名
+    void AnalyResString(XmlElement rootNode)
+    {
+        if (rootNode.Name != "sex_string" && rootNode.Name != "direct_string" && rootNode.Name != "head_string")
+        {
+            return;
+        }
+        mDictResString.Add(rootNode.Name + rootNode.Attributes["id"].Value, rootNode.Attributes["str"].Value);
     }
 }
