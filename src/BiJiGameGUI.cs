@@ -426,8 +426,8 @@ public class BiJiGameGUI : BaseUI
                 }
             case TCCRoomState.TCC_ROOM_STATE_READY:
                 {
-                    Notification notify = new Notification("BJ_HD_RD", this, true);
-                    notify.Send();
+                    Notification notif8 = new Notification("BJ_HD_RD", this, true);
+                    notif8.Send();
                     break;
                 }
             // The waiting state rebuilds the table the same way as the playing state, including

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using BiJi;
+using SolnoVia;
 using UnityEngine;
 
 /// <summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Xml;
 
 /// <summary>
-/// isCanOpenGMGUI is an integer flag; the parser for it is not called from Load, so it keeps 0.
+/// isCanOpenGMGUI is an integer flag from the gm row; 1 makes Game load GMModule.
 /// </summary>
 public class GMData
 {
@@ -314,6 +314,7 @@ public class ClientConfig
             AnalysisMengCardAudio(roomelem);
             AnalysDes(roomelem);
             AnalysTitle(roomelem);
+            AnalyGMData(roomelem);
         }
     }
 

@@ -416,9 +416,7 @@ public class CreatBiJiPrivateRoomCompoment : BaseUI
     {
         mPrivateRoomModule.Rule = 2;
 
-        // This uses UIToggle's implicit bool conversion, which tests that the component exists,
-        // not the toggle's value. Picking "with king" therefore always forces no-drop, QiPai 2.
-        if ((bool)mTogWithKing)
+        if (mTogWithKing.value)
         {
             mTogNoDrop.value = true;
             mPrivateRoomModule.QiPai = 2;

@@ -33,7 +33,7 @@ public class CreateMahJongPrivateRoomGUI:BaseUI
     public GameObject mObjRenShu;
 	private PrivateRoomModule 	mPrivateRoomModule;
 	private SettingModule 		mSettingModule;
-	private List<JushuCell> 	mCreateInningCellGUI = new List<JushuCell>();
+	private List<BiJiJushuCell> 	mCreateInningCellGUI = new List<BiJiJushuCell>();
 	public override EnumUIType GetUIType ()
 	{
 		return (EnumUIType)EnumUIType.CreateMahJongPrivateRoomGUI;
@@ -417,7 +417,7 @@ public class CreateMahJongPrivateRoomGUI:BaseUI
 			{
 				continue;
 			}
-			JushuCell cell = obj.GetComponent<JushuCell>();
+			BiJiJushuCell cell = obj.GetComponent<BiJiJushuCell>();
 			if (null == cell)
 			{
 				continue;

@@ -38,7 +38,7 @@ public class CreateMahjongRoomComponent: MonoBehaviour
 	public UILabel mLabelRoomCard;
 
 
-	private List<JushuCell> mCreateInningCellGUI = new List<JushuCell>();
+	private List<BiJiJushuCell> mCreateInningCellGUI = new List<BiJiJushuCell>();
 
 	public void OnLoad()
 	{
@@ -255,7 +255,7 @@ public class CreateMahjongRoomComponent: MonoBehaviour
 			{
 				continue;
 			}
-			JushuCell cell = obj.GetComponent<JushuCell>();
+			BiJiJushuCell cell = obj.GetComponent<BiJiJushuCell>();
 			if (null == cell)
 			{
 				continue;

@@ -23,10 +23,10 @@ public class Game : MonoBehaviour, IGame
     public long mServerOffsetSecTime = 0;
 
     /// <summary>
-    /// Key text loaded into NANJING_RSA by the constructor. FromXmlString needs real key material
-    /// here, or constructing Game throws.
+    /// RSA private key (XML) loaded into NANJING_RSA by the constructor; it signs the web API's
+    /// requests (NanJingSIG). A key made for this project.
     /// </summary>
-    private const string NANJING = "<RSAKeyValue><Modulus>YOUR_MODULUS</Modulus><Exponent>YOUR_EXPONENT</Exponent><P>YOUR_P</P><Q>YOUR_Q</Q><DP>YOUR_DP</DP><DQ>YOUR_DQ</DQ><InverseQ>YOUR_INVERSEQ</InverseQ><D>YOUR_D</D></RSAKeyValue>";
+    private const string NANJING = "<RSAKeyValue><Modulus>2SRy1NUp4f53VdCQIniaUWt2uS3NphCQ8stkiNLjzC9GoRsz+Lmk1s02LoRZKzDFqi3xsXgXfLY5DBmTueNew7SW+kwSAvKOjmB8KJBLJtZWb7+0YMeJvgGacouTOKA3iLDjrZWsnoEd+6K0rErDezWOMYBc3V/Ap917bpKgc7c=</Modulus><Exponent>AQAB</Exponent><P>9D1+ciN5jsIRfoqs4bkJ1vzvhINeQoiH2lcfwTpbKZnmWQt/BXJKtBP01q+eH/N7R4xFVUC1muRfnYHnhAVlEw==</P><Q>45jyVEmcSh8fij3DuY0hfbzla7sG+N53BDddYNiFa1zxj/RBg336CAHkWBcx6XXiuyWb5XEqXn1mYrqKlGVfTQ==</Q><DP>Dyzi9mSN4Pjd7WbgZwYAPoNovmsLKEcjacWQC4l8sJEHZvD363a2fYnf5Jb01DdkqYVlqW5j2kPmTPsNT36mUQ==</DP><DQ>yiRKfmAOhqqT2bU3w/I8H7AI16D59UmozT7bGavU++FFzwQyt7XIvxnnE/It61s/b9ZcWvEin1+i8ucZM+nBNQ==</DQ><InverseQ>dwDVBUxspFBpF0KkkOSIHQT0wFeWiYUIpPiSrT01xNhNFcAXDf1KDd7wYffg46knklYcjPpEXBYpczLbV7sTrw==</InverseQ><D>Xi4R5EAEZ3HgPoc0TM80V4Ydu1mjbZiX1cbj9vhJN0F2B+BtnT6fwU7GZkyfBD2mLha5Urj8rum2OopJaYG1kq31kHA3xWKyr96fI3WRUKi5zOeYi58PXwmLYUj+ErHmwAYi1KkGdIUh7xeLHlH2DN4HcoWVEU06cApvDEDRUhk=</D></RSAKeyValue>";
 
     /// <summary>
     /// 游戏管理器单例
@@ -359,7 +359,7 @@ public class Game : MonoBehaviour, IGame
         return theScene;
     }
 
-    public void CreateScene(string fileName, Type sceneType, object parameter)
+    public void CreateScene(string fileName, Type sceneType, object parameter = null)
     {
         // A new request is dropped while a load is running. IsLoading is cleared only at the end
         // of AsyncLoadScene.
@@ -560,6 +560,12 @@ public class Game : MonoBehaviour, IGame
         LoadModulesData (typeof(ShopCurrencyModule));
         LoadModulesData (typeof(PayModule));
         LoadModulesData (typeof(ShopModule));
+        LoadModulesData (typeof(SignInModule));
+        // GM 命令只在 ClientConfig 打开 gm 时才有
+        if (ClientConfig.Instance.GetGMData().isCanOpenGMGUI == 1)
+        {
+            LoadModulesData(typeof(GMModule));
+        }
         LoadModulesData (typeof(SendThingsModule));
         LoadModulesData (typeof(BiJiShowDownModule));
         LoadModulesData (typeof(BiJiRemind));

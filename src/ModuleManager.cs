@@ -52,6 +52,14 @@ public class ModuleManager
     }
 
     /// <summary>
+    /// 按类型获取，同 GetModule&lt;T&gt;
+    /// </summary>
+    public BaseObject GetModule(System.Type t)
+    {
+        return GetModule(t.ToString());
+    }
+
+    /// <summary>
     /// 对于一般的Manager，用类名注册
     /// </summary>
     /// <param name="obj"></param>

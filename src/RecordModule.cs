@@ -132,7 +132,7 @@ public class RecordModule : BaseObject
     /// </summary>
     /// <param name="RecordID">当前记录编号</param>
     /// <param name="NodeID">节点编号</param>
-    public void SendRecordNodeInfo(ulong RecordID, uint NodeID)
+    public void SendRecordNodeInfo(ulong RecordID, uint NodeID = 0)
     {
         MsgUpdateValue msg = new MsgUpdateValue();
         msg.id = RecordID;

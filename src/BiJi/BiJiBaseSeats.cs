@@ -643,6 +643,11 @@ namespace BiJi
             }
         }
 
+        // 已提交的牌直接摆出来，只有自己的座位（BiJiSeatsBottom）有
+        public virtual void ShowEndHandCardsSuimGUI(List<MsgCCCardData> cardDataList)
+        {
+        }
+
         /// <summary>
         /// 结束时显示牌型
         /// </summary>
@@ -978,7 +983,7 @@ namespace BiJi
         /// <summary>
         /// 重置前start个手牌状态
         /// </summary>
-        public virtual void ShowHandCardState(int start, int count, bool State)
+        public virtual void ShowHandCardState(int start, int count, bool State = true)
         {
             // Runs only when count equals the current hand size; start selects the first card to
             // refresh.

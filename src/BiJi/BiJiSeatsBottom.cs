@@ -319,7 +319,7 @@ namespace BiJi
                 }
             }
         }
-        public  void ShowEndHandCardsSuimGUI(List<MsgCCCardData> cardDataList)
+        public override void ShowEndHandCardsSuimGUI(List<MsgCCCardData> cardDataList)
         {
             if (cardDataList.Count == 0) return;//不摆牌
 

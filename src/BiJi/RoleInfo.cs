@@ -20,6 +20,8 @@ namespace BiJi
         public ChatTextBorder mChatTextBorder;
         public ChatFaceAnimation mChatFaceAnimation;
         public ChatFaceAnimation mChatVoiceAnimation;
+        public TweenPosition mTweenPosition;    // 麻将：头像移到牌桌上的位置
+        public UILabel mLabelFlowerCount;       // 麻将：花牌数
         /// <summary>
         /// These are countdowns in timer ticks. -1 means idle, so nothing is hidden until a chat
         /// message sets them.
@@ -210,15 +212,72 @@ namespace BiJi
         {
             // The text bubble lifetime comes from the World channel setting, and the face lifetime
             // from the Expression setting.
-            this.mTextTimeTotal = ChatConfig.Instance.GetChannelTextTime(EnumChatType.World);
+            this.mTextTimeTotal = ChatConfig.Instance.GetChannelTextTime((int)EnumChatType.World);
             this.mChatTextBorder.ShowChannelTextInfo(text);
         }
 
         public void ShowChatFace(string text)
         {
-            this.mFaceTimeTotal = ChatConfig.Instance.GetChannelTextTime(EnumChatType.Expression);
+            this.mFaceTimeTotal = ChatConfig.Instance.GetChannelTextTime((int)EnumChatType.Expression);
             // text must be an integer string; int.Parse throws on anything else.
             this.mChatFaceAnimation.ShowFaceAnimation(int.Parse(text));
+        }
+
+        // 以下是麻将座位用的
+        public void ShowHead(ulong id)
+        {
+            var scene = Game.Instance.CurScene as MahJong.MahJongGameScenes;
+            if (scene == null || null == this.mTextureHead)
+            {
+                return;
+            }
+            MahJong.MahJongPlayer player = scene.GetRolePlayer(id);
+            if (player == null)
+            {
+                return;
+            }
+            HeadPoolModule headPoolModule = ModuleManager.Instance.GetModule<HeadPoolModule>();
+            Texture2D texture = headPoolModule.GetWeChatTextData(player.PlayerInfo.username, player.PlayerInfo.pid);
+            if (null != texture)
+            {
+                this.mTextureHead.mainTexture = texture;
+            }
+        }
+
+        public void ShowMoney(ulong id)
+        {
+            var scene = Game.Instance.CurScene as MahJong.MahJongGameScenes;
+            if (scene == null || null == this.mLabelScore)
+            {
+                return;
+            }
+            MahJong.MahJongPlayer player = scene.GetRolePlayer(id);
+            if (player == null)
+            {
+                return;
+            }
+            ShowScore(player.PlayerInfo.money);
+        }
+
+        public void MoveHead()
+        {
+            this.mTweenPosition.PlayForward();
+        }
+
+        // 重连时直接放到终点，不播动画
+        public void SimulationMoveHead()
+        {
+            this.mTweenPosition.transform.localPosition = this.mTweenPosition.to;
+        }
+
+        // -1 清空
+        public void RefreshFlowerCount(int count)
+        {
+            if (null == this.mLabelFlowerCount)
+            {
+                return;
+            }
+            this.mLabelFlowerCount.text = count < 0 ? string.Empty : count.ToString();
         }
 
         public void RefreshVoiceState(bool state)

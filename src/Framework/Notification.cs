@@ -30,6 +30,17 @@ public class Notification
     {
         MessageController.Instance.SendNotification(this);
     }
+
+    // BaseUI 和 MessageError 带的参数不改变分发：一样立即发送
+    public void Send(bool flag)
+    {
+        Send();
+    }
+
+    public void Send(bool flag1, bool flag2, object arg)
+    {
+        Send();
+    }
 }
 
 /// <summary>

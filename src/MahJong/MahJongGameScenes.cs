@@ -1607,7 +1607,7 @@ namespace MahJong
         /// Maps a server state to its singleton state object. States not listed, including the
         /// showdown variants other than SHOW_WIN, leave the current state unchanged.
         /// </summary>
-        public void ChangeState(TMahJongState state, MsgMahJongRoom room)
+        public void ChangeState(TMahJongState state, MsgMahJongRoom room = null)
         {
             switch (state)
             {

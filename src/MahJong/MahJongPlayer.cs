@@ -841,7 +841,7 @@ namespace MahJong
 
         }
 
-        MahJongSeats mMahJongSeats = null;
+        MahJongSeats mMahJongSeats;
 
         public MahJongSeats MahJongSeats
         {

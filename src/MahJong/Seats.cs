@@ -3,6 +3,7 @@ using DG.Tweening;
 using GAMETimer;
 using System.Collections.Generic;
 using System;
+using BiJi;
 
 namespace MahJong
 {
@@ -707,7 +708,7 @@ namespace MahJong
             mHandParent.gameObject.transform.localPosition = mHandPos;
         }
 
-        public virtual void SimulateTouchOrBarCard(List<MahJong.ZhiWa.MsgCardData> WeaveCardList)
+        public virtual void SimulateTouchOrBarCard(List<SolnoVia.MsgCardData> WeaveCardList)
         {
             for (int i = 0; i < WeaveCardList.Count;i++)
             {
@@ -722,7 +723,7 @@ namespace MahJong
                 }
                 
                 TouchOrBar.RefreshCardState(true);
-                MahJong.ZhiWa.MsgCardData WeaveCard = WeaveCardList[i];
+                SolnoVia.MsgCardData WeaveCard = WeaveCardList[i];
                 TouchOrBar.RefreshTouchOrBar(WeaveCard);
                 
                 // Each weave shifts the hand parent by three card spaces at once, with no tween.
@@ -739,7 +740,7 @@ namespace MahJong
             }
         }
 
-        public virtual void ShowTouchCard(MahJong.ZhiWa.MsgCardData WeaveData)
+        public virtual void ShowTouchCard(SolnoVia.MsgCardData WeaveData)
         {
             if (null == WeaveData)
             {
@@ -755,7 +756,7 @@ namespace MahJong
             ShowTouchOrBarWeave(GamePlayer.WeaveCard.Count - 1, WeaveData);
         }
 
-        public virtual void ShowBarCard(MahJong.ZhiWa.MsgCardData WeaveCard)
+        public virtual void ShowBarCard(SolnoVia.MsgCardData WeaveCard)
         {
             if (WeaveCard.wik != 32u)
             {
@@ -774,7 +775,7 @@ namespace MahJong
             {   
                 for (int i = 0; i < GamePlayer.WeaveCard.Count; i++)
                 {
-                    MahJong.ZhiWa.MsgCardData hand = GamePlayer.WeaveCard[i];
+                    SolnoVia.MsgCardData hand = GamePlayer.WeaveCard[i];
                     if (null == hand)
                     {
                         // A null weave entry ends the search, so any groups after it are not
@@ -791,7 +792,7 @@ namespace MahJong
             }
         }
 
-        public virtual void ShowSanZhiJianCard(MahJong.ZhiWa.MsgCardData WeaveData)
+        public virtual void ShowSanZhiJianCard(SolnoVia.MsgCardData WeaveData)
         {
             if (WeaveData.wik != 256u)
             {
@@ -803,7 +804,7 @@ namespace MahJong
             ShowSanZhiJianOrSiXiFengWeave(GamePlayer.WeaveCard.Count - 1, WeaveData);
         }
 
-        public virtual void ShowSiXiFengCard(MahJong.ZhiWa.MsgCardData WeaveData)
+        public virtual void ShowSiXiFengCard(SolnoVia.MsgCardData WeaveData)
         {
             if (WeaveData.wik != 512u)
             {
@@ -815,7 +816,7 @@ namespace MahJong
             ShowSanZhiJianOrSiXiFengWeave(GamePlayer.WeaveCard.Count - 1, WeaveData);
         }
 
-        public virtual void ShowZuanCard(MahJong.ZhiWa.MsgCardData WeaveCard)
+        public virtual void ShowZuanCard(SolnoVia.MsgCardData WeaveCard)
         {
             if (WeaveCard.wik != 16384u)
             {
@@ -1119,7 +1120,7 @@ namespace MahJong
             }
         }
 
-        public virtual void ShowEatCard(MahJong.ZhiWa.MsgCardData WeaveCard)
+        public virtual void ShowEatCard(SolnoVia.MsgCardData WeaveCard)
         {
             if (null == WeaveCard)
             {
@@ -1139,7 +1140,7 @@ namespace MahJong
         }
 
         // 显示碰杠的操作
-        public virtual void ShowTouchOrBarWeave(int index, MahJong.ZhiWa.MsgCardData weaveCard)
+        public virtual void ShowTouchOrBarWeave(int index, SolnoVia.MsgCardData weaveCard)
         {
             if (index >= mTouchOrBar.Length)
             {
@@ -1155,7 +1156,7 @@ namespace MahJong
             TouchOrBar.RefreshTouchOrBar(weaveCard);
         }
 
-        public virtual void ShowSanZhiJianOrSiXiFengWeave(int Index, MahJong.ZhiWa.MsgCardData WeaveCard)
+        public virtual void ShowSanZhiJianOrSiXiFengWeave(int Index, SolnoVia.MsgCardData WeaveCard)
         {
             if (Index >= mTouchOrBar.Length)
             {
@@ -1246,7 +1247,7 @@ namespace MahJong
             }
         }
 
-        public void RefreshShowDownCard(MahJong.ZhiWa.MsgShowDown ShowDown, bool State)
+        public void RefreshShowDownCard(SolnoVia.MsgShowDown ShowDown, bool State)
         {
             if (null == ShowDown)
             {
@@ -1347,7 +1348,7 @@ namespace MahJong
             mRoleInfo.RefreshFlowerCount(-1);
         }
 
-        public void PlayTouchOrBarErCiSound(MahJong.ZhiWa.MsgCardData weaveCard)
+        public void PlayTouchOrBarErCiSound(SolnoVia.MsgCardData weaveCard)
         {
             // Order matters here. The wik values are tested before barkind, so a weave with wik 16
             // or 1/2/4 never reaches the bar sounds. Any weave not matched above falls through to

@@ -14,6 +14,8 @@ namespace GameServer
         public long mMoney = 1000;
         public uint mSex = 1;
         public ulong mRoomId;
+        public ulong mSignInCount;               // 连续签到天数
+        public uint mSignInTime;                 // 上次签到时间（unix 秒）
         public Dictionary<uint, ulong> mItems = new Dictionary<uint, ulong>();   // 背包：道具 id → 数量
 
         public Account(string accountId, ulong pid)
@@ -48,8 +50,8 @@ namespace GameServer
             info.create_time = 0;
             info.head_portrait = 0;
             info.get_bonus_count = 0;
-            info.reward_7day_time = 0;
-            info.checkin_7day_count = 0;
+            info.reward_7day_time = mSignInTime;
+            info.checkin_7day_count = mSignInCount;
             info.last_get_bonus_time = 0;
             info.like = 0;
             info.room_id = mRoomId;

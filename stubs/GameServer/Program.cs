@@ -14,6 +14,16 @@ namespace GameServer
 
             // 每个命令文件在这里登记一行
             Login.Register();
+            Player.Register();
+            BackPack.Register();
+            Mission.Register();
+            Mail.Register();
+            SignIn.Register();
+            Chat.Register();
+            OtherPlayer.Register();
+            GM.Register();
+            Sms.Register();
+            Activity.Register();
 
             WebApi.Start(httpPort, tcpPort);
             Server.Start(tcpPort);

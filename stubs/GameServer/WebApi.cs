@@ -21,6 +21,7 @@ namespace GameServer
         };
 
         public static List<NameValueCollection> Feedbacks = new List<NameValueCollection>();   // 收到的反馈
+        public static Dictionary<string, Func<NameValueCollection, string>> Pages = new Dictionary<string, Func<NameValueCollection, string>>();   // 其他文件登记的地址 → 回答
 
         static int mHttpPort;
         static int mTcpPort;
@@ -103,6 +104,15 @@ namespace GameServer
                     text = "unpaid";
                     break;
                 default:
+                    Func<NameValueCollection, string> page;
+                    if (Pages.TryGetValue(path, out page))
+                    {
+                        lock (Server.Lock)
+                        {
+                            text = page(form);
+                        }
+                        break;
+                    }
                     context.Response.StatusCode = 404;
                     text = "";
                     break;

@@ -70,6 +70,24 @@ namespace UnityEngine
     {
         /// <summary>The pointer; the player stand-in sets it before a touch.</summary>
         public static Vector3 mousePosition;
+        public static readonly LocationService location = new LocationService();
+    }
+
+    public enum LocationServiceStatus { Stopped, Initializing, Running, Failed }
+
+    public struct LocationInfo
+    {
+        public float latitude, longitude;
+    }
+
+    /// <summary>The device's GPS: the machine has none, so the user has not enabled it and it never runs.</summary>
+    public class LocationService
+    {
+        public bool isEnabledByUser { get { return false; } }
+        public LocationServiceStatus status { get; private set; }
+        public LocationInfo lastData { get { return new LocationInfo(); } }
+        public void Start() { status = LocationServiceStatus.Failed; }
+        public void Stop() { status = LocationServiceStatus.Stopped; }
     }
 
     public static class Debug
@@ -78,6 +96,10 @@ namespace UnityEngine
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
+        public static void Log(object message, Object context) { Log(message); }
+        public static void LogWarning(object message, Object context) { LogWarning(message); }
+        public static void LogError(object message, Object context) { LogError(message); }
+        public static void LogException(Exception exception, Object context) { LogException(exception); }
     }
 
     public class UnityException : Exception

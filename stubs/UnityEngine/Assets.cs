@@ -24,6 +24,19 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public static Camera main;
+
+        /// <summary>The UI camera's world is in screen pixels, with the centre of the screen at the origin.</summary>
+        public Vector3 ScreenToWorldPoint(Vector3 position)
+        {
+            return new Vector3(position.x - Screen.width / 2f, position.y - Screen.height / 2f, position.z);
+        }
+    }
+
+    /// <summary>What a ray hit; NGUI's UICamera fills it.</summary>
+    public struct RaycastHit
+    {
+        internal Collider mCollider;
+        public Collider collider { get { return mCollider; } }
     }
 
     public class Collider : Component
@@ -91,3 +104,6 @@ namespace UnityEngine
         public void Dispose() { }
     }
 }
+
+// Unity's uGUI namespace: only named in a using, so it holds just a mark that lets the using resolve.
+namespace UnityEngine.UI { internal class NamespaceMark { } }

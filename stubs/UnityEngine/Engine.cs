@@ -4,6 +4,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Plugins")]
+
 namespace UnityEngine
 {
     /// <summary>The frame loop that the player stand-in and the tests drive: Step() runs one frame.</summary>
@@ -13,8 +15,12 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> mBehaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> mCoroutines = new List<Coroutine>();
         static readonly List<Object> mPendingDestroy = new List<Object>();
+        static readonly Dictionary<Object, float> mTimedDestroy = new Dictionary<Object, float>();
         static readonly Dictionary<string, MethodInfo> mMethods = new Dictionary<string, MethodInfo>();
         static string mPendingLevel;
+
+        /// <summary>Runs once a frame after the behaviours' Update: the plug-ins' own loops (DOTween).</summary>
+        internal static event Action PluginUpdate;
 
         /// <summary>Runs one frame: Start, Update, coroutines, LateUpdate, then the destroys and level load of the frame.</summary>
         public static void Step()
@@ -28,6 +34,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in mBehaviours.ToArray())
                 if (b.mStarted && b.isActiveAndEnabled) Call(b, "Update", null);
+            if (PluginUpdate != null) PluginUpdate();
             foreach (Coroutine c in mCoroutines.ToArray())
                 if (!c.mDone && c.Ready()) c.MoveNext();
             mCoroutines.RemoveAll(c => c.mDone);
@@ -38,6 +45,8 @@ namespace UnityEngine
 
         static void EndOfFrame()
         {
+            foreach (KeyValuePair<Object, float> kv in new List<KeyValuePair<Object, float>>(mTimedDestroy))
+                if (Time.time >= kv.Value) { mTimedDestroy.Remove(kv.Key); Destroy(kv.Key); }
             while (mPendingDestroy.Count > 0)
             {
                 Object[] list = mPendingDestroy.ToArray();
@@ -65,6 +74,7 @@ namespace UnityEngine
             foreach (GameObject go in Roots.ToArray()) DestroyNow(go);
             mCoroutines.Clear();
             mPendingDestroy.Clear();
+            mTimedDestroy.Clear();
             mPendingLevel = null;
         }
 
@@ -161,6 +171,14 @@ namespace UnityEngine
             if (!ReferenceEquals(obj, null) && !mPendingDestroy.Contains(obj)) mPendingDestroy.Add(obj);
         }
 
+        /// <summary>Destroys the object at the end of the first frame that ends t seconds from now.</summary>
+        internal static void Destroy(Object obj, float t)
+        {
+            if (ReferenceEquals(obj, null)) return;
+            if (t <= 0) Destroy(obj);
+            else mTimedDestroy[obj] = Time.time + t;
+        }
+
         internal static void DestroyNow(Object obj)
         {
             if (ReferenceEquals(obj, null) || obj.mDestroyed) return;
@@ -220,8 +238,11 @@ namespace UnityEngine
         internal readonly List<IEnumerator> mRoutines = new List<IEnumerator>();
         internal readonly MonoBehaviour mOwner;
         internal bool mDone;
+        /// <summary>Set when it was started by name.</summary>
+        internal string mMethodName;
         object mWait;
         float mResumeTime;
+        int mYieldFrame;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -231,6 +252,8 @@ namespace UnityEngine
 
         internal bool Ready()
         {
+            // 和 Unity 一样，yield 之后最早下一帧才继续
+            if (Time.frameCount == mYieldFrame) return false;
             if (mWait is WaitForSeconds) return Time.time >= mResumeTime;
             if (mWait is WWW) return ((WWW)mWait).isDone;
             if (mWait is Coroutine) return ((Coroutine)mWait).mDone;
@@ -260,6 +283,7 @@ namespace UnityEngine
                     continue;
                 }
                 mWait = top.Current;
+                mYieldFrame = Time.frameCount;
                 if (mWait is IEnumerator) { mRoutines.Add((IEnumerator)mWait); mWait = null; continue; }
                 WaitForSeconds w = mWait as WaitForSeconds;
                 if (w != null) mResumeTime = Time.time + w.mSeconds;

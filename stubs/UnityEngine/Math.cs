@@ -76,6 +76,7 @@ namespace UnityEngine
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
         public static float Max(float a, float b) { return a > b ? a : b; }
+        public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Min(float a, float b) { return a < b ? a : b; }
     }
 
@@ -98,7 +99,12 @@ namespace UnityEngine
     public class AnimationCurve
     {
         public Keyframe[] keys;
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+        /// <summary>The keys are kept in time order, as Unity keeps them.</summary>
+        public AnimationCurve(params Keyframe[] keys)
+        {
+            this.keys = keys;
+            Array.Sort(this.keys, (a, b) => a.time.CompareTo(b.time));
+        }
         public float Evaluate(float t)
         {
             if (keys == null || keys.Length == 0) return 0;

@@ -24,7 +24,7 @@ namespace UnityEngine
         public override string ToString() { return name; }
 
         public static void Destroy(Object obj) { Engine.Destroy(obj); }
-        public static void Destroy(Object obj, float t) { Engine.Destroy(obj); }
+        public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object obj) { Engine.KeepOnLoad(obj); }
         public static Object Instantiate(Object original) { return Prefabs.Instantiate(original); }
@@ -179,7 +179,14 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName)
         {
             System.Reflection.MethodInfo m = Engine.FindMethod(GetType(), methodName);
-            return StartCoroutine((IEnumerator)m.Invoke(this, null));
+            Coroutine c = StartCoroutine((IEnumerator)m.Invoke(this, null));
+            c.mMethodName = methodName;
+            return c;
+        }
+        /// <summary>Stops the coroutines started by name with StartCoroutine(methodName).</summary>
+        public void StopCoroutine(string methodName)
+        {
+            foreach (Coroutine c in mCoroutines) if (c.mMethodName == methodName) c.mDone = true;
         }
         public void StopCoroutine(IEnumerator routine)
         {
@@ -238,6 +245,12 @@ namespace UnityEngine
                 Vector3 s = mParent.lossyScale, d = value - mParent.position;
                 localPosition = new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
             }
+        }
+        /// <summary>A world point in this transform's local space; rotation is not taken into account.</summary>
+        public Vector3 InverseTransformPoint(Vector3 point)
+        {
+            Vector3 s = lossyScale, d = point - position;
+            return new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
         }
         public Vector3 eulerAngles
         {

@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -44,9 +45,7 @@ namespace UnityEngine
             }
             if (o == null && (type == null || type == typeof(GameObject) || type == typeof(Object)))
             {
-                GameObject go = new GameObject(name, false);
-                go.mPrefab = File.Exists(file + ".prefab") ? PrefabSpec.Parse(File.ReadAllLines(file + ".prefab")) : new PrefabSpec();
-                o = go;
+                o = Prefabs.Build(name, File.Exists(file + ".prefab") ? PrefabSpec.Parse(File.ReadAllLines(file + ".prefab")) : new PrefabSpec());
             }
             if (o == null && type != typeof(TextAsset) && typeof(Object).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type))
             {
@@ -62,13 +61,17 @@ namespace UnityEngine
 
     /// <summary>
     /// A prefab file: one line per component type on the root, "field N" for a list or array field that needs
-    /// N entries, and "field Type ..." for the component types that the child made for that field carries.
+    /// N entries, "field Type ..." for the component types that the child made for that field carries
+    /// ("inactive" among them makes that child start inactive), and "field = name ..." for a field that refers to
+    /// the object(s) held by the fields of those names on its own object or the nearest one above it.
     /// </summary>
     internal class PrefabSpec
     {
         internal readonly List<Type> Components = new List<Type>();
         internal readonly Dictionary<string, int> Counts = new Dictionary<string, int>();
         internal readonly Dictionary<string, List<Type>> FieldTypes = new Dictionary<string, List<Type>>();
+        internal readonly HashSet<string> Inactive = new HashSet<string>();
+        internal readonly Dictionary<string, string[]> Aliases = new Dictionary<string, string[]>();
 
         internal static PrefabSpec Parse(string[] lines)
         {
@@ -81,10 +84,13 @@ namespace UnityEngine
                 int n;
                 if (parts.Length == 1) spec.Components.Add(Prefabs.FindType(parts[0]));
                 else if (parts.Length == 2 && int.TryParse(parts[1], out n)) spec.Counts[parts[0]] = n;
+                else if (parts[1] == "=") spec.Aliases[parts[0]] = parts.Skip(2).ToArray();
                 else
                 {
                     List<Type> types = new List<Type>();
-                    for (int i = 1; i < parts.Length; i++) types.Add(Prefabs.FindType(parts[i]));
+                    for (int i = 1; i < parts.Length; i++)
+                        if (parts[i] == "inactive") spec.Inactive.Add(parts[0]);
+                        else types.Add(Prefabs.FindType(parts[i]));
                     spec.FieldTypes[parts[0]] = types;
                 }
             }
@@ -100,11 +106,16 @@ namespace UnityEngine
         {
             Type t;
             if (mTypes.TryGetValue(name, out t)) return t;
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            for (int pass = 0; pass < 2 && t == null; pass++)
             {
-                foreach (Type x in SafeTypes(a))
-                    if ((x.FullName == name || x.Name == name) && typeof(Component).IsAssignableFrom(x)) { t = x; break; }
-                if (t != null) break;
+                // 第二遍先载入各程序集引用的程序集
+                if (pass == 1)
+                    foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                        foreach (AssemblyName r in a.GetReferencedAssemblies())
+                            try { Assembly.Load(r); } catch (Exception) { }
+                foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+                    foreach (Type x in SafeTypes(a))
+                        if (t == null && (x.FullName == name || x.Name == name) && typeof(Component).IsAssignableFrom(x)) t = x;
             }
             if (t == null) throw new UnityException("prefab: no component type " + name);
             mTypes[name] = t;
@@ -123,24 +134,51 @@ namespace UnityEngine
             Component comp = original as Component;
             if (comp != null) go = comp.gameObject;
             if (go == null) return original;
-            GameObject copy;
-            if (go.mPrefab != null)
-            {
-                copy = new GameObject(go.name + "(Clone)");
-                foreach (Type t in go.mPrefab.Components) copy.AddComponentInternal(t, false);
-                Wire(copy, go.mPrefab, new List<Type>(go.mPrefab.Components));
-            }
-            else
-            {
-                Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-                copy = CloneTree(go, null, map);
-                copy.name = go.name + "(Clone)";
-                foreach (KeyValuePair<Object, Object> kv in map)
-                    if (kv.Key is Component && !(kv.Key is Transform)) CopyFields((Component)kv.Key, (Component)kv.Value, map);
-            }
+            Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+            GameObject copy = CloneTree(go, null, map);
+            copy.name = go.name + "(Clone)";
+            foreach (KeyValuePair<Object, Object> kv in map)
+                if (kv.Key is Component && !(kv.Key is Transform)) CopyFields((Component)kv.Key, (Component)kv.Value, map);
             Engine.AwakenTree(copy);
             if (comp != null) return copy.GetComponent(comp.GetType());
             return copy;
+        }
+
+        /// <summary>The prefab asset: its components and wired children, outside the scene and never awake.</summary>
+        internal static GameObject Build(string name, PrefabSpec spec)
+        {
+            GameObject go = new GameObject(name, false);
+            go.mPrefab = spec;
+            foreach (Type t in spec.Components) go.AddComponentInternal(t, false);
+            Wire(go, spec, new List<Type>(spec.Components));
+            foreach (Component c in go.GetComponentsInChildren<Component>(true))
+                foreach (FieldInfo f in Fields(c.GetType()))
+                {
+                    string[] names;
+                    if (!f.IsPublic || !spec.Aliases.TryGetValue(f.Name, out names)) continue;
+                    Type ft = f.FieldType;
+                    if (!ft.IsArray && !ft.IsGenericType) { f.SetValue(c, Lookup(c.gameObject, names[0], ft)); continue; }
+                    Type et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
+                    IList list = ft.IsArray ? Array.CreateInstance(et, names.Length) : (IList)Activator.CreateInstance(ft);
+                    for (int i = 0; i < names.Length; i++)
+                        if (ft.IsArray) list[i] = Lookup(c.gameObject, names[i], et); else list.Add(Lookup(c.gameObject, names[i], et));
+                    f.SetValue(c, list);
+                }
+            return go;
+        }
+
+        /// <summary>The object held by a field of that name on this object or the nearest one above it.</summary>
+        static object Lookup(GameObject go, string name, Type type)
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+                foreach (Component c in t.gameObject.mComponents)
+                {
+                    FieldInfo f = c.GetType().GetField(name);
+                    object v = f == null ? null : f.GetValue(c);
+                    if (v is Component && type == typeof(GameObject)) return ((Component)v).gameObject;
+                    if (v != null && type.IsInstanceOfType(v)) return v;
+                }
+            return null;
         }
 
         static bool Wireable(Type t)
@@ -149,12 +187,12 @@ namespace UnityEngine
                 || (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component));
         }
 
-        static IEnumerable<FieldInfo> Fields(Type type, bool all)
+        static IEnumerable<FieldInfo> Fields(Type type)
         {
             BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(flags))
-                    if (f.IsPublic || f.IsDefined(typeof(SerializeField), false) || (all && !f.IsInitOnly)) yield return f;
+                    if (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) yield return f;
         }
 
         /// <summary>Fills every null reference field of the object's components with a new child, as the editor's wiring would.</summary>
@@ -163,9 +201,9 @@ namespace UnityEngine
             foreach (Component c in go.mComponents.ToArray())
             {
                 if (c is Transform) continue;
-                foreach (FieldInfo f in Fields(c.GetType(), false))
+                foreach (FieldInfo f in Fields(c.GetType()))
                 {
-                    if (!f.IsPublic) continue;
+                    if (!f.IsPublic || spec.Aliases.ContainsKey(f.Name)) continue;
                     Type ft = f.FieldType;
                     object value = f.GetValue(c);
                     if (ft == typeof(string))
@@ -201,6 +239,7 @@ namespace UnityEngine
             if (type != typeof(GameObject) && type != typeof(Transform) && !types.Exists(t => type.IsAssignableFrom(t))) types.Insert(0, type);
             foreach (Type t in types) if (chain.Contains(t)) return null;
             GameObject child = new GameObject(name, false);
+            child.mActiveSelf = !spec.Inactive.Contains(specName ?? name);
             Attach(child.transform, parent.transform);
             foreach (Type t in types) child.AddComponentInternal(t, false);
             chain.AddRange(types);
@@ -244,7 +283,7 @@ namespace UnityEngine
 
         static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
         {
-            foreach (FieldInfo f in Fields(src.GetType(), false))
+            foreach (FieldInfo f in Fields(src.GetType()))
             {
                 object v = f.GetValue(src);
                 if (v is Object)

@@ -1,0 +1,31 @@
+using SolnoVia;
+
+namespace MahJong
+{
+    /// <summary>
+    /// 三支箭完成：收起选择栏，可以出牌
+    /// </summary>
+    public class MahJongStateSanZhiJianFinish : MahJongState
+    {
+        private MsgMahJongRoom mRoomData;
+        private static MahJongStateSanZhiJianFinish mInst = null;
+        public static MahJongStateSanZhiJianFinish Instance(MsgMahJongRoom room)
+        {
+            if (mInst == null)
+            {
+                mInst = new MahJongStateSanZhiJianFinish();
+            }
+            // 场景会改写当前状态的 State，每次取用时重新记录
+            mInst.load(TMahJongState.EM_MAHJONG_SSTATE_SANZHI_FINISH);
+            mInst.mRoomData = room;
+            return mInst;
+        }
+
+        public override void enter(MahJongGameScenes scenes)
+        {
+            scenes.AddExecState(State);
+            Send(NotificationNames.MAHJONG_HIDE_USER_CHOICE, null);
+            Send(NotificationNames.MAHJONG_REFRESH_TOUCH, true);
+        }
+    }
+}

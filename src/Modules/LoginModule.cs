@@ -1,0 +1,227 @@
+using System.Collections;
+using System.IO;
+using UnityEngine;
+using LitJson;
+using SolnoVia;
+using db;
+
+/// <summary>
+/// 登录：加载（UpdateGUI）→ 服务器列表（server_cfg）→ 选服连接 → 用账号登录（LOGIN）→ 大厅。
+/// 账号来自微信登录，存在本地库 t_login，下次启动直接用它登录。
+/// </summary>
+public class LoginModule : BaseObject, IUpdate
+{
+    private ServerList mServerList;
+    // 登录过一次：模块都加载了，大厅也建了
+    private bool mIsLogin = false;
+    private int mReloginTimerID = 0;
+    // 登录后断线：1 等提示框打开，2 等提示框关闭（关闭时它重连）
+    private int mReconnectState = 0;
+
+    public LoginModule()
+    {
+        AutoRegisterToModuleManager = true;
+    }
+
+    public int Order
+    {
+        get { return 0; }
+    }
+
+    protected override void OnLoad()
+    {
+        Net.NetManager.GetInstance().AddCallback("LOGIN", RevcLogin);
+        MessageController.Instance.AddNotification("GAME_START_NOTIFICATION", NotifyGameStart);
+        MessageController.Instance.AddNotification("NMTT", NotifyNetTimeOut);
+        MessageController.Instance.AddNotification("MJ_GAME_FOCUS", NotifyGameFocus);
+        WeChatLogin.instance.loginHandler = OnWeChatLogin;
+        WeChatLogin.instance.clearHandler = OnWeChatClear;
+        base.OnLoad();
+    }
+
+    protected override void OnRelease()
+    {
+        MessageController.Instance.RemoveNotification("GAME_START_NOTIFICATION", NotifyGameStart);
+        MessageController.Instance.RemoveNotification("NMTT", NotifyNetTimeOut);
+        MessageController.Instance.RemoveNotification("MJ_GAME_FOCUS", NotifyGameFocus);
+        base.OnRelease();
+    }
+
+    public void ExecutingGameState(GameLoginState state)
+    {
+        switch (state)
+        {
+            case GameLoginState.START:
+                Game.Instance.StartCoroutine(StartLogin());
+                break;
+        }
+    }
+
+    IEnumerator StartLogin()
+    {
+        UIManager.GetInstance().OpenUI(EnumUIType.UpdateGUI);
+        UIManager.GetInstance().OpenUI(EnumUIType.ChrysanthemumGUI);
+        UpdateModule updateModule = ModuleManager.Instance.GetModule<UpdateModule>();
+        yield return Game.Instance.StartCoroutine(updateModule.RunUpdate());
+        yield return Game.Instance.StartCoroutine(RequestServerList());
+    }
+
+    IEnumerator RequestServerList()
+    {
+        UpdateModule updateModule = ModuleManager.Instance.GetModule<UpdateModule>();
+        updateModule.RefreshLoadingText("获取服务器列表");
+        WWW www = new WWW(GameConfig.Instance.GetGameUrl().server_cfg_url);
+        yield return www;
+        if (www.error != null)
+        {
+            GameDebug.Log("server list: " + www.error);
+            CreateReloginTimer();
+            yield break;
+        }
+        mServerList = JsonMapper.ToObject<ServerList>(www.text);
+
+        updateModule.RefreshLoadingText("连接服务器");
+        SelectServer();
+
+        // 显示微信登录按钮；存过账号就直接登录
+        Notification notify = new Notification("LOGIN_REFRESH_WECHATLOGIN", this, true);
+        notify.Send();
+        SendLogin();
+    }
+
+    /// <summary>
+    /// 选列表里的服务器，重新连接
+    /// </summary>
+    public void SelectServer()
+    {
+        if (mServerList == null || mServerList.list.Count == 0)
+        {
+            return;
+        }
+        ServerInfo info = mServerList.list[0];
+        Net.TcpClient.GetInstance().SetServer(info.host, int.Parse(info.port));
+        Net.TcpClient.GetInstance().CloseThreads();
+        Net.TcpClient.GetInstance().CreateThreads();
+    }
+
+    /// <summary>
+    /// 3 秒后重新选服并登录（还没有服务器列表就先取列表）
+    /// </summary>
+    public void CreateReloginTimer()
+    {
+        if (mReloginTimerID > 0)
+        {
+            return;
+        }
+        mReloginTimerID = GAMETimer.GlobalTimerTrigger.AddTimerEvent(Relogin, 3, false);
+    }
+
+    private void Relogin()
+    {
+        mReloginTimerID = 0;
+        if (mServerList == null)
+        {
+            Game.Instance.StartCoroutine(RequestServerList());
+            return;
+        }
+        SelectServer();
+        SendLogin();
+    }
+
+    // 用本地库里的账号登录；没有账号就等微信登录
+    private void SendLogin()
+    {
+        LoginTable table = UnityDBCS.GetInstance().GetLoginTable();
+        if (mServerList == null || string.IsNullOrEmpty(table.Acc))
+        {
+            return;
+        }
+        Notification notify = new Notification("ZHUAN_JU_HUA", this, 5);
+        notify.Send();
+        MsgString msg = new MsgString();
+        msg.str = table.Acc;
+        Net.NetManager.GetInstance().SendMsgToServer("LOGIN", msg);
+    }
+
+    // 微信回答了账号：存起来再登录
+    private void OnWeChatLogin(string account)
+    {
+        if (mIsLogin)
+        {
+            return;
+        }
+        UnityDBCS.GetInstance().GetLoginTable().Acc = account;
+        UnityDBCS.GetInstance().OnSaveLoginTable();
+        SendLogin();
+    }
+
+    // 清除登录信息：下次启动要重新微信登录
+    private void OnWeChatClear()
+    {
+        UnityDBCS.GetInstance().GetLoginTable().Acc = string.Empty;
+        UnityDBCS.GetInstance().OnSaveLoginTable();
+    }
+
+    // LoginGUI 的登录按钮：和微信登录一样
+    private void NotifyGameStart(Notification notify)
+    {
+        if (string.IsNullOrEmpty(UnityDBCS.GetInstance().GetLoginTable().Acc))
+        {
+            WeChatLogin.instance.Login();
+            return;
+        }
+        SendLogin();
+    }
+
+    private void NotifyNetTimeOut(Notification notify)
+    {
+        if (!mIsLogin)
+        {
+            CreateReloginTimer();
+            return;
+        }
+        mReconnectState = 1;
+    }
+
+    // 回到游戏时连接是重建的，要再登录
+    private void NotifyGameFocus(Notification notify)
+    {
+        SendLogin();
+    }
+
+    public void OnUpdate(float deltaTime)
+    {
+        if (mReconnectState == 1 && UIManager.GetInstance().IsOPenState(EnumUIType.HelloGUI))
+        {
+            mReconnectState = 2;
+        }
+        else if (mReconnectState == 2 && !UIManager.GetInstance().IsOPenState(EnumUIType.HelloGUI))
+        {
+            mReconnectState = 0;
+            SendLogin();
+        }
+    }
+
+    private void RevcLogin(Net.Message msg)
+    {
+        MemoryStream ms = new MemoryStream(msg.ReadBytes());
+        MsgLoginRet ret = Game.Serial.Deserialize(ms, null, typeof(MsgLoginRet)) as MsgLoginRet;
+        GAMETimer.GlobalTimerTrigger.RemoveTimerEvent(mReloginTimerID);
+        mReloginTimerID = 0;
+
+        PlayerData playerData = ModuleManager.Instance.GetModule<PlayerData>();
+        playerData.SavePlayerData(ret.player_info);
+        Game.Instance.CalculateService(ret.server_time);
+
+        // 重连后的登录：只更新数据
+        if (mIsLogin)
+        {
+            UIManager.GetInstance().CloseUI(EnumUIType.ChrysanthemumGUI);
+            return;
+        }
+        mIsLogin = true;
+        Game.Instance.InitAllModulesData();
+        // 换场景时关掉登录的界面
+        Game.Instance.CreateScene("LobbyGUI", typeof(MainGameScene));
+    }
+}

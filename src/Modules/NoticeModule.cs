@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// 提示和公告：SAY_HELLO 打开提示框（HelloGUI 读 SayHello），ZHUAN_JU_HUA 打开等待菊花；
+/// 公告、邀请、活动图和分享图的列表（没有来源，都是空的）
+/// </summary>
+public class NoticeModule : BaseObject
+{
+    private string mSayHello = string.Empty;
+    private bool mIsCanClose = true;
+    private List<NoticeData> mNoticeList = new List<NoticeData>();
+    private List<InviteData> mInviteList = new List<InviteData>();
+    private List<NoticeInfo> mActivityTextureList = new List<NoticeInfo>();
+    private List<NoticeInfo> mShareTextureList = new List<NoticeInfo>();
+
+    public NoticeModule()
+    {
+        AutoRegisterToModuleManager = true;
+    }
+
+    protected override void OnLoad()
+    {
+        MessageController.Instance.AddNotification("SAY_HELLO", NotifySayHello);
+        MessageController.Instance.AddNotification("ZHUAN_JU_HUA", NotifyZhuanJuHua);
+        base.OnLoad();
+    }
+
+    protected override void OnRelease()
+    {
+        MessageController.Instance.RemoveNotification("SAY_HELLO", NotifySayHello);
+        MessageController.Instance.RemoveNotification("ZHUAN_JU_HUA", NotifyZhuanJuHua);
+        base.OnRelease();
+    }
+
+    /// <summary>
+    /// 提示框的文字
+    /// </summary>
+    public string SayHello
+    {
+        get { return mSayHello; }
+    }
+
+    /// <summary>
+    /// 公告界面能否关闭
+    /// </summary>
+    public bool isCanClose
+    {
+        get { return mIsCanClose; }
+    }
+
+    public List<NoticeData> GetNoticeData()
+    {
+        return mNoticeList;
+    }
+
+    public List<InviteData> GetInviteData()
+    {
+        return mInviteList;
+    }
+
+    public List<NoticeInfo> GetActivityTextureInfoList()
+    {
+        return mActivityTextureList;
+    }
+
+    public List<NoticeInfo> GetShareTextureInfoList()
+    {
+        return mShareTextureList;
+    }
+
+    // 先存文字再打开，HelloGUI 加载时读它
+    private void NotifySayHello(Notification notify)
+    {
+        if (notify == null || notify.Content == null)
+        {
+            return;
+        }
+        mSayHello = notify.Content.ToString();
+        UIManager.GetInstance().OpenUI(EnumUIType.HelloGUI);
+    }
+
+    // 内容是最多等待的秒数
+    private void NotifyZhuanJuHua(Notification notify)
+    {
+        UIManager.GetInstance().OpenUI(EnumUIType.ChrysanthemumGUI);
+        if (notify == null || notify.Content == null)
+        {
+            return;
+        }
+        Notification countDown = new Notification("ZHUAN_JU_HUA_COUNT_DOWN", this, notify.Content);
+        countDown.Send();
+    }
+}

@@ -1,0 +1,47 @@
+// Stand-in for the game server: player data (PI), change sex (CS), change name (CN).
+using SolnoVia;
+
+namespace GameServer
+{
+    public static class Player
+    {
+        public static void Register()
+        {
+            Server.Commands["PI"] = RevcAskPlayerData;
+            Server.Commands["CS"] = RevcChangeSex;
+            Server.Commands["CN"] = RevcChangeName;
+        }
+
+        // C→S PI（空），S→C PI MsgPlayerInfo
+        static void RevcAskPlayerData(Session session, byte[] body)
+        {
+            if (session.mAccount == null)
+            {
+                return;
+            }
+            session.Send("PI", session.mAccount.ToPlayerInfo());
+        }
+
+        // C→S CS MsgInt{性别}，回 PI
+        static void RevcChangeSex(Session session, byte[] body)
+        {
+            if (session.mAccount == null)
+            {
+                return;
+            }
+            session.mAccount.mSex = (uint)Session.Read<MsgInt>(body).value;
+            session.Send("PI", session.mAccount.ToPlayerInfo());
+        }
+
+        // C→S CN MsgString{昵称}，回 PI
+        static void RevcChangeName(Session session, byte[] body)
+        {
+            if (session.mAccount == null)
+            {
+                return;
+            }
+            session.mAccount.mName = Session.Read<MsgString>(body).str ?? "";
+            session.Send("PI", session.mAccount.ToPlayerInfo());
+        }
+    }
+}
