@@ -42,7 +42,6 @@ namespace MahJong
                 }
                 scenes.CurrRoleList.RemoveAt(i);
                 scenes.CurrPIDlist.Remove(player.ID);
-                Send(NotificationNames.MAHJONG_RESET_DATA, false);
                 Send(NotificationNames.MAHJONG_BIND_SEATS, null);
                 Send(NotificationNames.MAHJONG_SHOW_STATE_HEAD, true);
                 break;

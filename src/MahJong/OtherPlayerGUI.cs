@@ -84,9 +84,13 @@ namespace MahJong
             return sb.ToString();
         }
 
+        // 四个位置的查看界面用同一个预设，关哪个都行
         private void CloseUI(ButtonScript obj, object args, int param1, int param2)
         {
+            UIManager.GetInstance().CloseUI(EnumUIType.OtherPlayerGUI_1);
+            UIManager.GetInstance().CloseUI(EnumUIType.OtherPlayerGUI_2);
             UIManager.GetInstance().CloseUI(EnumUIType.OtherPlayerGUI_3);
+            UIManager.GetInstance().CloseUI(EnumUIType.OtherPlayerGUI_4);
         }
 
         private void NotificationRefreshGUI(Notification notify)

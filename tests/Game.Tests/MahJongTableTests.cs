@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using MahJong;
 using Net;
@@ -84,7 +85,7 @@ public class MahJongTableTests
             mClient.StepUntil(() => scene.IsStartGame());
             Post("MJ_BK", new MsgBones { id = me, dotCoun = { 3, 4 } });
             MsgMahJongRoom first = Room(TMahJongState.EM_MAHJONG_STATE_FIRST_BRAND, pids);
-            uint[] hand = { 0x15, 0x03, 0x01, 0x12, 0x09, 0x02, 0x11, 0x05, 0x04, 0x13, 0x07, 0x06, 0x14, 0x08 };
+            uint[] hand = { 0x15, 0x03, 0x01, 0x12, 0x09, 0x02, 0x11, 0x05, 0x04, 0x13, 0x07, 0x06, 0x01, 0x08 };
             first.hand_card.AddRange(hand);
             Post("MJ_GI", first);
             mClient.StepUntil(() => scene.IsExecState(TMahJongState.EM_MAHJONG_STATE_FIRST_BRAND));
@@ -95,7 +96,7 @@ public class MahJongTableTests
             for (int i = 0; i < 13; i++)
             {
                 Assert.True(gui.mSeatsBottom.HandCardList[i].IsShowState());
-                Assert.Equal(i < 9 ? (uint)(0x01 + i) : (uint)(0x11 + i - 9), gui.mSeatsBottom.HandCardList[i].CardValue);
+                Assert.Equal(i < 10 ? (uint)Math.Max(0x01, i) : (uint)(0x11 + i - 10), gui.mSeatsBottom.HandCardList[i].CardValue);
             }
             Assert.True(gui.mSeatsBottom.mAholdCard.IsShowState());
             Assert.Equal(0x15u, gui.mSeatsBottom.mAholdCard.CardValue);
@@ -126,11 +127,55 @@ public class MahJongTableTests
             mClient.StepUntil(() => scene.CurrActionUser == pids[1]);
             Assert.True(gui.mSeatsRight.mAholdCard.IsShowState());
             Assert.Equal("82", gui.mToolslist.mSurplusLabelCount.text);
-            Post("MJ_OC", new MsgOutCard { id = pids[1], card = 0x21, index = MahJongGlobal.AholdIndex });
+            Post("MJ_OC", new MsgOutCard { id = pids[1], card = 0x01, index = MahJongGlobal.AholdIndex });
             mClient.StepUntil(() => gui.mSeatsRight.GetRiverListCount() == 1);
-            Assert.Equal(0x21u, gui.mSeatsRight.mRiverCardList[0].CardValue);
+            Assert.Equal(0x01u, gui.mSeatsRight.mRiverCardList[0].CardValue);
             Assert.False(gui.mSeatsRight.mAholdCard.IsShowState());
             Assert.Equal(13u, gui.mSeatsRight.GetHandListCount());
+
+            // 本家可以碰：选择栏是“碰”和“过”，点碰
+            Post("MJ_UP", new MsgUserPower { handle_card = 0x01, wik = 0x100 });
+            mClient.StepUntil(() => gui.mUserChoice.gameObject.activeSelf && gui.mUserChoice.mChoiceGrid.transform.childCount == 2);
+            gui.mUserChoice.mChoiceGrid.transform.GetChild(0).GetComponent<UserChoiceCell>().mUserChoiceTex.gameObject.SendMessage("OnClick");
+            Assert.False(gui.mUserChoice.gameObject.activeSelf);
+
+            // 服务器回碰牌：河里的 1 万拿走，碰的一组亮出来，手里 11 张，最后一张放在干牌上
+            MsgWeaveCard touch = new MsgWeaveCard { hand_num = 11 };
+            touch.carddata.Add(new MsgCardData { srcid = me, tarid = pids[1], card = 0x01, wik = 0x10 });
+            touch.hand_card.AddRange(new uint[] { 0x02, 0x03, 0x04, 0x05, 0x06, 0x07, 0x08, 0x09, 0x11, 0x12, 0x13 });
+            Post("MJ_TC", touch);
+            mClient.StepUntil(() => scene.mFSM.State.State == TMahJongState.EM_MAHJONG_STATE_TOUCH_CARD);
+            Assert.Equal(0u, gui.mSeatsRight.GetRiverListCount());
+            Assert.Equal(1u, gui.mSeatsBottom.GetWeaveListCount());
+            Assert.Equal(0x01u, gui.mSeatsBottom.mTouchOrBar[0].mWeaveData.card);
+            Assert.Equal(10u, gui.mSeatsBottom.GetHandListCount());
+            Assert.True(gui.mSeatsBottom.mAholdCard.IsShowState());
+            Assert.Equal(0x13u, gui.mSeatsBottom.mAholdCard.CardValue);
+
+            // 结算：本家胡了，亮牌后打开结算界面；继续就回到等待，牌桌清空
+            MsgShowDownCount showDown = new MsgShowDownCount { game_count = 0, room_state = TMahJongState.EM_MAHJONG_STATE_SHOW_WIN };
+            for (int i = 0; i < pids.Length; i++)
+            {
+                MsgShowDown one = new MsgShowDown { roleid = pids[i], money = i == 0 ? 30 : -10 };
+                one.hand_card.AddRange(new uint[] { 0x21, 0x22, 0x23, 0x24, 0x25, 0x26, 0x27, 0x28, 0x29, 0x31, 0x31, 0x31, 0x32 });
+                showDown.showdown_list.Add(one);
+            }
+            Post("MJ_SD", showDown);
+            mClient.StepUntil(() => UIManager.GetInstance().IsOPenState(EnumUIType.ShowDownGUI));
+            Assert.Equal(4, ModuleManager.Instance.GetModule<ShowDownModule>().ShowDownlist.Count);
+            // 亮的牌靠右摆：14 格放 13 张从第 1 格开始
+            ShowDownCardGUI shown = gui.mSeatsTop.mShowDownCardList[gui.mSeatsTop.mShowDownCardList.Count - 13];
+            Assert.Equal(MahJongCardConfig.Instance.GetMahJongTexture(0x21), shown.mHandZMSprite.spriteName);
+            Assert.Equal(MahJongGlobal.MaxAlpha, shown.mHandZMSprite.alpha);
+            mShowDownGUI result = UIManager.GetInstance().GetUI<mShowDownGUI>(EnumUIType.ShowDownGUI);
+            Assert.True(result.mWinObj.activeSelf);
+            result.mPlayingContinue.gameObject.SendMessage("OnClick");
+            mClient.StepUntil(() => !UIManager.GetInstance().IsOPenState(EnumUIType.ShowDownGUI));
+            Assert.Equal(TMahJongState.EM_MAHJONG_STATE_WAIT_START, scene.mFSM.State.State);
+            mClient.Step(2);
+            Assert.Equal(0u, gui.mSeatsBottom.GetRiverListCount());
+            Assert.Equal(0u, gui.mSeatsBottom.GetWeaveListCount());
+            Assert.Equal(0u, gui.mSeatsBottom.GetHandListCount());
         }
         finally
         {
