@@ -15,6 +15,12 @@ public partial class UIManager
     /// </summary>
     private Dictionary<EnumUIType, BaseUI> mOpenUIs = new Dictionary<EnumUIType, BaseUI>();
 
+    /// <summary>
+    /// 正在实例化的界面（OnLoad 在 Awake 里跑，可能就关掉自己），和其中被要求关掉的
+    /// </summary>
+    private List<EnumUIType> mLoadingUIs = new List<EnumUIType>();
+    private List<EnumUIType> mClosedWhileLoading = new List<EnumUIType>();
+
     public static UIManager GetInstance()
     {
         if (mInstance == null)
@@ -39,12 +45,20 @@ public partial class UIManager
                 Debug.LogError("UIManager: no prefab " + UI_PREFAB_PATH + uiType);
                 return;
             }
+            mLoadingUIs.Add(uiType);
             GameObject go = Object.Instantiate(prefab) as GameObject;
+            mLoadingUIs.Remove(uiType);
             ui = go.GetComponent<BaseUI>();
             if (ui == null)
             {
                 Debug.LogError("UIManager: no BaseUI on " + UI_PREFAB_PATH + uiType);
                 Object.Destroy(go);
+                return;
+            }
+            // 加载时已经关掉了自己
+            if (mClosedWhileLoading.Remove(uiType))
+            {
+                ui.Release();
                 return;
             }
             mOpenUIs[uiType] = ui;
@@ -79,6 +93,11 @@ public partial class UIManager
     /// </summary>
     public void CloseUI(EnumUIType uiType)
     {
+        if (mLoadingUIs.Contains(uiType))
+        {
+            mClosedWhileLoading.Add(uiType);
+            return;
+        }
         BaseUI ui = GetOpenUI(uiType);
         mOpenUIs.Remove(uiType);
         if (ui != null)

@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// 后台配置的活动图：向网站要活动配置（activity），有图就下载，加进公告模块的活动图列表
+/// 后台配置的活动图：活动配置（activity，登录前 NoticeModule 取到）里有图就下载，加进公告模块的活动图列表
 /// </summary>
 public class BackstageTextureModule : BaseObject
 {
@@ -28,14 +28,6 @@ public class BackstageTextureModule : BaseObject
 
     IEnumerator LoadActivityTexture()
     {
-        WWW www = new WWW(GameConfig.Instance.GetGameUrl().activity_url);
-        yield return www;
-        if (www.error != null)
-        {
-            GameDebug.Log(" activity config faile: " + www.error);
-            yield break;
-        }
-        ConfigManager.LoadActivityConfig(www.text);
         string url = ActivityConfig.Instance.viewUrl;
         if (string.IsNullOrEmpty(url))
         {

@@ -63,6 +63,8 @@ public class LoginModule : BaseObject, IUpdate
         UIManager.GetInstance().OpenUI(EnumUIType.ChrysanthemumGUI);
         UpdateModule updateModule = ModuleManager.Instance.GetModule<UpdateModule>();
         yield return Game.Instance.StartCoroutine(updateModule.RunUpdate());
+        // 大厅一打开就查公告和邀请，要先取到
+        yield return Game.Instance.StartCoroutine(ModuleManager.Instance.GetModule<NoticeModule>().RequestNotice());
         yield return Game.Instance.StartCoroutine(RequestServerList());
     }
 

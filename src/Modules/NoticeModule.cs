@@ -1,8 +1,11 @@
+using System.Collections;
 using System.Collections.Generic;
+using System.Xml;
+using UnityEngine;
 
 /// <summary>
 /// 提示和公告：SAY_HELLO 打开提示框（HelloGUI 读 SayHello），ZHUAN_JU_HUA 打开等待菊花；
-/// 公告、邀请、活动图和分享图的列表（没有来源，都是空的）
+/// 公告、邀请、活动图和分享图的列表。公告和邀请的文字在网站的活动配置（activity）里，登录前取一次
 /// </summary>
 public class NoticeModule : BaseObject
 {
@@ -66,6 +69,39 @@ public class NoticeModule : BaseObject
     public List<NoticeInfo> GetShareTextureInfoList()
     {
         return mShareTextureList;
+    }
+
+    /// <summary>
+    /// 取活动配置（根 r 下的 view、notice、invite）：view 交给 ActivityConfig，每个 notice、invite 的文字是一条公告、邀请
+    /// </summary>
+    public IEnumerator RequestNotice()
+    {
+        WWW www = new WWW(GameConfig.Instance.GetGameUrl().activity_url);
+        yield return www;
+        if (www.error != null)
+        {
+            GameDebug.Log(" activity config faile: " + www.error);
+            yield break;
+        }
+        ConfigManager.LoadActivityConfig(www.text);
+        XmlDocument xDoc = new XmlDocument();
+        xDoc.XmlResolver = null;
+        xDoc.LoadXml(www.text);
+        foreach (XmlNode node in xDoc.FirstChild.ChildNodes)
+        {
+            if (node.Name == "notice")
+            {
+                NoticeData notice = new NoticeData();
+                notice.content = node.InnerText;
+                mNoticeList.Add(notice);
+            }
+            else if (node.Name == "invite")
+            {
+                InviteData invite = new InviteData();
+                invite.content = node.InnerText;
+                mInviteList.Add(invite);
+            }
+        }
     }
 
     // 先存文字再打开，HelloGUI 加载时读它

@@ -16,6 +16,8 @@ namespace GameServer
         public ulong mRoomId;
         public ulong mSignInCount;               // 连续签到天数
         public uint mSignInTime;                 // 上次签到时间（unix 秒）
+        public string mInviter = "";             // 邀请人 ID（邀请界面提交的）
+        public uint mLastIp;                     // 登录的地址（IPv4，高位在前）
         public Dictionary<uint, ulong> mItems = new Dictionary<uint, ulong>();   // 背包：道具 id → 数量
 
         public Account(string accountId, ulong pid)
@@ -40,13 +42,13 @@ namespace GameServer
             info.exp = 0;
             info.rmb = 0;
             info.safe_box = 0;
-            info.last_ip = 0;
+            info.last_ip = mLastIp;
             info.vip_time = 0;
             info.vip_level = 0;
             info.vip_exp = 0;
             info.flag_bit = 0;
             info.channel_id = 0;
-            info.dynamic_msg = "";
+            info.dynamic_msg = mInviter;
             info.create_time = 0;
             info.head_portrait = 0;
             info.get_bonus_count = 0;

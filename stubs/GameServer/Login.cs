@@ -16,6 +16,7 @@ namespace GameServer
         {
             MsgString msg = Session.Read<MsgString>(body);
             session.mAccount = Server.GetAccount(msg.str ?? "");
+            session.mAccount.mLastIp = session.mIp;
             MsgLoginRet ret = new MsgLoginRet();
             ret.player_info = session.mAccount.ToPlayerInfo();
             ret.server_time = DateTimeOffset.UtcNow.ToUnixTimeSeconds();

@@ -1,4 +1,5 @@
-// Stand-in for the game server: player data (PI), change sex (CS), change name (CN).
+// Stand-in for the game server: player data (PI), change sex (CS), change name (CN), the inviter's id (UDM).
+using System;
 using SolnoVia;
 
 namespace GameServer
@@ -10,6 +11,7 @@ namespace GameServer
             Server.Commands["PI"] = RevcAskPlayerData;
             Server.Commands["CS"] = RevcChangeSex;
             Server.Commands["CN"] = RevcChangeName;
+            Server.Commands["UDM"] = RevcInviter;
         }
 
         // C→S PI（空），S→C PI MsgPlayerInfo
@@ -41,6 +43,18 @@ namespace GameServer
                 return;
             }
             session.mAccount.mName = Session.Read<MsgString>(body).str ?? "";
+            session.Send("PI", session.mAccount.ToPlayerInfo());
+        }
+
+        // C→S UDM MsgString{邀请人 ID}，记下后回 PI（邀请人在 dynamic_msg 里）
+        static void RevcInviter(Session session, byte[] body)
+        {
+            if (session.mAccount == null)
+            {
+                return;
+            }
+            session.mAccount.mInviter = Session.Read<MsgString>(body).str ?? "";
+            Console.WriteLine("[" + session.mAccount.mPid + "] inviter " + session.mAccount.mInviter);
             session.Send("PI", session.mAccount.ToPlayerInfo());
         }
     }

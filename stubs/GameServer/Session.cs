@@ -1,6 +1,7 @@
 // Stand-in for the game server: one connection, its frames in and out.
 using System;
 using System.IO;
+using System.Net;
 using System.Net.Sockets;
 using Net;
 using SolnoVia;
@@ -10,6 +11,7 @@ namespace GameServer
     public class Session
     {
         public Account mAccount;   // 登录后才有
+        public uint mIp;           // 对方的地址（IPv4，高位在前）
         TcpClient mClient;
         NetworkStream mStream;
         string mAddr;
@@ -20,6 +22,8 @@ namespace GameServer
             mClient = client;
             mStream = client.GetStream();
             mAddr = client.Client.RemoteEndPoint.ToString();
+            byte[] ip = ((IPEndPoint)client.Client.RemoteEndPoint).Address.MapToIPv4().GetAddressBytes();
+            mIp = (uint)(ip[0] << 24 | ip[1] << 16 | ip[2] << 8 | ip[3]);
         }
 
         public void Run()
