@@ -81,6 +81,7 @@ public class ClientConfig
     private Dictionary<string, string> mDicDes = new Dictionary<string, string>();
 
     private GMData mGMData = new GMData();
+    private RemoteLogData mRemoteLogData = new RemoteLogData();
     private ImageData mImageData = new ImageData();
     private ShareID mShareID = new ShareID();
     private PrivateRoomData mPrivateRoomData = new PrivateRoomData();
@@ -242,6 +243,11 @@ public class ClientConfig
         return mGMData;
     }
 
+    public RemoteLogData GetRemoteLogData()
+    {
+        return mRemoteLogData;
+    }
+
     public ShareID GetShareID()
     {
         return mShareID;
@@ -315,6 +321,7 @@ public class ClientConfig
             AnalysDes(roomelem);
             AnalysTitle(roomelem);
             AnalyGMData(roomelem);
+            AnalyRemoteLogData(roomelem);
         }
     }
 
@@ -462,6 +469,17 @@ public class ClientConfig
             return;
         }
         mGMData.isCanOpenGMGUI = Convert.ToInt32(rootNode.Attributes["bool"].Value);
+    }
+
+    //解析远程日志的地址
+    void AnalyRemoteLogData(XmlElement rootNode)
+    {
+        if (rootNode.Name != "remote_log")
+        {
+            return;
+        }
+        mRemoteLogData.host = rootNode.Attributes["host"].Value;
+        mRemoteLogData.port = Convert.ToInt32(rootNode.Attributes["port"].Value);
     }
 
     //解析率额创建房间的数据

@@ -2,7 +2,8 @@ using UnityEngine;
 
 public class RemoteLogTest : MonoBehaviour {
 	void Start () {
-        // Starts remote logging to a fixed LAN host and port as soon as this object starts.
-        RemoteLog.Instance.Start("192.168.1.106", 2010);
+        // Starts remote logging to the host and port of ClientConfig's remote_log row as soon as this object starts.
+        RemoteLogData data = ClientConfig.Instance.GetRemoteLogData();
+        RemoteLog.Instance.Start(data.host, data.port);
     }
 }

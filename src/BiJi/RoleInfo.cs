@@ -77,6 +77,13 @@ namespace BiJi
                 {
                     return;
                 }
+                // 麻将座位：麻将玩家的名字
+                var mahJong = Game.Instance.CurScene as MahJong.MahJongGameScenes;
+                if (mahJong != null && mahJong.GetRolePlayer(id) != null)
+                {
+                    this.mLabelName.text = mahJong.GetRolePlayer(id).PlayerInfo.name;
+                    return;
+                }
                 var scene = Game.Instance.CurScene as BiJiGameScene;
                 if (scene == null)
                 {

@@ -36,11 +36,12 @@ public class BackPackModule : BaseObject
     }
 
     /// <summary>
-    /// 道具的 Spine 动画（没有道具表，都没有）
+    /// 道具的 Spine 动画：没有道具表，用 ClientConfig 里这个道具的特效（effect 行），没有这一行时为空
     /// </summary>
     public string GetItemSpineString(int itemID)
     {
-        return string.Empty;
+        string effect = ClientConfig.Instance.GetEffectString(itemID);
+        return effect == "未知" ? string.Empty : effect;
     }
 
     /// <summary>

@@ -13,8 +13,8 @@ public enum EnumRoomTab
 {
     RunFast,
     BIJI,
-    CangZhou,
-    RenQiu,
+    CangZhou = RunFast,     // 麻将的三种玩法（RunFast 页签）按沧州初始化创建界面
+    RenQiu = 3,
 }
 
 /// 游戏种类，按名字存进 PlayerData.SelectGame，和 GameConfig 的 game_type 比较

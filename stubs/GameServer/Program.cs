@@ -21,9 +21,15 @@ namespace GameServer
             SignIn.Register();
             Chat.Register();
             OtherPlayer.Register();
+            Gift.Register();
             GM.Register();
             Sms.Register();
             Activity.Register();
+            Room.Register();
+            BiJi.Register();
+            MahJong.Register();
+            PaoMaDeng.Register();
+            Record.Register();
 
             WebApi.Start(httpPort, tcpPort);
             Server.Start(tcpPort);

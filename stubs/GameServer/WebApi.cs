@@ -14,11 +14,8 @@ namespace GameServer
 {
     public static class WebApi
     {
-        // 跑马灯列表，时间都是字符串
-        public static List<Dictionary<string, string>> HorseLamps = new List<Dictionary<string, string>>
-        {
-            new Dictionary<string, string> { { "text", "欢迎来到比鸡麻将" }, { "view", "HallGUI" }, { "opentime", "0" }, { "closetime", "0" }, { "waitime", "10" } },
-        };
+        // 跑马灯列表，时间都是字符串；运营后台 /hl 往里加（PaoMaDeng.cs）
+        public static List<Dictionary<string, string>> HorseLamps = new List<Dictionary<string, string>>();
 
         public static List<NameValueCollection> Feedbacks = new List<NameValueCollection>();   // 收到的反馈
         public static Dictionary<string, Func<NameValueCollection, string>> Pages = new Dictionary<string, Func<NameValueCollection, string>>();   // 其他文件登记的地址 → 回答

@@ -25,6 +25,8 @@ namespace UnityEngine
         /// <summary>Runs one frame: Start, Update, coroutines, LateUpdate, then the destroys and level load of the frame.</summary>
         public static void Step()
         {
+            // 两帧之间（玩家和测试的点击）要求的销毁和换关卡属于上一帧：先做掉，协程下一帧才看到新关卡
+            EndOfFrame();
             Time.Advance();
             foreach (MonoBehaviour b in mBehaviours.ToArray())
             {

@@ -72,6 +72,7 @@ namespace UnityEngine
         internal readonly Dictionary<string, List<Type>> FieldTypes = new Dictionary<string, List<Type>>();
         internal readonly HashSet<string> Inactive = new HashSet<string>();
         internal readonly Dictionary<string, string[]> Aliases = new Dictionary<string, string[]>();
+        internal readonly Dictionary<string, Vector3> Positions = new Dictionary<string, Vector3>();
 
         internal static PrefabSpec Parse(string[] lines)
         {
@@ -85,6 +86,7 @@ namespace UnityEngine
                 if (parts.Length == 1) spec.Components.Add(Prefabs.FindType(parts[0]));
                 else if (parts.Length == 2 && int.TryParse(parts[1], out n)) spec.Counts[parts[0]] = n;
                 else if (parts[1] == "=") spec.Aliases[parts[0]] = parts.Skip(2).ToArray();
+                else if (parts[1] == "@") spec.Positions[parts[0]] = new Vector3(float.Parse(parts[2]), float.Parse(parts[3]), 0);
                 else
                 {
                     List<Type> types = new List<Type>();
@@ -241,9 +243,19 @@ namespace UnityEngine
             GameObject child = new GameObject(name, false);
             child.mActiveSelf = !spec.Inactive.Contains(specName ?? name);
             Attach(child.transform, parent.transform);
+            Vector3 at;
+            if (spec.Positions.TryGetValue(specName ?? name, out at)) child.transform.localPosition = at;
             foreach (Type t in types) child.AddComponentInternal(t, false);
             chain.AddRange(types);
             Wire(child, spec, chain);
+            // "field/name Type ..."：这个字段的物体下面一个叫 name 的子物体
+            foreach (KeyValuePair<string, List<Type>> kv in spec.FieldTypes)
+            {
+                if (!kv.Key.StartsWith((specName ?? name) + "/")) continue;
+                GameObject sub = new GameObject(kv.Key.Substring(kv.Key.IndexOf('/') + 1), false);
+                Attach(sub.transform, child.transform);
+                foreach (Type t in kv.Value) sub.AddComponentInternal(t, false);
+            }
             chain.RemoveRange(chain.Count - types.Count, types.Count);
             if (type == typeof(GameObject)) return child;
             if (type == typeof(Transform)) return child.transform;

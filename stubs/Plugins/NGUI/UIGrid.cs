@@ -89,13 +89,16 @@ public class UICenterOnClick : MonoBehaviour
 
 public class UIStretch : MonoBehaviour { }
 
-/// <summary>A list of text lines.</summary>
+/// <summary>A list of text lines, shown one a line in its textLabel.</summary>
 public class UITextList : MonoBehaviour
 {
+    public UILabel textLabel;
     readonly List<string> mParagraphs = new List<string>();
 
-    public void Clear() { mParagraphs.Clear(); }
-    public void Add(string text) { mParagraphs.Add(text); }
+    public void Clear() { mParagraphs.Clear(); Rebuild(); }
+    public void Add(string text) { mParagraphs.Add(text); Rebuild(); }
+
+    void Rebuild() { if (textLabel != null) textLabel.text = string.Join("\n", mParagraphs); }
 }
 
 /// <summary>Plays the atlas sprites named namePrefix...; the placeholder atlas has none, so the sprite stays as it is.</summary>

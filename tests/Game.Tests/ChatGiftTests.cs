@@ -1,0 +1,164 @@
+using System.Collections.Concurrent;
+using System.IO;
+using System.Net.Sockets;
+using BiJi;
+using Net;
+using SolnoVia;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// 比鸡牌桌上的聊天和送礼：同桌的另一个人是测试自己连的协议客户端（它建房，客户端进房）。
+/// </summary>
+[Collection("Client")]
+public class ChatGiftTests : IDisposable
+{
+    private readonly ClientFixture mClient;
+    private readonly System.Net.Sockets.TcpClient mPeer;
+    private readonly NetworkStream mStream;
+    private readonly BlockingCollection<Message> mReceived = new BlockingCollection<Message>();
+    private readonly ulong mPeerPid;
+    private readonly BiJiGameGUI mGui;
+
+    public ChatGiftTests(ClientFixture client)
+    {
+        mClient = client;
+        // 服务器的游戏端口（与替身服务器同一规则）
+        mPeer = new System.Net.Sockets.TcpClient("127.0.0.1", int.Parse(Environment.GetEnvironmentVariable("GAMESERVER_TCP_PORT") ?? "18081"));
+        mStream = mPeer.GetStream();
+        new Thread(() =>
+        {
+            try
+            {
+                Message msg;
+                while ((msg = Message.ReadFrame(mStream)) != null)
+                {
+                    mReceived.Add(msg);
+                }
+            }
+            catch (IOException)
+            {
+            }
+        }) { IsBackground = true }.Start();
+
+        Send("LOGIN", new MsgString { str = "chat-gift-peer" });
+        mPeerPid = Expect<MsgLoginRet>("LOGIN").player_info.pid;
+        MsgCreatePrivateRoom create = new MsgCreatePrivateRoom { room_type = "RF_BJ", consume_id = 1080 };
+        for (int i = 0; i < 7; i++)
+        {
+            create.other_info_kind.Add(new MsgOtherInfo());
+        }
+        Send("PCM", create);
+        ulong roomId = Expect<MsgCCRoomInfo>("CC_GI").room_id;
+
+        // 客户端进房：牌桌上有这个人的座位
+        ModuleManager.Instance.GetModule<BiJiPrivateRoomModule>().JoinPrivateRoom((int)roomId);
+        BiJiGameGUI gui = null;
+        mClient.StepUntil(() => (gui = mClient.Find<BiJiGameGUI>()) != null && gui.GetSeats(mPeerPid) != null);
+        mClient.Step(2);
+        mGui = gui;
+    }
+
+    public void Dispose()
+    {
+        // 房主走了房间就散，客户端回大厅
+        Send("LR", new MsgInt());
+        mClient.StepUntil(() => mClient.Find<HallGUI>() != null);
+        mPeer.Close();
+    }
+
+    private void Send(string cmd, object body)
+    {
+        MemoryStream stream = new MemoryStream();
+        Game.Serial.Serialize(stream, body);
+        Message.WriteFrame(mStream, cmd, stream.ToArray());
+    }
+
+    // 客户端照常跑帧，等这个人收到 cmd
+    private T Expect<T>(string cmd)
+    {
+        Message got = null;
+        mClient.StepUntil(() =>
+        {
+            Message msg;
+            while (got == null && mReceived.TryTake(out msg))
+            {
+                if (msg.Cmd == cmd)
+                {
+                    got = msg;
+                }
+            }
+            return got != null;
+        }, what: cmd);
+        return (T)Game.Serial.Deserialize(new MemoryStream(got.ReadBytes()), null, typeof(T));
+    }
+
+    [Fact]
+    public void GiftFromTheHeadPanelReachesTheOtherPlayer()
+    {
+        PlayerData playerData = ModuleManager.Instance.GetModule<PlayerData>();
+        MsgTipItemUpdate notified = null;
+        ControllerHandler onGift = n => notified = n.Content as MsgTipItemUpdate;
+        MessageController.Instance.AddNotification("TipItem", onGift);
+        try
+        {
+            // 点他的头像：面板等 ROPI 到了才显示，下面是四个互动道具
+            RoleInfo peer = mGui.GetSeats(mPeerPid).RoleInfo;
+            peer.mTextureHead.gameObject.SendMessage("OnClick");
+            BiJiOtherPlayerGUI panel = null;
+            mClient.StepUntil(() => (panel = mClient.Find<BiJiOtherPlayerGUI>()) != null && panel.mObjSelf.activeSelf);
+            Assert.Equal(mPeerPid.ToString(), panel.mLabelID.text);
+            List<Transform> cells = panel.mGridInteractProp.GetChildList();
+            Assert.Equal(4, cells.Count);
+            Assert.Equal("gift_flower1", cells[0].GetComponent<UISprite>().spriteName);
+
+            // 送花：背包里没有，按价格扣 10 金币；同桌收到谁送给谁
+            long money = playerData.MONEY;
+            cells[0].gameObject.SendMessage("OnClick");
+            MsgTipItemUpdate update = Expect<MsgTipItemUpdate>("TipItem");
+            Assert.Equal(playerData.PID, update.send_pid);
+            Assert.Equal(new List<ulong> { mPeerPid }, update.rec_pids);
+            Assert.Equal(5010001u, update.template_id);
+            mClient.StepUntil(() => notified != null && playerData.MONEY == money - 10);
+            Assert.Equal(5010001u, notified.template_id);
+            Assert.Null(mClient.Find<BiJiOtherPlayerGUI>());
+            // 花从我的头像飞到他的
+            mClient.StepUntil(() => Engine.RootObjects.Any(g => g.name == "flower1_effect(Clone)"));
+            // 再开一次：有缓存，GPS 列表有我这一行
+            peer.mTextureHead.gameObject.SendMessage("OnClick");
+            mClient.StepUntil(() => (panel = mClient.Find<BiJiOtherPlayerGUI>()) != null && panel.mObjSelf.activeSelf);
+            Assert.Equal("距离未知", panel.mGPSGrid.GetChildList()[0].Find("LabelMiters").GetComponent<UILabel>().text);
+            panel.mSpriteBackGround.gameObject.SendMessage("OnClick");
+        }
+        finally
+        {
+            MessageController.Instance.RemoveNotification("TipItem", onGift);
+        }
+    }
+
+    [Fact]
+    public void ChatFacesGoBothWaysAcrossTheSeats()
+    {
+        // 聊天按钮 → 表情面板，点一个表情，同桌收到它的编号
+        BiJiGameChatPanel chatPanel = mGui.GetComponent<BiJiGameChatPanel>();
+        chatPanel.mButtonChatPanel.gameObject.SendMessage("OnClick");
+        GameChatGUI chat = null;
+        mClient.StepUntil(() => (chat = mClient.Find<GameChatGUI>()) != null);
+        ChatFaceCell[] faces = chat.mGridFace.GetComponentsInChildren<ChatFaceCell>();
+        Assert.Equal(ChatConfig.Instance.GetDictChatFaceData.Count, faces.Length);
+        faces[2].mButtonSendFace.gameObject.SendMessage("OnClick");
+        MsgChat sent = Expect<MsgChat>("FACE_CHANNEL");
+        Assert.Equal("2", sent.text);
+        mClient.StepUntil(() => mClient.Find<GameChatGUI>() == null);
+
+        // 他发的表情和快捷语出现在他的座位上
+        RoleInfo peer = mGui.GetSeats(mPeerPid).RoleInfo;
+        Assert.False(peer.mChatFaceAnimation.gameObject.activeSelf);
+        Send("FACE_CHANNEL", new MsgChat { text = "3" });
+        mClient.StepUntil(() => peer.mChatFaceAnimation.gameObject.activeSelf);
+        Assert.Equal(ChatConfig.Instance.GetFaceString(3).face_name, peer.mChatFaceAnimation.mSpriteFace.spriteName);
+        Send("TEXT_CHANNEL", new MsgChat { text = "1" });
+        mClient.StepUntil(() => peer.mChatTextBorder.mLabelText.text == ChatConfig.Instance.GetChatWordsString("1"));
+        Assert.True(peer.mChatTextBorder.gameObject.activeSelf);
+    }
+}

@@ -1,0 +1,486 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text.Json;
+using System.Threading;
+using MahJong;
+using Net;
+using SolnoVia;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// 麻将桌，在替身服务器上：本客户端在建房界面建房，三个协议玩家（自己的 TCP 连接）按房号进来，
+/// 坐满开局。本家按界面点牌出牌、点碰、点继续；最后投票解散，从总结算回到大厅。
+/// </summary>
+[Collection("Client")]
+public class MahJongTests
+{
+    private readonly ClientFixture mClient;
+    private readonly List<Bot> mBots = new List<Bot>();
+    private MahJongGameScenes mScene;
+    private MahJongGameGUI mGui;
+    private ulong mMe;
+    private int mOutCardSent;                 // 本家发出 MJ_OC 的次数（MJ_DE_GBL）
+    private int mOutCardShown;                // 服务器回来的本家出牌（MJ_OC 通知）
+    private DateTime mLastClick = DateTime.MinValue;
+
+    public MahJongTests(ClientFixture client)
+    {
+        mClient = client;
+    }
+
+    [Fact]
+    public void DiscardGoesToTheRiverOfEveryone()
+    {
+        Run(() =>
+        {
+            // 每人自己的手牌：庄家 14 张，别人 13 张
+            Until(() => mBots.TrueForAll(b => b.Find<MsgMahJongRoom>("MJ_GI", r => r.hand_card.Count > 0) != null));
+            foreach (Bot bot in mBots)
+            {
+                MsgMahJongRoom first = bot.Find<MsgMahJongRoom>("MJ_GI", r => r.hand_card.Count > 0);
+                Assert.Equal(SolnoVia.TMahJongState.EM_MAHJONG_STATE_FIRST_BRAND, first.room_state);
+                Assert.Equal(first.banker_id == bot.Pid ? 14 : 13, first.hand_card.Count);
+            }
+            Assert.Equal(mScene.CurrBankerId == mMe ? 14 : 13, Self().HandCard.Count);
+
+            // 别人打的牌都过，轮到本家打出手里最后一张
+            uint card = 0;
+            int sent = mOutCardSent;
+            Play(() => mOutCardSent > sent, self => card = self.HandCard[self.HandCard.Count - 1].card, wik => false);
+            Until(() => mGui.mSeatsBottom.GetRiverListCount() == 1);
+            Assert.Equal(card, mGui.mSeatsBottom.mRiverCardList[0].CardValue);
+            Assert.Equal(13, Self().HandCard.Count);
+            foreach (Bot bot in mBots)
+            {
+                Until(() => bot.Find<MsgOutCard>("MJ_OC", m => m.id == mMe) != null);
+                Assert.Equal(card, bot.Find<MsgOutCard>("MJ_OC", m => m.id == mMe).card);
+            }
+
+            // 切到后台再回来：连接重建、重新登录，MJ_RG 的快照把牌桌摆回来，接着打
+            Engine.Broadcast("OnApplicationFocus", false);
+            Engine.Broadcast("OnApplicationFocus", true);
+            MahJongModule module = ModuleManager.Instance.GetModule<MahJongModule>();
+            Assert.True(module.FocusState);
+            Until(() => !module.FocusState);
+            Assert.Equal(card, mGui.mSeatsBottom.mRiverCardList[0].CardValue);
+            Assert.Equal(4, mScene.CurrRoleList.Count);
+            int shown = mOutCardShown;
+            Play(() => mOutCardShown > shown, self => self.HandCard[self.HandCard.Count - 1].card, wik => false);
+        });
+    }
+
+    [Fact]
+    public void PengIsOfferedAndTaken()
+    {
+        Run(() =>
+        {
+            // 别人专打本家成对的牌；本家留着对子，问到碰就点碰
+            foreach (Bot bot in mBots)
+            {
+                bot.PickDiscard = b =>
+                {
+                    List<uint> pairs = Pairs();
+                    uint match = b.Hand.Find(c => pairs.Contains(c));
+                    return match != 0 ? match : b.Hand[b.Hand.Count - 1];
+                };
+            }
+            bool offered = false;
+            Play(() => offered, self =>
+            {
+                MahJongCard single = self.HandCard.FindLast(c => self.HandCard.FindAll(x => x.card == c.card).Count == 1);
+                return (single ?? self.HandCard[self.HandCard.Count - 1]).card;
+            }, wik =>
+            {
+                offered = (wik & 0x100) != 0;
+                return offered;
+            }, 0x100);
+
+            // 服务器回碰：本家亮出一组碰，手里少两张，接着出牌
+            MsgWeaveCard touch = null;
+            Until(() => (touch = mBots[0].Find<MsgWeaveCard>("MJ_TC", w => w.carddata[0].srcid == mMe)) != null
+                && mScene.mFSM.State.State == SolnoVia.TMahJongState.EM_MAHJONG_STATE_TOUCH_CARD);
+            MsgCardData peng = touch.carddata[0];
+            Assert.Equal(16u, peng.wik);
+            Assert.Contains(mBots, b => b.Pid == peng.tarid);
+            Assert.Equal(1u, mGui.mSeatsBottom.GetWeaveListCount());
+            Assert.Equal(peng.card, mGui.mSeatsBottom.mTouchOrBar[0].mWeaveData.card);
+            Assert.Equal(2, Self().HandCard.Count % 3);
+            Assert.Equal(mMe, mScene.CurrActionUser);
+
+            uint card = 0;
+            int sent = mOutCardSent;
+            Play(() => mOutCardSent > sent, self => card = self.HandCard[0].card, wik => false);
+            Until(() => mBots[0].Find<MsgOutCard>("MJ_OC", m => m.id == mMe && m.card == card) != null);
+        });
+    }
+
+    [Fact]
+    public void RoundEndsOnTheShowDownScreen()
+    {
+        Run(() =>
+        {
+            // 都打手里最后一张，直到牌摸完（或本家胡）
+            Play(() => UIManager.GetInstance().IsOPenState(EnumUIType.ShowDownGUI), self => self.HandCard[self.HandCard.Count - 1].card, wik => (wik & 0x10) != 0, 0x10, 300);
+            MsgShowDownCount showDown = mBots[0].Find<MsgShowDownCount>("MJ_SD", s => true);
+            Assert.Equal(4, showDown.showdown_list.Count);
+            Assert.Equal(1u, showDown.game_count);
+            Assert.False(showDown.game_over);
+            Assert.Equal(4, ModuleManager.Instance.GetModule<ShowDownModule>().ShowDownlist.Count);
+            mShowDownGUI result = UIManager.GetInstance().GetUI<mShowDownGUI>(EnumUIType.ShowDownGUI);
+            Assert.Equal(4, result.mGridParent.transform.childCount);
+
+            // 继续：大家都继续就开下一局
+            result.mPlayingContinue.gameObject.SendMessage("OnClick");
+            Until(() => mBots[0].Find<MsgMahJongRoom>("MJ_GI", r => r.game_count == 2) != null && mScene.CurrGameCount == 2);
+            Assert.False(UIManager.GetInstance().IsOPenState(EnumUIType.ShowDownGUI));
+        });
+    }
+
+    #region 牌桌
+
+    /// <summary>
+    /// 建房、三人进房、发好牌，跑 body，最后投票解散回大厅
+    /// </summary>
+    private void Run(Action body)
+    {
+        ControllerHandler onOutCard = n => mOutCardSent++;
+        ControllerHandler onOutCardShown = n => mOutCardShown += ((MsgOutCard)n.Content).id == mMe ? 1 : 0;
+        MessageController.Instance.AddNotification("MJ_DE_GBL", onOutCard);
+        MessageController.Instance.AddNotification("MJ_OC", onOutCardShown);
+        try
+        {
+            PlayerData playerData = ModuleManager.Instance.GetModule<PlayerData>();
+            mMe = playerData.PID;
+
+            // 建房界面（编辑器里接好的按钮打开它）：选晃晃，点创建；大厅先取到房卡数
+            mClient.StepUntil(() => ModuleManager.Instance.GetModule<BackPackModule>().GetItemCount(5009001) > 0);
+            UIManager.GetInstance().OpenUI(EnumUIType.CreateMahJongPrivateRoomGUI);
+            CreateMahJongPrivateRoomGUI create = null;
+            mClient.StepUntil(() => (create = UIManager.GetInstance().GetUI<CreateMahJongPrivateRoomGUI>(EnumUIType.CreateMahJongPrivateRoomGUI)) != null);
+            create.mToggleHuangHuang.gameObject.SendMessage("OnClick");
+            create.mButtonCreateRoom.gameObject.SendMessage("OnClick");
+            mClient.StepUntil(() => (mScene = Game.Instance.CurScene as MahJongGameScenes) != null
+                && (mGui = UIManager.GetInstance().GetUI<MahJongGameGUI>(EnumUIType.MahJongPrivateGameGUI)) != null);
+            Assert.Equal("MJ_202", mScene.CurrPlayerData.SelectRoom);
+            Assert.InRange(mScene.CurrRoomId, 100000UL, 999999UL);
+
+            // 另外三个人按房号进来，坐满就开局发牌
+            int port = ServerPort();
+            for (int i = 0; i < 3; i++)
+            {
+                Bot bot = new Bot(port, "mjbot-" + Guid.NewGuid().ToString("N"));
+                mBots.Add(bot);
+                Until(() => bot.Pid != 0);
+                bot.Send("EPR", new MsgEnterPrivateRoom { room_id = mScene.CurrRoomId, app_name = "HY_BJ" });
+            }
+            Until(() => mScene.IsExecState(SolnoVia.TMahJongState.EM_MAHJONG_STATE_FIRST_BRAND));
+            Assert.Equal(4, mScene.CurrRoleList.Count);
+            Assert.Equal(mBots[0].Pid, mGui.mSeatsRight.BindRoleId);
+            Assert.Equal(mBots[1].Pid, mGui.mSeatsTop.BindRoleId);
+            Assert.Equal(mBots[2].Pid, mGui.mSeatsLeft.BindRoleId);
+
+            body();
+
+            // 工具栏的解散：大家同意，最后的结算之后回大厅
+            mGui.mToolslist.mButtonRecordRoom.gameObject.SendMessage("OnClick");
+            Until(() => UIManager.GetInstance().IsOPenState(EnumUIType.PrivateShowDownGUI), 60);
+            Assert.True(mBots.TrueForAll(b => b.Find<MsgShowDownCount>("MJ_SD", s => s.game_over) != null));
+            PrivateShowDownGUI final = UIManager.GetInstance().GetUI<PrivateShowDownGUI>(EnumUIType.PrivateShowDownGUI);
+            Assert.Equal(4, final.mCellGrid.transform.childCount);
+            final.mButtonLeaveRoom.gameObject.SendMessage("OnClick");
+            mClient.StepUntil(() => (mClient.Hall = mClient.Find<HallGUI>()) != null);
+        }
+        finally
+        {
+            MessageController.Instance.RemoveNotification("MJ_DE_GBL", onOutCard);
+            MessageController.Instance.RemoveNotification("MJ_OC", onOutCardShown);
+            foreach (Bot bot in mBots)
+            {
+                bot.Dispose();
+            }
+            // 没走完也回大厅，别的测试从大厅开始
+            if (mClient.Find<HallGUI>() == null)
+            {
+                Game.Instance.CreateScene("LobbyGUI", typeof(MainGameScene), null);
+                mClient.Step(5);
+                mClient.Hall = mClient.Find<HallGUI>();
+            }
+        }
+    }
+
+    /// <summary>
+    /// 打牌直到 done：本家轮到就点两下 discard 选的牌；问到吃碰杠胡时 take(wik) 为真就点 takeWik，否则点过；
+    /// 一局打完（不是 done 等的）就点继续
+    /// </summary>
+    private void Play(Func<bool> done, Func<MahJongPlayer, uint> discard, Func<uint, bool> take, uint takeWik = 0, int seconds = 120)
+    {
+        Until(() =>
+        {
+            if (done())
+            {
+                return true;
+            }
+            MahJongPlayer self = Self();
+            if (UIManager.GetInstance().IsOPenState(EnumUIType.ShowDownGUI))
+            {
+                mShowDownGUI result = UIManager.GetInstance().GetUI<mShowDownGUI>(EnumUIType.ShowDownGUI);
+                if (result != null && !mScene.CurrShowDownData.game_over && Throttle())
+                {
+                    result.mPlayingContinue.gameObject.SendMessage("OnClick");
+                }
+                return false;
+            }
+            if (mScene.mFSM.State.State == SolnoVia.TMahJongState.EM_MAHJONG_STATE_ROLE_SELECT && mGui.mUserChoice.gameObject.activeSelf
+                && mGui.mUserChoice.mChoiceGrid.transform.childCount > 0 && Throttle())
+            {
+                // 按钮顺序：胡、杠、碰、听……最后是过
+                Transform grid = mGui.mUserChoice.mChoiceGrid.transform;
+                uint wik = mScene.CurrUserWIK;
+                int index = grid.childCount - 1;
+                if (take(wik))
+                {
+                    index = 0;
+                    foreach (uint bit in new uint[] { 0x10, 0x20, 0x100 })
+                    {
+                        if (bit == takeWik)
+                        {
+                            break;
+                        }
+                        index += (wik & bit) != 0 ? 1 : 0;
+                    }
+                }
+                grid.GetChild(index).GetComponent<UserChoiceCell>().mUserChoiceTex.gameObject.SendMessage("OnClick");
+                return false;
+            }
+            if (mScene.CurrActionUser == mMe && self.HandCard.Count % 3 == 2 && mOutCardShown == mOutCardSent
+                && (mScene.mFSM.State.State == SolnoVia.TMahJongState.EM_MAHJONG_STATE_INTER_ACTION || mScene.mFSM.State.State == SolnoVia.TMahJongState.EM_MAHJONG_STATE_TOUCH_CARD))
+            {
+                // 点一下抬起，再点一下打出
+                uint value = discard(self);
+                HandCardGUI card = mGui.mSeatsBottom.HandCardList.Find(c => c.IsShowState() && c.CardValue == value);
+                if (mGui.mSeatsBottom.mAholdCard.IsShowState() && mGui.mSeatsBottom.mAholdCard.CardValue == value)
+                {
+                    card = mGui.mSeatsBottom.mAholdCard;
+                }
+                if (card != null && Throttle())
+                {
+                    card.gameObject.SendMessage("OnClick");
+                    card.gameObject.SendMessage("OnClick");
+                }
+                return false;
+            }
+            return false;
+        }, seconds);
+    }
+
+    // 客户端的出牌、操作都有 300 毫秒的防连点
+    private bool Throttle()
+    {
+        if ((DateTime.Now - mLastClick).TotalMilliseconds < 350)
+        {
+            return false;
+        }
+        mLastClick = DateTime.Now;
+        return true;
+    }
+
+    private MahJongPlayer Self()
+    {
+        return mScene.GetRolePlayer(mMe);
+    }
+
+    // 本家手里成对的牌
+    private List<uint> Pairs()
+    {
+        List<uint> pairs = new List<uint>();
+        List<MahJongCard> hand = Self().HandCard;
+        foreach (MahJongCard card in hand)
+        {
+            if (!pairs.Contains(card.card) && hand.FindAll(c => c.card == card.card).Count >= 2)
+            {
+                pairs.Add(card.card);
+            }
+        }
+        return pairs;
+    }
+
+    // 客户端一帧一帧跑，协议玩家处理收到的消息
+    private void Until(Func<bool> done, int seconds = 30)
+    {
+        mClient.StepUntil(() =>
+        {
+            foreach (Bot bot in mBots)
+            {
+                bot.Poll();
+            }
+            return done();
+        }, seconds);
+    }
+
+    // 游戏服务器的端口：和客户端一样从 web 接口的服务器列表取
+    private static int ServerPort()
+    {
+        using (HttpClient http = new HttpClient())
+        {
+            string json = http.GetStringAsync(GameConfig.Instance.GetGameUrl().server_cfg_url).Result;
+            return int.Parse(JsonDocument.Parse(json).RootElement.GetProperty("list")[0].GetProperty("port").GetString());
+        }
+    }
+
+    #endregion
+
+    /// <summary>
+    /// 协议玩家：登录后按规则应答：轮到自己打 PickDiscard 选的牌，问到吃碰杠胡都过，结算后继续，有人申请解散就同意
+    /// </summary>
+    private class Bot : IDisposable
+    {
+        private static readonly ProtobufSerializer mSerializer = new ProtobufSerializer();
+        private static readonly Dictionary<string, Type> mTypes = new Dictionary<string, Type>
+        {
+            { "LOGIN", typeof(MsgLoginRet) },
+            { "MJ_GI", typeof(MsgMahJongRoom) },
+            { "MJ_RA", typeof(MsgUserAction) },
+            { "MJ_OC", typeof(MsgOutCard) },
+            { "MJ_UP", typeof(MsgUserPower) },
+            { "MJ_TC", typeof(MsgWeaveCard) },
+            { "MJ_BC", typeof(MsgWeaveCard) },
+            { "MJ_SD", typeof(MsgShowDownCount) },
+            { "MJ_ORE", typeof(MsgRoleStateCount) },
+        };
+        private readonly System.Net.Sockets.TcpClient mTcp;
+        private readonly NetworkStream mStream;
+        private readonly ConcurrentQueue<Message> mInbox = new ConcurrentQueue<Message>();
+        private readonly List<KeyValuePair<string, object>> mLog = new List<KeyValuePair<string, object>>();
+        private bool mVoted;
+
+        public ulong Pid;
+        public List<uint> Hand = new List<uint>();
+        public Func<Bot, uint> PickDiscard = b => b.Hand[b.Hand.Count - 1];
+
+        public Bot(int port, string account)
+        {
+            mTcp = new System.Net.Sockets.TcpClient("127.0.0.1", port);
+            mStream = mTcp.GetStream();
+            Thread reader = new Thread(() =>
+            {
+                try
+                {
+                    Message msg;
+                    while ((msg = Message.ReadFrame(mStream)) != null)
+                    {
+                        mInbox.Enqueue(msg);
+                    }
+                }
+                catch (IOException)
+                {
+                }
+                catch (ObjectDisposedException)
+                {
+                }
+            });
+            reader.IsBackground = true;
+            reader.Start();
+            Send("LOGIN", new MsgString { str = account });
+        }
+
+        public void Send(string cmd, object body)
+        {
+            MemoryStream stream = new MemoryStream();
+            mSerializer.Serialize(stream, body);
+            Message.WriteFrame(mStream, cmd, stream.ToArray());
+        }
+
+        /// 收到过的第一条 cmd 里满足 match 的
+        public T Find<T>(string cmd, Func<T, bool> match) where T : class
+        {
+            foreach (KeyValuePair<string, object> item in mLog)
+            {
+                if (item.Key == cmd && match((T)item.Value))
+                {
+                    return (T)item.Value;
+                }
+            }
+            return null;
+        }
+
+        public void Poll()
+        {
+            Message msg;
+            while (mInbox.TryDequeue(out msg))
+            {
+                Type type;
+                if (!mTypes.TryGetValue(msg.Cmd, out type))
+                {
+                    continue;
+                }
+                object body = mSerializer.Deserialize(new MemoryStream(msg.ReadBytes()), null, type);
+                mLog.Add(new KeyValuePair<string, object>(msg.Cmd, body));
+                switch (msg.Cmd)
+                {
+                    case "LOGIN":
+                        Pid = ((MsgLoginRet)body).player_info.pid;
+                        break;
+                    case "MJ_GI":
+                        Hand = new List<uint>(((MsgMahJongRoom)body).hand_card);
+                        break;
+                    case "MJ_RA":
+                        MsgUserAction action = (MsgUserAction)body;
+                        if (action.id == Pid)
+                        {
+                            if (action.card != 0)
+                            {
+                                Hand.Add(action.card);
+                            }
+                            OutCard();
+                        }
+                        break;
+                    case "MJ_UP":
+                        Send("MJ_SP", new MsgUserOperate());
+                        break;
+                    case "MJ_TC":
+                    case "MJ_BC":
+                        MsgWeaveCard weave = (MsgWeaveCard)body;
+                        if (weave.carddata[0].srcid == Pid)
+                        {
+                            Hand = new List<uint>(weave.hand_card);
+                            if (msg.Cmd == "MJ_TC")
+                            {
+                                OutCard();
+                            }
+                        }
+                        break;
+                    case "MJ_SD":
+                        if (!((MsgShowDownCount)body).game_over)
+                        {
+                            Send("MJ_CG", new MsgString { str = MahJongGlobal.MahjongRoom });
+                        }
+                        break;
+                    case "MJ_ORE":
+                        if (!mVoted)
+                        {
+                            mVoted = true;
+                            Send("MJ_RE", new MsgBool { val = true });
+                        }
+                        break;
+                }
+            }
+        }
+
+        private void OutCard()
+        {
+            uint card = PickDiscard(this);
+            Hand.Remove(card);
+            Send("MJ_OC", new MsgOutCard { card = card, index = MahJongGlobal.AholdIndex });
+        }
+
+        public void Dispose()
+        {
+            mTcp.Close();
+        }
+    }
+}
