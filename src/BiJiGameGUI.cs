@@ -116,8 +116,6 @@ public class BiJiGameGUI : BaseUI
         notify.Send();
 
 
-        // 编辑器里工具栏的 mSeatsBottom 连的就是牌桌的 mSeatsBottom
-        mToolsList.mSeatsBottom = mSeatsBottom;
         mToolsList.OnLoad();
         base.OnLoad();
     }

@@ -63,7 +63,8 @@ namespace UnityEngine
     /// A prefab file: one line per component type on the root, "field N" for a list or array field that needs
     /// N entries, "field Type ..." for the component types that the child made for that field carries
     /// ("inactive" among them makes that child start inactive), and "field = name ..." for a field that refers to
-    /// the object(s) held by the fields of those names on its own object or the nearest one above it.
+    /// the object(s) held by the fields of those names on its own object or the nearest one above it
+    /// ("Type.field = name ..." for that field of that component type only).
     /// </summary>
     internal class PrefabSpec
     {
@@ -73,6 +74,12 @@ namespace UnityEngine
         internal readonly HashSet<string> Inactive = new HashSet<string>();
         internal readonly Dictionary<string, string[]> Aliases = new Dictionary<string, string[]>();
         internal readonly Dictionary<string, Vector3> Positions = new Dictionary<string, Vector3>();
+
+        /// <summary>The alias of a field, named "field" or "ComponentType.field".</summary>
+        internal bool TryAlias(Component c, FieldInfo f, out string[] names)
+        {
+            return Aliases.TryGetValue(c.GetType().Name + "." + f.Name, out names) || Aliases.TryGetValue(f.Name, out names);
+        }
 
         internal static PrefabSpec Parse(string[] lines)
         {
@@ -157,7 +164,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in Fields(c.GetType()))
                 {
                     string[] names;
-                    if (!f.IsPublic || !spec.Aliases.TryGetValue(f.Name, out names)) continue;
+                    if (!f.IsPublic || !spec.TryAlias(c, f, out names)) continue;
                     Type ft = f.FieldType;
                     if (!ft.IsArray && !ft.IsGenericType) { f.SetValue(c, Lookup(c.gameObject, names[0], ft)); continue; }
                     Type et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
@@ -205,7 +212,8 @@ namespace UnityEngine
                 if (c is Transform) continue;
                 foreach (FieldInfo f in Fields(c.GetType()))
                 {
-                    if (!f.IsPublic || spec.Aliases.ContainsKey(f.Name)) continue;
+                    string[] alias;
+                    if (!f.IsPublic || spec.TryAlias(c, f, out alias)) continue;
                     Type ft = f.FieldType;
                     object value = f.GetValue(c);
                     if (ft == typeof(string))

@@ -48,6 +48,8 @@ public class BiJiTableTests
         Assert.Equal(8u, scene.CurrAllGameCount);
         Assert.Equal(2, db.UnityDBCS.GetInstance().GetCreatRoomTable().GameType);
         Assert.Equal(cards - 1, RoomCards());
+        // 工具栏的提示按钮抬的是牌桌自己的手牌
+        Assert.Same(gui.mSeatsBottom, gui.mToolsList.mSeatsBottom);
 
         // 开局前房主点解散：回大厅
         gui.mToolsList.mButtonReady.gameObject.SendMessage("OnClick");
