@@ -30,6 +30,12 @@ namespace UnityEngine
         {
             return new Vector3(position.x - Screen.width / 2f, position.y - Screen.height / 2f, position.z);
         }
+
+        /// <summary>The screen point of a world point: the inverse of ScreenToWorldPoint.</summary>
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            return new Vector3(position.x + Screen.width / 2f, position.y + Screen.height / 2f, position.z);
+        }
     }
 
     /// <summary>What a ray hit; NGUI's UICamera fills it.</summary>

@@ -22,11 +22,15 @@ public static class Program
         reader.IsBackground = true;
         reader.Start();
 
-        // The BeginGame scene holds the Game object, with the marquee prefab set in the editor.
+        // The BeginGame scene holds the Game object, with the marquee prefab and the UI camera (NGUI finds the
+        // widget under a touch through it) set in the editor.
         GameObject go = new GameObject("Game");
         go.SetActive(false);
         Game game = go.AddComponent<Game>();
         game.mBoradMessageGUI = Resources.Load("Prefab/GUI/BoradMessageUI") as GameObject;
+        GameObject camera = new GameObject("Camera");
+        camera.transform.parent = go.transform;
+        game.mCamrea = camera.AddComponent<Camera>();
         go.SetActive(true);
 
         int wait = 0;
@@ -53,7 +57,7 @@ public static class Program
             switch (parts[0])
             {
                 case "show": Show(); break;
-                case "click": Find(parts[1]).SendMessage("OnClick"); break;
+                case "click": Click(Find(parts[1])); break;
                 case "type": Find(parts[1]).GetComponent<UIInput>().value = parts.Length > 2 ? parts[2] : ""; break;
                 case "open": UIManager.GetInstance().OpenUI((EnumUIType)Enum.Parse(typeof(EnumUIType), parts[1])); break;
                 case "wait": return int.Parse(parts[1]);
@@ -66,6 +70,14 @@ public static class Program
             Console.WriteLine("! " + line + ": " + (e.InnerException ?? e).Message);
         }
         return 0;
+    }
+
+    /// <summary>A tap on the widget, as on a phone: EasyTouch's touch at its screen point, then NGUI's click.</summary>
+    static void Click(GameObject go)
+    {
+        Vector3 p = UICamera.currentCamera.WorldToScreenPoint(go.transform.position);
+        HedgehogTeam.EasyTouch.EasyTouch.Tap(new Vector2(p.x, p.y));
+        go.SendMessage("OnClick");
     }
 
     /// <summary>The active screens, each with the widgets a person sees.</summary>

@@ -1,4 +1,4 @@
-// Stand-in for EasyTouch (HedgehogTeam.EasyTouch): the touch and gesture events; headless, no touch raises them.
+// Stand-in for EasyTouch (HedgehogTeam.EasyTouch): the touch and gesture events; a tap of the player stand-in raises the touch ones.
 using UnityEngine;
 
 namespace HedgehogTeam.EasyTouch
@@ -10,10 +10,10 @@ namespace HedgehogTeam.EasyTouch
     {
         public delegate void GestureHandler(Gesture gesture);
 
-#pragma warning disable CS0067 // nothing touches the screen headless
         public static event GestureHandler On_TouchStart;
         public static event GestureHandler On_TouchDown;
         public static event GestureHandler On_TouchUp;
+#pragma warning disable CS0067 // a tap has no swipe or drag
         public static event GestureHandler On_Swipe;
         public static event GestureHandler On_SwipeEnd;
         public static event GestureHandler On_Drag;
@@ -24,5 +24,16 @@ namespace HedgehogTeam.EasyTouch
 
         /// <summary>Turns the touch events on or off.</summary>
         public static void SetEnabled(bool enable) { mTouchEnabled = enable; }
+
+        /// <summary>A finger put down and lifted at the screen point: the pointer moves there, then start, down, up.</summary>
+        public static void Tap(Vector2 screenPosition)
+        {
+            Input.mousePosition = screenPosition;
+            if (!mTouchEnabled) return;
+            Gesture gesture = new Gesture();
+            if (On_TouchStart != null) On_TouchStart(gesture);
+            if (On_TouchDown != null) On_TouchDown(gesture);
+            if (On_TouchUp != null) On_TouchUp(gesture);
+        }
     }
 }
