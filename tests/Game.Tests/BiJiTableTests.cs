@@ -1,8 +1,4 @@
-using System.Collections.Concurrent;
-using System.Net.Sockets;
-using System.Text.Json;
 using BiJi;
-using Net;
 using SolnoVia;
 using UnityEngine;
 using Xunit;
@@ -28,7 +24,7 @@ public class BiJiTableTests
     [Fact]
     public void CreateRoomOpensTheTableWithTheChosenOptions()
     {
-        int cards = RoomCards();
+        int cards = mClient.RoomCards();
         // 大厅点建房，选带王，点建房（默认 AA，8 局）
         mClient.Hall.mSpriteCreatRoom.gameObject.SendMessage("OnClick");
         CreatBiJiPrivateRoomCompoment create = null;
@@ -47,21 +43,21 @@ public class BiJiTableTests
         Assert.True(scene.IsWithKing());
         Assert.Equal(8u, scene.CurrAllGameCount);
         Assert.Equal(2, db.UnityDBCS.GetInstance().GetCreatRoomTable().GameType);
-        Assert.Equal(cards - 1, RoomCards());
+        Assert.Equal(cards - 1, mClient.RoomCards());
         // 工具栏的提示按钮抬的是牌桌自己的手牌
         Assert.Same(gui.mSeatsBottom, gui.mToolsList.mSeatsBottom);
 
         // 开局前房主点解散：回大厅
         gui.mToolsList.mButtonReady.gameObject.SendMessage("OnClick");
-        WaitHall();
+        mClient.WaitHall();
     }
 
     [Fact]
     public void JoinByRoomNumberSeatsInJoinOrder()
     {
-        using (RawPlayer owner = new RawPlayer(ServerPort(), "bj-" + Guid.NewGuid().ToString("N")))
+        using (RawPlayer owner = new RawPlayer("bj-" + Guid.NewGuid().ToString("N")))
         {
-            MsgCCRoomInfo made = CreateRoom(owner);
+            MsgCCRoomInfo made = owner.CreateBiJiRoom(mClient);
 
             // 大厅点加入，按六位房号
             mClient.Hall.mSpriteJoinRoom.gameObject.SendMessage("OnClick");
@@ -79,7 +75,7 @@ public class BiJiTableTests
             Assert.Equal(0, scene.GetRolePlayer(owner.Pid).Seats);
             Assert.Equal(1, scene.GetRolePlayer(Me).Seats);
             Assert.Equal(owner.Pid, gui.mSeatsLast.BindRoleId);
-            Until(owner, () => owner.Room.player_list.Count == 2);
+            mClient.StepUntil(owner, () => owner.Room.player_list.Count == 2);
             Assert.Equal(Me, owner.Room.player_list[1].player_base.pid);
 
             // 切回前台：CC_BLC 要整个房间，回来的快照结束重连
@@ -91,26 +87,26 @@ public class BiJiTableTests
 
             // 开局前自己离开：大家收到 LR，自己回大厅
             gui.mToolsList.mButtonReady.gameObject.SendMessage("OnClick");
-            WaitHall();
-            Until(owner, () => owner.LeftPids.Contains(Me));
+            mClient.WaitHall();
+            mClient.StepUntil(owner, () => owner.LeftPids.Contains(Me));
         }
     }
 
     [Fact]
     public void RoundDealsNineCardsAndShowsTheSubmittedRows()
     {
-        using (RawPlayer owner = new RawPlayer(ServerPort(), "bj-" + Guid.NewGuid().ToString("N")))
+        using (RawPlayer owner = new RawPlayer("bj-" + Guid.NewGuid().ToString("N")))
         {
-            MsgCCRoomInfo made = CreateRoom(owner);
+            MsgCCRoomInfo made = owner.CreateBiJiRoom(mClient);
             ModuleManager.Instance.GetModule<BiJiPrivateRoomModule>().JoinPrivateRoom((int)made.room_id);
             BiJiGameGUI gui = WaitTable();
 
             // 房主开局（进房的人已准备）；理牌时各自九张
-            Until(owner, () => owner.Room.player_list.Count == 2);
+            mClient.StepUntil(owner, () => owner.Room.player_list.Count == 2);
             owner.Send("CC_SR", new MsgBool { val = true });
             BiJiSetOutCardGUI setOut = null;
             mClient.StepUntil(() => (setOut = UIManager.GetInstance().GetUI<BiJiSetOutCardGUI>(EnumUIType.BiJiSetOutCardGUI)) != null);
-            Until(owner, () => owner.Room.room_state == TCCRoomState.Room_LockCard);
+            mClient.StepUntil(owner, () => owner.Room.room_state == TCCRoomState.Room_LockCard);
             List<uint> ownerHand = owner.Room.player_list[0].card_info.Select(c => c.card).ToList();
             Assert.Equal(9, ownerHand.Count);
             List<BiJiCardUIPanel> hand = gui.mSeatsBottom.HandCardList;
@@ -160,47 +156,33 @@ public class BiJiTableTests
             BiJiPrivateShowDownGUI final = null;
             mClient.StepUntil(() => (final = mClient.Find<BiJiPrivateShowDownGUI>()) != null);
             final.mButtonLeaveRoom.gameObject.SendMessage("OnClick");
-            WaitHall();
+            mClient.WaitHall();
         }
     }
 
     [Fact]
     public void DissolveByVoteGoesBackToTheHall()
     {
-        using (RawPlayer owner = new RawPlayer(ServerPort(), "bj-" + Guid.NewGuid().ToString("N")))
+        using (RawPlayer owner = new RawPlayer("bj-" + Guid.NewGuid().ToString("N")))
         {
-            MsgCCRoomInfo made = CreateRoom(owner);
+            MsgCCRoomInfo made = owner.CreateBiJiRoom(mClient);
             ModuleManager.Instance.GetModule<BiJiPrivateRoomModule>().JoinPrivateRoom((int)made.room_id);
             BiJiGameGUI gui = WaitTable();
 
             // 本家点菜单里的解散：房主收到投票，拒绝；本家的投票框关掉
             gui.mToolsList.mButtonRecord.gameObject.SendMessage("OnClick");
             mClient.StepUntil(() => mClient.Find<BiJiDissolveRoomGUI>() != null);
-            Until(owner, () => owner.Votes > 0);
+            mClient.StepUntil(owner, () => owner.Votes > 0);
             owner.Send("CC_RE", new MsgBool { val = false });
             mClient.StepUntil(() => mClient.Find<BiJiDissolveRoomGUI>() == null);
 
             // 再申请，房主同意：还没打过局，各自回大厅
             gui.mToolsList.mButtonRecord.gameObject.SendMessage("OnClick");
-            Until(owner, () => owner.Votes > 1);
+            mClient.StepUntil(owner, () => owner.Votes > 1);
             owner.Send("CC_RE", new MsgBool { val = true });
-            WaitHall();
-            Until(owner, () => owner.LeftPids.Contains(owner.Pid));
+            mClient.WaitHall();
+            mClient.StepUntil(owner, () => owner.LeftPids.Contains(owner.Pid));
         }
-    }
-
-    // 协议玩家建一个比鸡房：8 局，可弃牌
-    private MsgCCRoomInfo CreateRoom(RawPlayer owner)
-    {
-        Until(owner, () => owner.Pid != 0);
-        MsgCreatePrivateRoom create = new MsgCreatePrivateRoom { room_type = "RF_BJ", consume_id = 1080 };
-        for (int i = 0; i < 7; i++)
-        {
-            create.other_info_kind.Add(new MsgOtherInfo { info = i == 1 ? 1u : 0u });
-        }
-        owner.Send("PCM", create);
-        Until(owner, () => owner.Room != null);
-        return owner.Room;
     }
 
     private BiJiGameGUI WaitTable()
@@ -209,123 +191,5 @@ public class BiJiTableTests
         mClient.StepUntil(() => Game.Instance.CurScene is BiJiGameScene && (gui = UIManager.GetInstance().GetUI<BiJiGameGUI>(EnumUIType.BiJiGameGUI)) != null);
         mClient.Step(2);
         return gui;
-    }
-
-    private void WaitHall()
-    {
-        mClient.StepUntil(() => (mClient.Hall = mClient.Find<HallGUI>()) != null);
-    }
-
-    private int RoomCards()
-    {
-        BackPackModule backPack = ModuleManager.Instance.GetModule<BackPackModule>();
-        bool refreshed = false;
-        ControllerHandler onItem = n => refreshed = true;
-        MessageController.Instance.AddNotification("SICU", onItem);
-        backPack.SendRefreshItem(5009001);
-        mClient.StepUntil(() => refreshed);
-        MessageController.Instance.RemoveNotification("SICU", onItem);
-        return backPack.GetItemCount(5009001);
-    }
-
-    // 客户端一帧一帧跑，协议玩家收消息
-    private void Until(RawPlayer player, Func<bool> done)
-    {
-        mClient.StepUntil(() =>
-        {
-            player.Poll();
-            return done();
-        });
-    }
-
-    // 游戏服务器的端口：和客户端一样从 web 接口的服务器列表取
-    private static int ServerPort()
-    {
-        using (HttpClient http = new HttpClient())
-        {
-            string json = http.GetStringAsync(GameConfig.Instance.GetGameUrl().server_cfg_url).Result;
-            return int.Parse(JsonDocument.Parse(json).RootElement.GetProperty("list")[0].GetProperty("port").GetString());
-        }
-    }
-
-    /// <summary>
-    /// 协议玩家：一条 TCP 连接，Net.Message 的帧，SolnoVia 的消息；记下 pid、最新的房间、收到的投票和离开的人
-    /// </summary>
-    private class RawPlayer : IDisposable
-    {
-        private static readonly ProtobufSerializer mSerializer = new ProtobufSerializer();
-        private readonly System.Net.Sockets.TcpClient mTcp;
-        private readonly NetworkStream mStream;
-        private readonly ConcurrentQueue<Message> mInbox = new ConcurrentQueue<Message>();
-
-        public ulong Pid;
-        public MsgCCRoomInfo Room;
-        public int Votes;
-        public List<ulong> LeftPids = new List<ulong>();
-
-        public RawPlayer(int port, string account)
-        {
-            mTcp = new System.Net.Sockets.TcpClient("127.0.0.1", port);
-            mStream = mTcp.GetStream();
-            Thread reader = new Thread(() =>
-            {
-                try
-                {
-                    Message msg;
-                    while ((msg = Message.ReadFrame(mStream)) != null)
-                    {
-                        mInbox.Enqueue(msg);
-                    }
-                }
-                catch (IOException)
-                {
-                }
-                catch (ObjectDisposedException)
-                {
-                }
-            });
-            reader.IsBackground = true;
-            reader.Start();
-            Send("LOGIN", new MsgString { str = account });
-        }
-
-        public void Send(string cmd, object body)
-        {
-            MemoryStream stream = new MemoryStream();
-            mSerializer.Serialize(stream, body);
-            Message.WriteFrame(mStream, cmd, stream.ToArray());
-        }
-
-        public void Poll()
-        {
-            Message msg;
-            while (mInbox.TryDequeue(out msg))
-            {
-                MemoryStream body = new MemoryStream(msg.ReadBytes());
-                switch (msg.Cmd)
-                {
-                    case "LOGIN":
-                        Pid = ((MsgLoginRet)mSerializer.Deserialize(body, null, typeof(MsgLoginRet))).player_info.pid;
-                        break;
-                    case "CC_GI":
-                        Room = (MsgCCRoomInfo)mSerializer.Deserialize(body, null, typeof(MsgCCRoomInfo));
-                        break;
-                    case "CC_SD":
-                        Room.room_state = ((MsgCCRoomShowDown)mSerializer.Deserialize(body, null, typeof(MsgCCRoomShowDown))).room_state;
-                        break;
-                    case "CC_ORE":
-                        Votes++;
-                        break;
-                    case "LR":
-                        LeftPids.Add((ulong)((MsgInt)mSerializer.Deserialize(body, null, typeof(MsgInt))).value);
-                        break;
-                }
-            }
-        }
-
-        public void Dispose()
-        {
-            mTcp.Close();
-        }
     }
 }

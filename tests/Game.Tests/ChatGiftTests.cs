@@ -1,8 +1,4 @@
-using System.Collections.Concurrent;
-using System.IO;
-using System.Net.Sockets;
 using BiJi;
-using Net;
 using SolnoVia;
 using UnityEngine;
 using Xunit;
@@ -14,41 +10,21 @@ using Xunit;
 public class ChatGiftTests : IDisposable
 {
     private readonly ClientFixture mClient;
-    private readonly System.Net.Sockets.TcpClient mPeer;
-    private readonly NetworkStream mStream;
-    private readonly BlockingCollection<Message> mReceived = new BlockingCollection<Message>();
+    private readonly RawPlayer mPeer;
     private readonly ulong mPeerPid;
     private readonly BiJiGameGUI mGui;
 
     public ChatGiftTests(ClientFixture client)
     {
         mClient = client;
-        // 服务器的游戏端口（与替身服务器同一规则）
-        mPeer = new System.Net.Sockets.TcpClient("127.0.0.1", int.Parse(Environment.GetEnvironmentVariable("GAMESERVER_TCP_PORT") ?? "18081"));
-        mStream = mPeer.GetStream();
-        new Thread(() =>
-        {
-            try
-            {
-                Message msg;
-                while ((msg = Message.ReadFrame(mStream)) != null)
-                {
-                    mReceived.Add(msg);
-                }
-            }
-            catch (IOException)
-            {
-            }
-        }) { IsBackground = true }.Start();
-
-        Send("LOGIN", new MsgString { str = "chat-gift-peer" });
+        mPeer = new RawPlayer("chat-gift-peer");
         mPeerPid = Expect<MsgLoginRet>("LOGIN").player_info.pid;
         MsgCreatePrivateRoom create = new MsgCreatePrivateRoom { room_type = "RF_BJ", consume_id = 1080 };
         for (int i = 0; i < 7; i++)
         {
             create.other_info_kind.Add(new MsgOtherInfo());
         }
-        Send("PCM", create);
+        mPeer.Send("PCM", create);
         ulong roomId = Expect<MsgCCRoomInfo>("CC_GI").room_id;
 
         // 客户端进房：牌桌上有这个人的座位
@@ -62,35 +38,17 @@ public class ChatGiftTests : IDisposable
     public void Dispose()
     {
         // 房主走了房间就散，客户端回大厅
-        Send("LR", new MsgInt());
+        mPeer.Send("LR", new MsgInt());
         mClient.StepUntil(() => mClient.Find<HallGUI>() != null);
-        mPeer.Close();
-    }
-
-    private void Send(string cmd, object body)
-    {
-        MemoryStream stream = new MemoryStream();
-        Game.Serial.Serialize(stream, body);
-        Message.WriteFrame(mStream, cmd, stream.ToArray());
+        mPeer.Dispose();
     }
 
     // 客户端照常跑帧，等这个人收到 cmd
-    private T Expect<T>(string cmd)
+    private T Expect<T>(string cmd) where T : class
     {
-        Message got = null;
-        mClient.StepUntil(() =>
-        {
-            Message msg;
-            while (got == null && mReceived.TryTake(out msg))
-            {
-                if (msg.Cmd == cmd)
-                {
-                    got = msg;
-                }
-            }
-            return got != null;
-        }, what: cmd);
-        return (T)Game.Serial.Deserialize(new MemoryStream(got.ReadBytes()), null, typeof(T));
+        T got = null;
+        mClient.StepUntil(mPeer, () => (got = mPeer.Find<T>(cmd)) != null, what: cmd);
+        return got;
     }
 
     [Fact]
@@ -154,10 +112,10 @@ public class ChatGiftTests : IDisposable
         // 他发的表情和快捷语出现在他的座位上
         RoleInfo peer = mGui.GetSeats(mPeerPid).RoleInfo;
         Assert.False(peer.mChatFaceAnimation.gameObject.activeSelf);
-        Send("FACE_CHANNEL", new MsgChat { text = "3" });
+        mPeer.Send("FACE_CHANNEL", new MsgChat { text = "3" });
         mClient.StepUntil(() => peer.mChatFaceAnimation.gameObject.activeSelf);
         Assert.Equal(ChatConfig.Instance.GetFaceString(3).face_name, peer.mChatFaceAnimation.mSpriteFace.spriteName);
-        Send("TEXT_CHANNEL", new MsgChat { text = "1" });
+        mPeer.Send("TEXT_CHANNEL", new MsgChat { text = "1" });
         mClient.StepUntil(() => peer.mChatTextBorder.mLabelText.text == ChatConfig.Instance.GetChatWordsString("1"));
         Assert.True(peer.mChatTextBorder.gameObject.activeSelf);
     }

@@ -87,6 +87,48 @@ public class ClientFixture : IDisposable
         return null;
     }
 
+    /// <summary>同 StepUntil，每帧先让协议玩家收下消息</summary>
+    public void StepUntil(RawPlayer player, Func<bool> done, int seconds = 30, [CallerArgumentExpression("done")] string what = "")
+    {
+        StepUntil(() =>
+        {
+            player.Poll();
+            return done();
+        }, seconds, what);
+    }
+
+    /// <summary>等回到大厅</summary>
+    public void WaitHall()
+    {
+        StepUntil(() => (Hall = Find<HallGUI>()) != null);
+    }
+
+    public void Click(Component button)
+    {
+        button.gameObject.SendMessage("OnClick");
+    }
+
+    /// <summary>send 之后收下一条同名通知的内容</summary>
+    public object WaitNotification(string name, Action send)
+    {
+        object content = null;
+        bool got = false;
+        ControllerHandler handler = n => { content = n.Content; got = true; };
+        MessageController.Instance.AddNotification(name, handler);
+        send();
+        StepUntil(() => got, what: name);
+        MessageController.Instance.RemoveNotification(name, handler);
+        return content;
+    }
+
+    /// <summary>向服务器刷新后的房卡数</summary>
+    public int RoomCards()
+    {
+        BackPackModule backPack = ModuleManager.Instance.GetModule<BackPackModule>();
+        WaitNotification("SICU", () => backPack.SendRefreshItem(5009001));
+        return backPack.GetItemCount(5009001);
+    }
+
     private void StartServer()
     {
         ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + ServerDll() + "\"");

@@ -13,31 +13,6 @@ public class HallModuleTests
         mClient = client;
     }
 
-    private int RoomCards()
-    {
-        BackPackModule backPack = ModuleManager.Instance.GetModule<BackPackModule>();
-        bool refreshed = false;
-        ControllerHandler onItem = n => refreshed = true;
-        MessageController.Instance.AddNotification("SICU", onItem);
-        backPack.SendRefreshItem(5009001);
-        mClient.StepUntil(() => refreshed);
-        MessageController.Instance.RemoveNotification("SICU", onItem);
-        return backPack.GetItemCount(5009001);
-    }
-
-    /// 收下一条同名通知的内容
-    private object WaitNotification(string name, Action send)
-    {
-        object content = null;
-        bool got = false;
-        ControllerHandler handler = n => { content = n.Content; got = true; };
-        MessageController.Instance.AddNotification(name, handler);
-        send();
-        mClient.StepUntil(() => got, what: name);
-        MessageController.Instance.RemoveNotification(name, handler);
-        return content;
-    }
-
     [Fact]
     public void WelcomeMailIsReadAndItsRoomCardsClaimed()
     {
@@ -47,12 +22,12 @@ public class HallModuleTests
         RecvMailData welcome = mail.GetMailList().Find(m => m.Title == "欢迎");
         Assert.Equal(5009001u, welcome.ItemID);
         Assert.True(mail.IsShowRedPoint());
-        int before = RoomCards();
+        int before = mClient.RoomCards();
 
         mail.SendSystemReward(welcome.MailID);
         mClient.StepUntil(() => !mail.GetMailList().Exists(m => m.MailID == welcome.MailID));
         Assert.False(mail.IsShowRedPoint());
-        Assert.Equal(before + (int)welcome.ItemNum, RoomCards());
+        Assert.Equal(before + (int)welcome.ItemNum, mClient.RoomCards());
     }
 
     [Fact]
@@ -72,7 +47,7 @@ public class HallModuleTests
         Assert.NotNull(UIManager.GetInstance().GetUI<WechatRoomCardGUI>(EnumUIType.BuyRoomCardGUI));
         UIManager.GetInstance().CloseUI(EnumUIType.BuyRoomCardGUI);
 
-        int before = RoomCards();
+        int before = mClient.RoomCards();
         ShopCurrencyModule currency = ModuleManager.Instance.GetModule<ShopCurrencyModule>();
         PayModule pay = ModuleManager.Instance.GetModule<PayModule>();
         currency.currentId = "roomcard10";
@@ -80,7 +55,7 @@ public class HallModuleTests
         pay.ChangePayDate();
         pay.ZhiFuBaoPay();
         mClient.StepUntil(() => mClient.ServerLog.Exists(l => l.StartsWith("web >> /alipay")));
-        Assert.Equal(before, RoomCards());
+        Assert.Equal(before, mClient.RoomCards());
     }
 
     [Fact]
@@ -94,7 +69,7 @@ public class HallModuleTests
         Assert.True(sms.GetWaitTime() > 0);
 
         // 绑定后本地记下，通知大厅藏起验证按钮
-        WaitNotification("SMS_BIND_REFRESH", () => sms.SendBindPhone("13800000000", code));
+        mClient.WaitNotification("SMS_BIND_REFRESH", () => sms.SendBindPhone("13800000000", code));
         Assert.Equal(1, db.UnityDBCS.GetInstance().GetLoginTable().BindType);
     }
 
@@ -103,7 +78,7 @@ public class HallModuleTests
     {
         PlayerData playerData = ModuleManager.Instance.GetModule<PlayerData>();
         OtherPlayerModule other = ModuleManager.Instance.GetModule<OtherPlayerModule>();
-        MsgPlayerInfo info = (MsgPlayerInfo)WaitNotification("ROPI", () => Assert.Null(other.GetOtherPlayerData(playerData.PID)));
+        MsgPlayerInfo info = (MsgPlayerInfo)mClient.WaitNotification("ROPI", () => Assert.Null(other.GetOtherPlayerData(playerData.PID)));
         Assert.Equal(playerData.NAME, info.name);
         Assert.Same(info, other.GetOtherPlayerData(playerData.PID));
     }
@@ -115,17 +90,17 @@ public class HallModuleTests
         ChatModule chat = ModuleManager.Instance.GetModule<ChatModule>();
 
         // 快捷语按编号发出，收到的是文字
-        MsgChat text = (MsgChat)WaitNotification("TEXT_CHANNEL", () => chat.SendChatText("1", 1));
+        MsgChat text = (MsgChat)mClient.WaitNotification("TEXT_CHANNEL", () => chat.SendChatText("1", 1));
         Assert.Equal(playerData.PID, text.pid);
         Assert.Equal(ChatConfig.Instance.GetChatWordsString("1"), text.text);
-        MsgChat face = (MsgChat)WaitNotification("FACE_CHANNEL", () => chat.SendChatText("3", 0));
+        MsgChat face = (MsgChat)mClient.WaitNotification("FACE_CHANNEL", () => chat.SendChatText("3", 0));
         Assert.Equal("3", face.text);
 
         // 语音：按下、松开，同桌放完（这里是自己）
         new Notification("BEGIN_IM", this, null).Send();
-        MsgChat voice = (MsgChat)WaitNotification("CHAT_PLAY_CHANNEL_IM", () => new Notification("END_CHANNEL", this, 0ul).Send());
+        MsgChat voice = (MsgChat)mClient.WaitNotification("CHAT_PLAY_CHANNEL_IM", () => new Notification("END_CHANNEL", this, 0ul).Send());
         Assert.Equal(playerData.PID, voice.pid);
-        Assert.Same(voice, WaitNotification("CHAT_END_CHANNEL_IM", () => { }));
+        Assert.Same(voice, mClient.WaitNotification("CHAT_END_CHANNEL_IM", () => { }));
     }
 
     [Fact]
@@ -142,8 +117,8 @@ public class HallModuleTests
     [Fact]
     public void GmAddsItems()
     {
-        int before = RoomCards();
+        int before = mClient.RoomCards();
         ModuleManager.Instance.GetModule<GMModule>().IWantAddSomeThings("AddItem/5009001/3");
-        Assert.Equal(before + 3, RoomCards());
+        Assert.Equal(before + 3, mClient.RoomCards());
     }
 }

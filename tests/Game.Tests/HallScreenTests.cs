@@ -1,4 +1,3 @@
-using UnityEngine;
 using Xunit;
 
 /// 大厅界面：设置、邀请、公告、分享、个人信息
@@ -10,24 +9,6 @@ public class HallScreenTests
     public HallScreenTests(ClientFixture client)
     {
         mClient = client;
-    }
-
-    private static void Click(Component button)
-    {
-        button.gameObject.SendMessage("OnClick");
-    }
-
-    /// 收下一条同名通知的内容
-    private object WaitNotification(string name, Action send)
-    {
-        object content = null;
-        bool got = false;
-        ControllerHandler handler = n => { content = n.Content; got = true; };
-        MessageController.Instance.AddNotification(name, handler);
-        send();
-        mClient.StepUntil(() => got, what: name);
-        MessageController.Instance.RemoveNotification(name, handler);
-        return content;
     }
 
     [Fact]
@@ -53,24 +34,24 @@ public class HallScreenTests
         PlayerData playerData = ModuleManager.Instance.GetModule<PlayerData>();
         // 有邀请文字，大厅的邀请按钮在
         Assert.True(mClient.Hall.mButtonInvite.gameObject.activeSelf);
-        Click(mClient.Hall.mButtonInvite);
+        mClient.Click(mClient.Hall.mButtonInvite);
         InviteGUI invite = mClient.Find<InviteGUI>();
         Assert.Equal(ModuleManager.Instance.GetModule<NoticeModule>().GetInviteData()[0].content, invite.mLableInfo.text);
 
         string inviter = (playerData.PID + 1).ToString();
         invite.mInputID.value = inviter;
-        Click(invite.mButtonTiJiao);
+        mClient.Click(invite.mButtonTiJiao);
         mClient.StepUntil(() => playerData.SIGNATURE == inviter);
-        Click(invite.mButtonReturn);
+        mClient.Click(invite.mButtonReturn);
     }
 
     [Fact]
     public void NoticesFromTheServerAreShown()
     {
-        Click(mClient.Hall.mButtonNotice);
+        mClient.Click(mClient.Hall.mButtonNotice);
         NoticeGUI notice = mClient.Find<NoticeGUI>();
         Assert.StartsWith("欢迎来到比鸡麻将！\n", notice.mNoticeContent.text);
-        Click(notice.mButtonOK);
+        mClient.Click(notice.mButtonOK);
         mClient.Step();
         Assert.Null(mClient.Find<NoticeGUI>());
     }
@@ -79,18 +60,18 @@ public class HallScreenTests
     public void ShareFromTheHallIsAnswered()
     {
         // 朋友圈分享成功回 13001002
-        Assert.Equal(13001002, (int)WaitNotification("SHARE", () => Click(mClient.Hall.mButtonShare)));
+        Assert.Equal(13001002, (int)mClient.WaitNotification("SHARE", () => mClient.Click(mClient.Hall.mButtonShare)));
     }
 
     [Fact]
     public void ProfileShowsTheServersDataAndAChangeIsAnswered()
     {
         PlayerData playerData = ModuleManager.Instance.GetModule<PlayerData>();
-        Click(mClient.Hall.mButtonHead);
+        mClient.Click(mClient.Hall.mButtonHead);
         PlayerGUI player = mClient.Find<PlayerGUI>();
         Assert.Equal(playerData.PID.ToString(), player.mLabelID.text);
         Assert.Equal("127.0.0.1", player.mLabelIP.text);
-        Click(player.mButtonCloseUI);
+        mClient.Click(player.mButtonCloseUI);
 
         PlayerModule playerModule = ModuleManager.Instance.GetModule<PlayerModule>();
         // 打开资料界面时请求的 PI 可能先到，所以等性别本身变过来

@@ -14,7 +14,6 @@ public class LoginTests
     public void LoginReachesTheHallWithTheServersData()
     {
         PlayerData playerData = ModuleManager.Instance.GetModule<PlayerData>();
-        BackPackModule backPack = ModuleManager.Instance.GetModule<BackPackModule>();
 
         // 微信给的账号存进了本地库，服务器把它当 username 回来，名字是服务器起的
         string account = db.UnityDBCS.GetInstance().GetLoginTable().Acc;
@@ -24,15 +23,9 @@ public class LoginTests
         Assert.Equal("玩家" + playerData.PID, playerData.NAME);
 
         // 大厅显示服务器的名字、ID 和房卡数
-        bool refreshed = false;
-        ControllerHandler onItem = n => refreshed = true;
-        MessageController.Instance.AddNotification("SICU", onItem);
-        backPack.SendRefreshItem(5009001);
-        mClient.StepUntil(() => refreshed);
-        MessageController.Instance.RemoveNotification("SICU", onItem);
-
+        int roomCards = mClient.RoomCards();
         Assert.Equal(playerData.NAME, mClient.Hall.mLabelName.text);
         Assert.Equal(playerData.PID.ToString(), mClient.Hall.mLabelID.text);
-        Assert.Equal(backPack.GetItemCount(5009001).ToString(), mClient.Hall.mLabelRoomCard.text);
+        Assert.Equal(roomCards.ToString(), mClient.Hall.mLabelRoomCard.text);
     }
 }

@@ -1,13 +1,6 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.IO;
-using System.Net.Http;
-using System.Net.Sockets;
-using System.Text.Json;
-using System.Threading;
 using MahJong;
-using Net;
 using SolnoVia;
 using UnityEngine;
 using Xunit;
@@ -170,10 +163,9 @@ public class MahJongTests
             Assert.InRange(mScene.CurrRoomId, 100000UL, 999999UL);
 
             // 另外三个人按房号进来，坐满就开局发牌
-            int port = ServerPort();
             for (int i = 0; i < 3; i++)
             {
-                Bot bot = new Bot(port, "mjbot-" + Guid.NewGuid().ToString("N"));
+                Bot bot = new Bot("mjbot-" + Guid.NewGuid().ToString("N"));
                 mBots.Add(bot);
                 Until(() => bot.Pid != 0);
                 bot.Send("EPR", new MsgEnterPrivateRoom { room_id = mScene.CurrRoomId, app_name = "HY_BJ" });
@@ -193,7 +185,7 @@ public class MahJongTests
             PrivateShowDownGUI final = UIManager.GetInstance().GetUI<PrivateShowDownGUI>(EnumUIType.PrivateShowDownGUI);
             Assert.Equal(4, final.mCellGrid.transform.childCount);
             final.mButtonLeaveRoom.gameObject.SendMessage("OnClick");
-            mClient.StepUntil(() => (mClient.Hall = mClient.Find<HallGUI>()) != null);
+            mClient.WaitHall();
         }
         finally
         {
@@ -322,152 +314,69 @@ public class MahJongTests
         }, seconds);
     }
 
-    // 游戏服务器的端口：和客户端一样从 web 接口的服务器列表取
-    private static int ServerPort()
-    {
-        using (HttpClient http = new HttpClient())
-        {
-            string json = http.GetStringAsync(GameConfig.Instance.GetGameUrl().server_cfg_url).Result;
-            return int.Parse(JsonDocument.Parse(json).RootElement.GetProperty("list")[0].GetProperty("port").GetString());
-        }
-    }
-
     #endregion
 
     /// <summary>
     /// 协议玩家：登录后按规则应答：轮到自己打 PickDiscard 选的牌，问到吃碰杠胡都过，结算后继续，有人申请解散就同意
     /// </summary>
-    private class Bot : IDisposable
+    private class Bot : RawPlayer
     {
-        private static readonly ProtobufSerializer mSerializer = new ProtobufSerializer();
-        private static readonly Dictionary<string, Type> mTypes = new Dictionary<string, Type>
-        {
-            { "LOGIN", typeof(MsgLoginRet) },
-            { "MJ_GI", typeof(MsgMahJongRoom) },
-            { "MJ_RA", typeof(MsgUserAction) },
-            { "MJ_OC", typeof(MsgOutCard) },
-            { "MJ_UP", typeof(MsgUserPower) },
-            { "MJ_TC", typeof(MsgWeaveCard) },
-            { "MJ_BC", typeof(MsgWeaveCard) },
-            { "MJ_SD", typeof(MsgShowDownCount) },
-            { "MJ_ORE", typeof(MsgRoleStateCount) },
-        };
-        private readonly System.Net.Sockets.TcpClient mTcp;
-        private readonly NetworkStream mStream;
-        private readonly ConcurrentQueue<Message> mInbox = new ConcurrentQueue<Message>();
-        private readonly List<KeyValuePair<string, object>> mLog = new List<KeyValuePair<string, object>>();
         private bool mVoted;
 
-        public ulong Pid;
         public List<uint> Hand = new List<uint>();
         public Func<Bot, uint> PickDiscard = b => b.Hand[b.Hand.Count - 1];
 
-        public Bot(int port, string account)
+        public Bot(string account) : base(account)
         {
-            mTcp = new System.Net.Sockets.TcpClient("127.0.0.1", port);
-            mStream = mTcp.GetStream();
-            Thread reader = new Thread(() =>
+        }
+
+        protected override void Revc(string cmd, byte[] body)
+        {
+            base.Revc(cmd, body);
+            switch (cmd)
             {
-                try
-                {
-                    Message msg;
-                    while ((msg = Message.ReadFrame(mStream)) != null)
+                case "MJ_GI":
+                    Hand = new List<uint>(Read<MsgMahJongRoom>(body).hand_card);
+                    break;
+                case "MJ_RA":
+                    MsgUserAction action = Read<MsgUserAction>(body);
+                    if (action.id == Pid)
                     {
-                        mInbox.Enqueue(msg);
-                    }
-                }
-                catch (IOException)
-                {
-                }
-                catch (ObjectDisposedException)
-                {
-                }
-            });
-            reader.IsBackground = true;
-            reader.Start();
-            Send("LOGIN", new MsgString { str = account });
-        }
-
-        public void Send(string cmd, object body)
-        {
-            MemoryStream stream = new MemoryStream();
-            mSerializer.Serialize(stream, body);
-            Message.WriteFrame(mStream, cmd, stream.ToArray());
-        }
-
-        /// 收到过的第一条 cmd 里满足 match 的
-        public T Find<T>(string cmd, Func<T, bool> match) where T : class
-        {
-            foreach (KeyValuePair<string, object> item in mLog)
-            {
-                if (item.Key == cmd && match((T)item.Value))
-                {
-                    return (T)item.Value;
-                }
-            }
-            return null;
-        }
-
-        public void Poll()
-        {
-            Message msg;
-            while (mInbox.TryDequeue(out msg))
-            {
-                Type type;
-                if (!mTypes.TryGetValue(msg.Cmd, out type))
-                {
-                    continue;
-                }
-                object body = mSerializer.Deserialize(new MemoryStream(msg.ReadBytes()), null, type);
-                mLog.Add(new KeyValuePair<string, object>(msg.Cmd, body));
-                switch (msg.Cmd)
-                {
-                    case "LOGIN":
-                        Pid = ((MsgLoginRet)body).player_info.pid;
-                        break;
-                    case "MJ_GI":
-                        Hand = new List<uint>(((MsgMahJongRoom)body).hand_card);
-                        break;
-                    case "MJ_RA":
-                        MsgUserAction action = (MsgUserAction)body;
-                        if (action.id == Pid)
+                        if (action.card != 0)
                         {
-                            if (action.card != 0)
-                            {
-                                Hand.Add(action.card);
-                            }
+                            Hand.Add(action.card);
+                        }
+                        OutCard();
+                    }
+                    break;
+                case "MJ_UP":
+                    Send("MJ_SP", new MsgUserOperate());
+                    break;
+                case "MJ_TC":
+                case "MJ_BC":
+                    MsgWeaveCard weave = Read<MsgWeaveCard>(body);
+                    if (weave.carddata[0].srcid == Pid)
+                    {
+                        Hand = new List<uint>(weave.hand_card);
+                        if (cmd == "MJ_TC")
+                        {
                             OutCard();
                         }
-                        break;
-                    case "MJ_UP":
-                        Send("MJ_SP", new MsgUserOperate());
-                        break;
-                    case "MJ_TC":
-                    case "MJ_BC":
-                        MsgWeaveCard weave = (MsgWeaveCard)body;
-                        if (weave.carddata[0].srcid == Pid)
-                        {
-                            Hand = new List<uint>(weave.hand_card);
-                            if (msg.Cmd == "MJ_TC")
-                            {
-                                OutCard();
-                            }
-                        }
-                        break;
-                    case "MJ_SD":
-                        if (!((MsgShowDownCount)body).game_over)
-                        {
-                            Send("MJ_CG", new MsgString { str = MahJongGlobal.MahjongRoom });
-                        }
-                        break;
-                    case "MJ_ORE":
-                        if (!mVoted)
-                        {
-                            mVoted = true;
-                            Send("MJ_RE", new MsgBool { val = true });
-                        }
-                        break;
-                }
+                    }
+                    break;
+                case "MJ_SD":
+                    if (!Read<MsgShowDownCount>(body).game_over)
+                    {
+                        Send("MJ_CG", new MsgString { str = MahJongGlobal.MahjongRoom });
+                    }
+                    break;
+                case "MJ_ORE":
+                    if (!mVoted)
+                    {
+                        mVoted = true;
+                        Send("MJ_RE", new MsgBool { val = true });
+                    }
+                    break;
             }
         }
 
@@ -476,11 +385,6 @@ public class MahJongTests
             uint card = PickDiscard(this);
             Hand.Remove(card);
             Send("MJ_OC", new MsgOutCard { card = card, index = MahJongGlobal.AholdIndex });
-        }
-
-        public void Dispose()
-        {
-            mTcp.Close();
         }
     }
 }
