@@ -78,10 +78,10 @@ namespace BiJi
                     return;
                 }
                 // 麻将座位：麻将玩家的名字
-                var mahJong = Game.Instance.CurScene as MahJong.MahJongGameScenes;
-                if (mahJong != null && mahJong.GetRolePlayer(id) != null)
+                MahJong.MahJongPlayer mahJongPlayer = GetMahJongPlayer(id);
+                if (mahJongPlayer != null)
                 {
-                    this.mLabelName.text = mahJong.GetRolePlayer(id).PlayerInfo.name;
+                    this.mLabelName.text = mahJongPlayer.PlayerInfo.name;
                     return;
                 }
                 var scene = Game.Instance.CurScene as BiJiGameScene;
@@ -231,15 +231,16 @@ namespace BiJi
         }
 
         // 以下是麻将座位用的
-        public void ShowHead(ulong id)
+        MahJong.MahJongPlayer GetMahJongPlayer(ulong id)
         {
             var scene = Game.Instance.CurScene as MahJong.MahJongGameScenes;
-            if (scene == null || null == this.mTextureHead)
-            {
-                return;
-            }
-            MahJong.MahJongPlayer player = scene.GetRolePlayer(id);
-            if (player == null)
+            return scene == null ? null : scene.GetRolePlayer(id);
+        }
+
+        public void ShowHead(ulong id)
+        {
+            MahJong.MahJongPlayer player = GetMahJongPlayer(id);
+            if (player == null || null == this.mTextureHead)
             {
                 return;
             }
@@ -253,13 +254,8 @@ namespace BiJi
 
         public void ShowMoney(ulong id)
         {
-            var scene = Game.Instance.CurScene as MahJong.MahJongGameScenes;
-            if (scene == null || null == this.mLabelScore)
-            {
-                return;
-            }
-            MahJong.MahJongPlayer player = scene.GetRolePlayer(id);
-            if (player == null)
+            MahJong.MahJongPlayer player = GetMahJongPlayer(id);
+            if (player == null || null == this.mLabelScore)
             {
                 return;
             }
