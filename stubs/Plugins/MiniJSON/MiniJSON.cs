@@ -8,12 +8,15 @@ namespace Facebook.MiniJSON
     public static class Json
     {
         /// <summary>Objects as Dictionary&lt;string, object&gt;, arrays as List&lt;object&gt;, integers as long, other numbers as double; null if the text is not JSON.</summary>
-        public static object Deserialize(string json)
+        public static object Deserialize(string json) { return Parse(json, Convert); }
+
+        /// <summary>The text's root converted, or null if the text is not JSON.</summary>
+        internal static object Parse(string json, System.Func<JsonElement, object> convert)
         {
             if (json == null) return null;
             try
             {
-                using (JsonDocument doc = JsonDocument.Parse(json)) return Convert(doc.RootElement);
+                using (JsonDocument doc = JsonDocument.Parse(json)) return convert(doc.RootElement);
             }
             catch (JsonException)
             {
@@ -49,18 +52,7 @@ namespace Facebook.MiniJSON
 public class MiniJSON
 {
     /// <summary>Objects as Hashtable, arrays as ArrayList, numbers as double; null if the text is not JSON.</summary>
-    public static object jsonDecode(string json)
-    {
-        if (json == null) return null;
-        try
-        {
-            using (JsonDocument doc = JsonDocument.Parse(json)) return Convert(doc.RootElement);
-        }
-        catch (JsonException)
-        {
-            return null;
-        }
-    }
+    public static object jsonDecode(string json) { return Facebook.MiniJSON.Json.Parse(json, Convert); }
 
     static object Convert(JsonElement e)
     {
