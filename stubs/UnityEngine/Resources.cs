@@ -62,7 +62,7 @@ namespace UnityEngine
     /// <summary>
     /// A prefab file: one line per component type on the root, "field N" for a list or array field that needs
     /// N entries, "field Type ..." for the component types that the child made for that field carries
-    /// ("inactive" among them makes that child start inactive), and "field = name ..." for a field that refers to
+    /// ("inactive" among them makes that child start inactive, "member=value" sets that field of its components), and "field = name ..." for a field that refers to
     /// the object(s) held by the fields of those names on its own object or the nearest one above it
     /// ("Type.field = name ..." for that field of that component type only).
     /// </summary>
@@ -72,6 +72,7 @@ namespace UnityEngine
         internal readonly Dictionary<string, int> Counts = new Dictionary<string, int>();
         internal readonly Dictionary<string, List<Type>> FieldTypes = new Dictionary<string, List<Type>>();
         internal readonly HashSet<string> Inactive = new HashSet<string>();
+        internal readonly Dictionary<string, List<string[]>> Values = new Dictionary<string, List<string[]>>();
         internal readonly Dictionary<string, string[]> Aliases = new Dictionary<string, string[]>();
         internal readonly Dictionary<string, Vector3> Positions = new Dictionary<string, Vector3>();
 
@@ -79,6 +80,12 @@ namespace UnityEngine
         internal bool TryAlias(Component c, FieldInfo f, out string[] names)
         {
             return Aliases.TryGetValue(c.GetType().Name + "." + f.Name, out names) || Aliases.TryGetValue(f.Name, out names);
+        }
+
+        void Value(string field, string[] memberValue)
+        {
+            if (!Values.ContainsKey(field)) Values[field] = new List<string[]>();
+            Values[field].Add(memberValue);
         }
 
         internal static PrefabSpec Parse(string[] lines)
@@ -99,8 +106,11 @@ namespace UnityEngine
                     List<Type> types = new List<Type>();
                     for (int i = 1; i < parts.Length; i++)
                         if (parts[i] == "inactive") spec.Inactive.Add(parts[0]);
+                        else if (parts[i].Contains("=")) spec.Value(parts[0], parts[i].Split(new[] { '=' }, 2));
                         else types.Add(Prefabs.FindType(parts[i]));
-                    spec.FieldTypes[parts[0]] = types;
+                    List<Type> known;
+                    if (spec.FieldTypes.TryGetValue(parts[0], out known)) known.AddRange(types);
+                    else spec.FieldTypes[parts[0]] = types;
                 }
             }
             return spec;
@@ -254,6 +264,14 @@ namespace UnityEngine
             Vector3 at;
             if (spec.Positions.TryGetValue(specName ?? name, out at)) child.transform.localPosition = at;
             foreach (Type t in types) child.AddComponentInternal(t, false);
+            List<string[]> values;
+            if (spec.Values.TryGetValue(specName ?? name, out values))
+                foreach (string[] mv in values)
+                    foreach (Component c in child.mComponents)
+                    {
+                        FieldInfo f = c.GetType().GetField(mv[0]);
+                        if (f != null) f.SetValue(c, Convert.ChangeType(mv[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                    }
             chain.AddRange(types);
             Wire(child, spec, chain);
             // "field/name Type ..."：这个字段的物体下面一个叫 name 的子物体
