@@ -62,7 +62,7 @@ namespace UnityEngine
     /// <summary>
     /// A prefab file: one line per component type on the root, "field N" for a list or array field that needs
     /// N entries, "field Type ..." for the component types that the child made for that field carries
-    /// ("inactive" among them makes that child start inactive, "member=value" sets that field of its components), and "field = name ..." for a field that refers to
+    /// ("inactive" among them makes that child start inactive, "member=value" sets that serialized field of its components), and "field = name ..." for a field that refers to
     /// the object(s) held by the fields of those names on its own object or the nearest one above it
     /// ("Type.field = name ..." for that field of that component type only).
     /// </summary>
@@ -269,8 +269,8 @@ namespace UnityEngine
                 foreach (string[] mv in values)
                     foreach (Component c in child.mComponents)
                     {
-                        FieldInfo f = c.GetType().GetField(mv[0]);
-                        if (f != null) f.SetValue(c, Convert.ChangeType(mv[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
+                        FieldInfo f = c.GetType().GetField(mv[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                        if (f != null && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))) f.SetValue(c, Convert.ChangeType(mv[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
                     }
             chain.AddRange(types);
             Wire(child, spec, chain);
