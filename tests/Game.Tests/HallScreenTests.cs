@@ -29,6 +29,20 @@ public class HallScreenTests
     }
 
     [Fact]
+    public void DialectStaysChosenWhenTheSettingsScreenCloses()
+    {
+        // 方言是编辑器里默认选中的那个；代码只在普通话时改两个开关
+        SettingModule setting = ModuleManager.Instance.GetModule<SettingModule>();
+        setting.ManDaRinState = false;
+        mClient.Click(mClient.Hall.mButtonSetting);
+        SettingGUI gui = mClient.Find<SettingGUI>();
+        Assert.True(gui.mTogFangYan.value);
+        mClient.Click(gui.mButtonReturn);
+        mClient.StepUntil(() => mClient.Find<SettingGUI>() == null);
+        Assert.False(setting.ManDaRinState);
+    }
+
+    [Fact]
     public void InviterIdIsSentAndStoredByTheServer()
     {
         PlayerData playerData = ModuleManager.Instance.GetModule<PlayerData>();
