@@ -416,7 +416,9 @@ public class CreatBiJiPrivateRoomCompoment : BaseUI
     {
         mPrivateRoomModule.Rule = 2;
 
-        if (mTogWithKing.value)
+        // This uses UIToggle's implicit bool conversion, which tests that the component exists,
+        // not the toggle's value. Picking "with king" therefore always forces no-drop, QiPai 2.
+        if ((bool)mTogWithKing)
         {
             mTogNoDrop.value = true;
             mPrivateRoomModule.QiPai = 2;

@@ -219,13 +219,13 @@ namespace BiJi
         {
             // The text bubble lifetime comes from the World channel setting, and the face lifetime
             // from the Expression setting.
-            this.mTextTimeTotal = ChatConfig.Instance.GetChannelTextTime((int)EnumChatType.World);
+            this.mTextTimeTotal = ChatConfig.Instance.GetChannelTextTime(EnumChatType.World);
             this.mChatTextBorder.ShowChannelTextInfo(text);
         }
 
         public void ShowChatFace(string text)
         {
-            this.mFaceTimeTotal = ChatConfig.Instance.GetChannelTextTime((int)EnumChatType.Expression);
+            this.mFaceTimeTotal = ChatConfig.Instance.GetChannelTextTime(EnumChatType.Expression);
             // text must be an integer string; int.Parse throws on anything else.
             this.mChatFaceAnimation.ShowFaceAnimation(int.Parse(text));
         }

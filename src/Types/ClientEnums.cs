@@ -45,11 +45,11 @@ public enum EnumShare
     GameOver = 12000003,
 }
 
-/// 聊天频道，值是 ChatConfig 里 ChannelChat 的 id
-public enum EnumChatType
+/// 聊天频道，值是 ChatConfig 里 ChannelChat 的 id（调用处当 int 传）
+public static class EnumChatType
 {
-    World = 1,
-    Expression = 2,
+    public const int World = 1;
+    public const int Expression = 2;
 }
 
 public enum GameLoginState

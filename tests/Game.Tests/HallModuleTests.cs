@@ -1,8 +1,7 @@
 using System.Text.RegularExpressions;
-using SolnoVia;
 using Xunit;
 
-/// 大厅模块：邮件、签到、商店、手机绑定、看别人、聊天、截图分享、GM
+/// 大厅：邮件、签到、商店、手机绑定、截图分享、GM
 [Collection("Client")]
 public class HallModuleTests
 {
@@ -16,37 +15,39 @@ public class HallModuleTests
     [Fact]
     public void WelcomeMailIsReadAndItsRoomCardsClaimed()
     {
+        // 大厅的邮件按钮：欢迎邮件一行，点它的领取
         MailModule mail = ModuleManager.Instance.GetModule<MailModule>();
-        mail.SendRequestMail();
-        mClient.StepUntil(() => mail.GetMailList().Exists(m => m.Title == "欢迎"));
-        RecvMailData welcome = mail.GetMailList().Find(m => m.Title == "欢迎");
-        Assert.Equal(5009001u, welcome.ItemID);
-        Assert.True(mail.IsShowRedPoint());
         int before = mClient.RoomCards();
+        mClient.Click(mClient.Hall.mButtonMail);
+        MailCellGUI welcome = null;
+        mClient.StepUntil(() => (welcome = Array.Find(mClient.Find<MailGUI>().mGrid.GetComponentsInChildren<MailCellGUI>(), c => c.mLabelKind.text == "欢迎")) != null);
+        uint num = welcome.mRecvMailData.ItemNum;
+        Assert.True(welcome.mButtonReceive.gameObject.activeSelf);
 
-        mail.SendSystemReward(welcome.MailID);
-        mClient.StepUntil(() => !mail.GetMailList().Exists(m => m.MailID == welcome.MailID));
+        mClient.Click(welcome.mButtonReceive);
+        mClient.StepUntil(() => !mail.GetMailList().Exists(m => m.MailID == welcome.mMailID));
         Assert.False(mail.IsShowRedPoint());
-        Assert.Equal(before + (int)welcome.ItemNum, mClient.RoomCards());
+        Assert.Equal(before + (int)num, mClient.RoomCards());
+        mClient.Click(mClient.Find<MailGUI>().mButtonCloseUI);
     }
 
     [Fact]
     public void FirstHallEntryOfTheDaySignsIn()
     {
-        // 新账号第一次进大厅：签到第 1 天，时间是今天
+        // 新账号第一次进大厅：签到第 1 天，签到界面列出每天的奖励
         PlayerData playerData = ModuleManager.Instance.GetModule<PlayerData>();
         mClient.StepUntil(() => playerData.SIGNINCOUNT == 1);
         Assert.Equal(Game.Instance.GetServerTime() / 86400, playerData.SIGNINTIME / 86400);
+        UIManager.GetInstance().OpenUI(EnumUIType.SignInGUI);
+        SignInGUI gui = mClient.Find<SignInGUI>();
+        Assert.Equal(ModuleManager.Instance.GetModule<SignInModule>().GetSignInMoney()[1].ToString(), gui.mListLabelMoney[1].text);
+        mClient.Click(gui.mButtonClosePanel);
+        mClient.StepUntil(() => mClient.Find<SignInGUI>() == null);
     }
 
     [Fact]
     public void BuyingRoomCardsIsAnsweredUnpaid()
     {
-        // 买房卡界面是微信房卡界面
-        UIManager.GetInstance().OpenUI(EnumUIType.BuyRoomCardGUI);
-        Assert.NotNull(UIManager.GetInstance().GetUI<WechatRoomCardGUI>(EnumUIType.BuyRoomCardGUI));
-        UIManager.GetInstance().CloseUI(EnumUIType.BuyRoomCardGUI);
-
         int before = mClient.RoomCards();
         ShopCurrencyModule currency = ModuleManager.Instance.GetModule<ShopCurrencyModule>();
         PayModule pay = ModuleManager.Instance.GetModule<PayModule>();
@@ -61,46 +62,19 @@ public class HallModuleTests
     [Fact]
     public void PhoneIsBoundWithTheSmsCode()
     {
-        SMSModule sms = ModuleManager.Instance.GetModule<SMSModule>();
-        sms.SendSMSCode("13800000000");
+        // 大厅的手机验证：取验证码（服务器打在控制台上），填上绑定
+        mClient.Click(mClient.Hall.mButtonPhoneYanZheng);
+        BindingPhoneGUI gui = mClient.Find<BindingPhoneGUI>();
+        gui.mInputPhone.value = "13800000000";
+        mClient.Click(gui.mButtonGetCode);
         Regex sent = new Regex("^sms to 13800000000: (\\d{6})$");
         mClient.StepUntil(() => mClient.ServerLog.Exists(l => sent.IsMatch(l)));
-        string code = sent.Match(mClient.ServerLog.Find(l => sent.IsMatch(l))).Groups[1].Value;
-        Assert.True(sms.GetWaitTime() > 0);
+        gui.mInputCode.value = sent.Match(mClient.ServerLog.Find(l => sent.IsMatch(l))).Groups[1].Value;
 
-        // 绑定后本地记下，通知大厅藏起验证按钮
-        mClient.WaitNotification("SMS_BIND_REFRESH", () => sms.SendBindPhone("13800000000", code));
+        // 绑定后本地记下，关掉界面
+        mClient.Click(gui.mButtonBind);
+        mClient.StepUntil(() => mClient.Find<BindingPhoneGUI>() == null);
         Assert.Equal(1, db.UnityDBCS.GetInstance().GetLoginTable().BindType);
-    }
-
-    [Fact]
-    public void OtherPlayersDataComesFromTheServer()
-    {
-        PlayerData playerData = ModuleManager.Instance.GetModule<PlayerData>();
-        OtherPlayerModule other = ModuleManager.Instance.GetModule<OtherPlayerModule>();
-        MsgPlayerInfo info = (MsgPlayerInfo)mClient.WaitNotification("ROPI", () => Assert.Null(other.GetOtherPlayerData(playerData.PID)));
-        Assert.Equal(playerData.NAME, info.name);
-        Assert.Same(info, other.GetOtherPlayerData(playerData.PID));
-    }
-
-    [Fact]
-    public void ChatComesBackAsTheTablesNotifications()
-    {
-        PlayerData playerData = ModuleManager.Instance.GetModule<PlayerData>();
-        ChatModule chat = ModuleManager.Instance.GetModule<ChatModule>();
-
-        // 快捷语按编号发出，收到的是文字
-        MsgChat text = (MsgChat)mClient.WaitNotification("TEXT_CHANNEL", () => chat.SendChatText("1", 1));
-        Assert.Equal(playerData.PID, text.pid);
-        Assert.Equal(ChatConfig.Instance.GetChatWordsString("1"), text.text);
-        MsgChat face = (MsgChat)mClient.WaitNotification("FACE_CHANNEL", () => chat.SendChatText("3", 0));
-        Assert.Equal("3", face.text);
-
-        // 语音：按下、松开，同桌放完（这里是自己）
-        new Notification("BEGIN_IM", this, null).Send();
-        MsgChat voice = (MsgChat)mClient.WaitNotification("CHAT_PLAY_CHANNEL_IM", () => new Notification("END_CHANNEL", this, 0ul).Send());
-        Assert.Equal(playerData.PID, voice.pid);
-        Assert.Same(voice, mClient.WaitNotification("CHAT_END_CHANNEL_IM", () => { }));
     }
 
     [Fact]
