@@ -7,12 +7,12 @@ using db;
 
 /// <summary>
 /// 登录：加载（UpdateGUI）→ 服务器列表（server_cfg）→ 选服连接 → 用账号登录（LOGIN）→ 大厅。
-/// 账号来自微信登录，存在本地库 t_login，下次启动直接用它登录。
+/// 账号来自微信登录或 LoginGUI 输入的账号密码，存在本地库 t_login，下次启动直接用它登录。
 /// </summary>
 public class LoginModule : BaseObject, IUpdate
 {
     private ServerList mServerList;
-    // 登录过一次：模块都加载了，大厅也建了
+    // 登录着：大厅建了（模块在第一次登录时加载；设置里清除登录信息后为 false）
     private bool mIsLogin = false;
     private int mReloginTimerID = 0;
     // 登录后断线：1 等提示框打开，2 等提示框关闭（关闭时它重连）
@@ -140,8 +140,9 @@ public class LoginModule : BaseObject, IUpdate
         }
         Notification notify = new Notification("ZHUAN_JU_HUA", this, 5);
         notify.Send();
-        MsgString msg = new MsgString();
-        msg.str = table.Acc;
+        MsgLogin msg = new MsgLogin();
+        msg.acc = table.Acc;
+        msg.pwd = table.Pwd;
         Net.NetManager.GetInstance().SendMsgToServer("LOGIN", msg);
     }
 
@@ -153,20 +154,34 @@ public class LoginModule : BaseObject, IUpdate
             return;
         }
         UnityDBCS.GetInstance().GetLoginTable().Acc = account;
+        UnityDBCS.GetInstance().GetLoginTable().Pwd = string.Empty;
         UnityDBCS.GetInstance().OnSaveLoginTable();
         SendLogin();
     }
 
-    // 清除登录信息：下次启动要重新微信登录
+    // 清除登录信息：回到登录界面，再登录时重新进大厅
     private void OnWeChatClear()
     {
         UnityDBCS.GetInstance().GetLoginTable().Acc = string.Empty;
+        UnityDBCS.GetInstance().GetLoginTable().Pwd = string.Empty;
         UnityDBCS.GetInstance().OnSaveLoginTable();
+        mIsLogin = false;
+        UIManager.GetInstance().CloseAllUI();
+        UIManager.GetInstance().OpenUI(EnumUIType.UpdateGUI);
+        Notification notify = new Notification("LOGIN_REFRESH_WECHATLOGIN", this, true);
+        notify.Send();
     }
 
-    // LoginGUI 的登录按钮：和微信登录一样
+    // LoginGUI 的登录按钮：用输入的账号密码登录；没有账号时和微信登录一样
     private void NotifyGameStart(Notification notify)
     {
+        LoginGUI loginGUI = notify.Sender as LoginGUI;
+        if (loginGUI != null)
+        {
+            UnityDBCS.GetInstance().GetLoginTable().Acc = loginGUI.mLabelInputUser.text;
+            UnityDBCS.GetInstance().GetLoginTable().Pwd = loginGUI.mLabelInputPassword.text;
+            UnityDBCS.GetInstance().OnSaveLoginTable();
+        }
         if (string.IsNullOrEmpty(UnityDBCS.GetInstance().GetLoginTable().Acc))
         {
             WeChatLogin.instance.Login();
@@ -222,7 +237,11 @@ public class LoginModule : BaseObject, IUpdate
             return;
         }
         mIsLogin = true;
-        Game.Instance.InitAllModulesData();
+        // 重新登录（设置里清除过）时模块已经加载了
+        if (ModuleManager.Instance.GetModule<HandleCommonError>() == null)
+        {
+            Game.Instance.InitAllModulesData();
+        }
         // 换场景时关掉登录的界面
         Game.Instance.CreateScene("LobbyGUI", typeof(MainGameScene));
     }

@@ -8,7 +8,8 @@ namespace GameServer
     {
         public const uint ROOM_CARD = 5009001;   // 房卡道具
 
-        public string mAccountId;                // 账号（微信 openid）
+        public string mAccountId;                // 账号（微信 openid，或 LoginGUI 输入的账号）
+        public string mPassword;                 // 第一次登录时的密码（微信登录为空），登录前为 null
         public ulong mPid;
         public string mName;
         public long mMoney = 1000;

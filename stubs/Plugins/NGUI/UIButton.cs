@@ -120,7 +120,8 @@ public class UIToggle : MonoBehaviour
 public class UIInput : MonoBehaviour
 {
     [SerializeField] string mValue = "";
-    public string value { get { return mValue; } set { mValue = value ?? ""; } }
+    /// <summary>The typed text, shown on the input's label (a UILabel on the same object).</summary>
+    public string value { get { return mValue; } set { mValue = value ?? ""; UILabel label = GetComponent<UILabel>(); if (label != null) label.text = mValue; } }
 }
 
 public class UISlider : MonoBehaviour

@@ -1,5 +1,7 @@
-// Stand-in for the WeChat sign-in (OAuth through the phone's WeChat app): Login() answers a fresh account id (openid) through loginHandler.
+// Stand-in for the WeChat sign-in (OAuth through the phone's WeChat app): Login() answers the device's account id (openid, one for each UNITY_PERSISTENT_PATH) through loginHandler.
 using System;
+using System.Security.Cryptography;
+using System.Text;
 using UnityEngine;
 
 public class WeChatLogin
@@ -15,10 +17,10 @@ public class WeChatLogin
     /// <summary>这次是用微信登录的</summary>
     public bool UserWeChat;
 
-    /// <summary>微信授权，马上回答一个新的账号</summary>
+    /// <summary>微信授权，马上回答这台设备（数据目录）的账号</summary>
     public void Login()
     {
-        string openid = "o" + Guid.NewGuid().ToString("N");
+        string openid = "o" + Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(Application.persistentDataPath))).ToLowerInvariant();
         Debug.Log("WeChatLogin: authorized " + openid);
         UserWeChat = true;
         if (loginHandler != null)
