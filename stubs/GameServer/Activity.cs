@@ -1,4 +1,4 @@
-// Stand-in for the game server's web API: the activity configuration (activity) with the notice and invite texts; this server has no activity image.
+// Stand-in for the game server's web API: the activity configuration (activity): one activity with the blank image, the notice and invite texts.
 namespace GameServer
 {
     public static class Activity
@@ -10,7 +10,7 @@ namespace GameServer
         public static void Register()
         {
             // 活动配置：<r><view><url>图片地址</url><open_notice>1 弹出公告</open_notice></view><notice>公告</notice><invite>邀请</invite></r>
-            WebApi.Pages["/activity"] = form => "<r><notice>" + NOTICE + "</notice><invite>" + INVITE + "</invite></r>";
+            WebApi.Pages["/activity"] = form => "<r><view><url>http://127.0.0.1:" + WebApi.mHttpPort + "/head/activity</url></view><notice>" + NOTICE + "</notice><invite>" + INVITE + "</invite></r>";
         }
     }
 }

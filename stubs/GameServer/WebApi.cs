@@ -20,7 +20,7 @@ namespace GameServer
         public static List<NameValueCollection> Feedbacks = new List<NameValueCollection>();   // 收到的反馈
         public static Dictionary<string, Func<NameValueCollection, string>> Pages = new Dictionary<string, Func<NameValueCollection, string>>();   // 其他文件登记的地址 → 回答
 
-        static int mHttpPort;
+        public static int mHttpPort;
         static int mTcpPort;
         static readonly byte[] mBlankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAC0lEQVR4nGP4DwQACfsD/fteaysAAAAASUVORK5CYII=");
         static readonly JsonSerializerOptions mJson = new JsonSerializerOptions { IncludeFields = true, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
