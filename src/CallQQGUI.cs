@@ -81,7 +81,7 @@ public class CallQQGUI : BaseUI {
 
         DateTime startTime = System.DateTime.Parse("01/01/1970 ");
         TimeSpan ts = DateTime.Now - startTime;
-        int timestamp = ts.Seconds;
+        int timestamp = (int)ts.TotalSeconds;
 
 
         // app_name
