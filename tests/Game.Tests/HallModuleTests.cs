@@ -117,6 +117,9 @@ public class HallModuleTests
     [Fact]
     public void GmAddsItems()
     {
+        // 发布的 ClientConfig 关着 gm；这里像 gm=1 时 Game 那样加载 GM 模块
+        Assert.Null(ModuleManager.Instance.GetModule<GMModule>());
+        new GMModule().Load();
         int before = mClient.RoomCards();
         ModuleManager.Instance.GetModule<GMModule>().IWantAddSomeThings("AddItem/5009001/3");
         Assert.Equal(before + 3, mClient.RoomCards());
