@@ -73,8 +73,8 @@ public class HallScreenTests
     [Fact]
     public void ShareFromTheHallIsAnswered()
     {
-        // 朋友圈分享成功回 13001002
-        Assert.Equal(13001002, (int)mClient.WaitNotification("SHARE", () => mClient.Click(mClient.Hall.mButtonShare)));
+        // 分享的回调由 ShareModule 接上，成功了提示玩家
+        Assert.Equal("分享成功！", mClient.WaitNotification(NotificationNames.BOARD_MESSAGE, () => mClient.Click(mClient.Hall.mButtonShare)));
     }
 
     [Fact]
