@@ -319,10 +319,24 @@ namespace UnityEngine
             return go;
         }
 
+        /// <summary>
+        /// What Unity's serializer keeps: Unity objects, primitives, strings, enums, the engine's own types (Vector3, Color,
+        /// AnimationCurve), [Serializable] classes outside the system library (NGUI's EventDelegate), and arrays or lists of those.
+        /// </summary>
+        static bool Serialized(Type t)
+        {
+            if (t.IsArray) return Serialized(t.GetElementType());
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serialized(t.GetGenericArguments()[0]);
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+            return !typeof(Delegate).IsAssignableFrom(t) && (t.Assembly == typeof(Object).Assembly || (t.IsSerializable && t.Assembly != typeof(object).Assembly));
+        }
+
+        /// <summary>Copies the serialized fields; any other field keeps the copy's own value.</summary>
         static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
         {
             foreach (FieldInfo f in Fields(src.GetType()))
             {
+                if (f.IsInitOnly || !Serialized(f.FieldType)) continue;
                 object v = f.GetValue(src);
                 if (v is Object)
                 {

@@ -43,6 +43,22 @@ public class HallScreenTests
     }
 
     [Fact]
+    public void JoinKeypadOpenedAgainStartsWithNoDigits()
+    {
+        // 两次打开加入房间的键盘：第二次不接着第一次的房号
+        for (int i = 0; i < 2; i++)
+        {
+            mClient.Click(mClient.Hall.mSpriteJoinRoom);
+            JoinPrivateRoomGUI join = null;
+            mClient.StepUntil(() => (join = mClient.Find<JoinPrivateRoomGUI>()) != null);
+            mClient.Click(join.mJoinRoomCellGUIList[4].transform);
+            Assert.Equal("4", join.mRoomNumber.ToString());
+            mClient.Click(join.mButtonClose);
+            mClient.StepUntil(() => mClient.Find<JoinPrivateRoomGUI>() == null);
+        }
+    }
+
+    [Fact]
     public void InviterIdIsSentAndStoredByTheServer()
     {
         PlayerData playerData = ModuleManager.Instance.GetModule<PlayerData>();

@@ -4,6 +4,7 @@ using System.Reflection;
 using UnityEngine;
 
 /// <summary>A callback list entry: a delegate, or a method named on a behaviour.</summary>
+[System.Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
