@@ -40,10 +40,12 @@ public class JoinPrivateRoomGUI:BaseUI
             UIManager.SetButtonEventHandler(mJoinRoomCellGUIList[i].gameObject, EnumButtonEvent.OnClick, EventClickNumber, i, i);
         }
         mPrivateRoomMoudle = ModuleManager.Instance.GetModule<PrivateRoomModule>();
+        MessageController.Instance.AddNotification(NotificationNames.JOIN_PRIVATE_ROOM_ERR, NotificationJoinRoomErr);
 	}
 	
 	protected override void OnRelease()
 	{
+        MessageController.Instance.RemoveNotification(NotificationNames.JOIN_PRIVATE_ROOM_ERR, NotificationJoinRoomErr);
         StopCoroutine("delayEventDelete");
 		base.OnRelease();
 	}
