@@ -44,10 +44,14 @@ namespace UnityEngine
         static readonly System.Diagnostics.Stopwatch mClock = System.Diagnostics.Stopwatch.StartNew();
         public static float realtimeSinceStartup { get { return (float)mClock.Elapsed.TotalSeconds; } }
 
-        /// <summary>One frame of game time: 1/targetFrameRate seconds, or 1/30 when it is not set.</summary>
+        static double mLastFrame;
+
+        /// <summary>One frame of game time: the clock's time since the last frame, at most a third of a second as in Unity (maximumDeltaTime).</summary>
         internal static void Advance()
         {
-            deltaTime = Application.targetFrameRate > 0 ? 1f / Application.targetFrameRate : 1f / 30f;
+            double now = mClock.Elapsed.TotalSeconds;
+            deltaTime = (float)Math.Min(now - mLastFrame, 1.0 / 3);
+            mLastFrame = now;
             time += deltaTime;
             frameCount++;
         }
