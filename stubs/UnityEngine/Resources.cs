@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -95,7 +96,8 @@ namespace UnityEngine
             {
                 string line = raw.Trim();
                 if (line.Length == 0 || line.StartsWith("#")) continue;
-                string[] parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                // "..." 把带空格的名字当一个词（mPaoMaDengObj/"Scroll View"/Label）
+                string[] parts = Regex.Matches(line, "(?:\"[^\"]*\"|\\S)+").Select(m => m.Value.Replace("\"", "")).ToArray();
                 int n;
                 if (parts.Length == 1) spec.Components.Add(Prefabs.FindType(parts[0]));
                 else if (parts.Length == 2 && int.TryParse(parts[1], out n)) spec.Counts[parts[0]] = n;
@@ -186,9 +188,17 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>The object held by a field of that name on this object or the nearest one above it.</summary>
+        /// <summary>The object held by a field of that name on this object or the nearest one above it; "field/child/..." is a child under it.</summary>
         static object Lookup(GameObject go, string name, Type type)
         {
+            int slash = name.IndexOf('/');
+            if (slash > 0)
+            {
+                GameObject holder = Lookup(go, name.Substring(0, slash), typeof(GameObject)) as GameObject;
+                Transform t = holder == null ? null : holder.transform.Find(name.Substring(slash + 1));
+                if (t == null || type == typeof(Transform)) return t;
+                return type == typeof(GameObject) ? (object)t.gameObject : t.GetComponent(type);
+            }
             for (Transform t = go.transform; t != null; t = t.parent)
                 foreach (Component c in t.gameObject.mComponents)
                 {
@@ -274,13 +284,18 @@ namespace UnityEngine
                     }
             chain.AddRange(types);
             Wire(child, spec, chain);
-            // "field/name Type ..."：这个字段的物体下面一个叫 name 的子物体
+            // "field/name/... Type ..."：这个字段的物体下面按路径的子物体
             foreach (KeyValuePair<string, List<Type>> kv in spec.FieldTypes)
             {
                 if (!kv.Key.StartsWith((specName ?? name) + "/")) continue;
-                GameObject sub = new GameObject(kv.Key.Substring(kv.Key.IndexOf('/') + 1), false);
-                Attach(sub.transform, child.transform);
-                foreach (Type t in kv.Value) sub.AddComponentInternal(t, false);
+                Transform sub = child.transform;
+                foreach (string part in kv.Key.Substring(kv.Key.IndexOf('/') + 1).Split('/'))
+                {
+                    Transform next = sub.Find(part);
+                    if (next == null) Attach((next = new GameObject(part, false).transform), sub);
+                    sub = next;
+                }
+                foreach (Type t in kv.Value) sub.gameObject.AddComponentInternal(t, false);
             }
             chain.RemoveRange(chain.Count - types.Count, types.Count);
             if (type == typeof(GameObject)) return child;
