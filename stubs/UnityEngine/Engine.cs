@@ -19,6 +19,9 @@ namespace UnityEngine
         static readonly Dictionary<string, MethodInfo> mMethods = new Dictionary<string, MethodInfo>();
         static string mPendingLevel;
 
+        /// <summary>Runs with its name when a level has loaded: scenes are not written, so the player makes what the level holds.</summary>
+        public static event Action<string> LevelLoaded;
+
         /// <summary>Runs once a frame after the behaviours' Update: the plug-ins' own loops (DOTween).</summary>
         internal static event Action PluginUpdate;
 
@@ -57,9 +60,11 @@ namespace UnityEngine
             }
             if (mPendingLevel != null)
             {
+                string level = mPendingLevel;
                 mPendingLevel = null;
                 foreach (GameObject go in Roots.ToArray())
                     if (!go.mKeep) DestroyNow(go);
+                if (LevelLoaded != null) LevelLoaded(level);
             }
         }
 

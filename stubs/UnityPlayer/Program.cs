@@ -1,4 +1,4 @@
-// Stand-in for the Unity player: makes the BeginGame scene's Game object, runs frames, and reads console lines that stand for a person's touches.
+// Stand-in for the Unity player: makes the objects of the GameStart and BeginGame scenes, runs frames, and reads console lines that stand for a person's touches.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -22,16 +22,16 @@ public static class Program
         reader.IsBackground = true;
         reader.Start();
 
-        // The BeginGame scene holds the Game object, with the marquee prefab and the UI camera (NGUI finds the
-        // widget under a touch through it) set in the editor.
-        GameObject go = new GameObject("Game");
-        go.SetActive(false);
-        Game game = go.AddComponent<Game>();
-        game.mBoradMessageGUI = Resources.Load("Prefab/GUI/BoradMessageUI") as GameObject;
-        GameObject camera = new GameObject("Camera");
-        camera.transform.parent = go.transform;
-        game.mCamrea = camera.AddComponent<Camera>();
-        go.SetActive(true);
+        // The first scene holds GameStart: it fades the splash (bg) and loads BeginGame.
+        Console.WriteLine("scene GameStart");
+        GameObject start = new GameObject("GameStart");
+        start.SetActive(false);
+        GameObject splash = new GameObject("bg");
+        splash.transform.parent = start.transform;
+        splash.AddComponent<UITexture>();
+        start.AddComponent<GameStart>().bg = splash;
+        start.SetActive(true);
+        Engine.LevelLoaded += level => { if (level == "BeginGame") BeginGame(); };
 
         int wait = 0;
         while (!Application.isQuitting)
@@ -45,6 +45,23 @@ public static class Program
         }
         Engine.Broadcast("OnApplicationQuit");
         Engine.Reset();
+    }
+
+    /// <summary>
+    /// The BeginGame scene holds the Game object, with the marquee prefab and the UI camera (NGUI finds the widget under a
+    /// touch through it) set in the editor.
+    /// </summary>
+    static void BeginGame()
+    {
+        Console.WriteLine("scene BeginGame");
+        GameObject go = new GameObject("Game");
+        go.SetActive(false);
+        Game game = go.AddComponent<Game>();
+        game.mBoradMessageGUI = Resources.Load("Prefab/GUI/BoradMessageUI") as GameObject;
+        GameObject camera = new GameObject("Camera");
+        camera.transform.parent = go.transform;
+        game.mCamrea = camera.AddComponent<Camera>();
+        go.SetActive(true);
     }
 
     /// <summary>Runs one command; returns the frames to wait before the next.</summary>
@@ -77,6 +94,9 @@ public static class Program
     {
         Vector3 p = UICamera.currentCamera.WorldToScreenPoint(go.transform.position);
         HedgehogTeam.EasyTouch.EasyTouch.Tap(new Vector2(p.x, p.y));
+        // NGUI finds a widget under the touch only through an enabled collider
+        BoxCollider box = go.GetComponent<BoxCollider>();
+        if (box != null && !box.enabled) throw new Exception("its collider is disabled: the touch reaches no widget");
         go.SendMessage("OnClick");
     }
 
@@ -84,11 +104,20 @@ public static class Program
     static void Show()
     {
         foreach (GameObject root in Engine.RootObjects)
+        {
             foreach (BaseUI ui in root.GetComponentsInChildren<BaseUI>())
             {
                 Console.WriteLine("== " + ui.GetType().Name + " (" + ui.GetUIType() + ")");
                 ShowTree(ui.gameObject, ui.GetType().Name);
             }
+            // the message banner, while its text is slid down from the top (y 259) into view
+            foreach (BoradMessageUI banner in root.GetComponentsInChildren<BoradMessageUI>())
+                if (banner.mLabelShowText.transform.localPosition.y < 259)
+                {
+                    Console.WriteLine("== BoradMessageUI");
+                    ShowTree(banner.gameObject, "BoradMessageUI");
+                }
+        }
         Console.WriteLine("==");
     }
 
