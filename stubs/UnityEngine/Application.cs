@@ -44,15 +44,17 @@ namespace UnityEngine
         static readonly System.Diagnostics.Stopwatch mClock = System.Diagnostics.Stopwatch.StartNew();
         public static float realtimeSinceStartup { get { return (float)mClock.Elapsed.TotalSeconds; } }
 
-        static double mLastFrame;
+        static double mLastFrame, mTime;
 
         /// <summary>One frame of game time: the clock's time since the last frame, at most a third of a second as in Unity (maximumDeltaTime).</summary>
         internal static void Advance()
         {
-            double now = mClock.Elapsed.TotalSeconds;
-            deltaTime = (float)Math.Min(now - mLastFrame, 1.0 / 3);
+            double now = mClock.Elapsed.TotalSeconds, step = Math.Min(now - mLastFrame, 1.0 / 3);
             mLastFrame = now;
-            time += deltaTime;
+            // summed in double: a float time loses the step of a very short frame
+            mTime += step;
+            deltaTime = (float)step;
+            time = (float)mTime;
             frameCount++;
         }
     }
