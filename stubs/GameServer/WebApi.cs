@@ -17,7 +17,6 @@ namespace GameServer
         // 跑马灯列表，时间都是字符串；运营后台 /hl 往里加（PaoMaDeng.cs）
         public static List<Dictionary<string, string>> HorseLamps = new List<Dictionary<string, string>>();
 
-        public static List<NameValueCollection> Feedbacks = new List<NameValueCollection>();   // 收到的反馈
         public static Dictionary<string, Func<NameValueCollection, string>> Pages = new Dictionary<string, Func<NameValueCollection, string>>();   // 其他文件登记的地址 → 回答
 
         public static int mHttpPort;
@@ -89,10 +88,7 @@ namespace GameServer
                     text = WeChatInfo(form["openid"] ?? "");
                     break;
                 case "/retmsg":
-                    lock (Server.Lock)
-                    {
-                        Feedbacks.Add(form);
-                    }
+                    // 留言只打在控制台上（上面的 web << 行）
                     text = "sucess";
                     break;
                 case "/alipay":

@@ -42,7 +42,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static int frameCount { get; private set; }
         static readonly System.Diagnostics.Stopwatch mClock = System.Diagnostics.Stopwatch.StartNew();
-        public static float realtimeSinceStartup { get { return (float)mClock.Elapsed.TotalSeconds; } }
 
         static double mLastFrame, mTime;
 

@@ -25,7 +25,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Engine.Destroy(obj); }
         public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object obj) { Engine.KeepOnLoad(obj); }
         public static Object Instantiate(Object original) { return Prefabs.Instantiate(original); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
@@ -46,7 +45,6 @@ namespace UnityEngine
         internal PrefabSpec mPrefab;
         internal bool mKeep;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true) { }

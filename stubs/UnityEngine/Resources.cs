@@ -316,7 +316,6 @@ namespace UnityEngine
             if (parent != null) Attach(go.transform, parent);
             go.mActiveSelf = src.mActiveSelf;
             go.tag = src.tag;
-            go.layer = src.layer;
             Transform st = src.transform, dt = go.transform;
             dt.localPosition = st.localPosition;
             dt.localScale = st.localScale;

@@ -11,8 +11,8 @@ public class UIWidget : MonoBehaviour
     public Color color { get { return mColor; } set { mColor = value; } }
     public float alpha { get { return mColor.a; } set { mColor.a = Mathf.Clamp01(value); } }
     public int depth { get { return mDepth; } set { mDepth = value; } }
-    public int width { get { return mWidth; } set { mWidth = value < 2 ? 2 : value; } }
-    public int height { get { return mHeight; } set { mHeight = value < 2 ? 2 : value; } }
+    public int width { get { return mWidth; } set { mWidth = value; } }
+    public int height { get { return mHeight; } set { mHeight = value; } }
 
     /// <summary>Snaps the widget to whole pixels.</summary>
     public virtual void MakePixelPerfect()
