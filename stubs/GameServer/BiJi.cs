@@ -15,6 +15,7 @@ namespace GameServer
         public const int MAX_PLAYERS = 5;
         public const int DEAL_SECONDS = 2;          // 发牌动画之后进理牌
         public const int REVEAL_SECONDS = 8;        // 桌上亮牌之后出结算界面
+        public const int SHOWDOWN_SECONDS = 10;     // 结算界面倒数（GameBiJi.xml showdown_time）后客户端自动继续，不发 CC_CG
         public const uint WITH_KING = 0x2;          // other_info_kind[0]：带双王
         public const uint GIVE_UP = 0x1;            // other_info_kind[1]：可弃牌
 
@@ -97,7 +98,7 @@ namespace GameServer
             room.SendAll("CC_NRE", new MsgInt { value = (long)account.mPid });
         }
 
-        // 没打过局：各自回大厅（LR）；打过：CC_GO 总分，再 CC_SD Room_RelieveRoom（局数给满，客户端就去总结算）
+        // 没打过局：各自回大厅（LR）；打过：CC_GO 总分，再 CC_SD Room_RelieveRoom（打过的局数）
         public override void Relieve(Room room)
         {
             Table table = GetTable(room);
@@ -111,12 +112,10 @@ namespace GameServer
                 return;
             }
             room.SendAll("CC_GO", GameOver(room));
-            MsgCCRoomShowDown msg = ShowDown(room, TCCRoomState.Room_RelieveRoom);
-            msg.game_count = room.mGameCount;
-            room.SendAll("CC_SD", msg);
+            room.SendAll("CC_SD", ShowDown(room, TCCRoomState.Room_RelieveRoom));
         }
 
-        // C→S CC_SR（房主的开始）/ CC_CG（继续）/ CC_CLR（限时开始里点继续）：准备，S→C CC_SR MsgInt{pid}；都准备了就开局
+        // C→S CC_SR（房主的开始）/ CC_CG（继续）/ CC_CLR（限时开始里点继续）：准备，S→C CC_SR MsgInt{pid}，本人再收到 CC_GI 当前的房间；都准备了就开局
         static void RevcReady(Session session, bool start)
         {
             Room room = GetRoom(session);
@@ -125,7 +124,7 @@ namespace GameServer
                 return;
             }
             Table table = GetTable(room);
-            if (table.mState != TCCRoomState.Room_Wait && table.mState != TCCRoomState.Room_ShowDown_All)
+            if (table.mState != TCCRoomState.Room_Wait)
             {
                 return;
             }
@@ -133,6 +132,7 @@ namespace GameServer
             seat.mReady = true;
             seat.mLimit = false;
             room.SendAll("CC_SR", new MsgInt { value = (long)session.mAccount.mPid });
+            session.Send("CC_GI", RoomInfo(room, session.mAccount));
             List<Account> notReady = room.mPlayers.FindAll(a => !table.mSeats[a.mPid].mReady);
             if (notReady.Count == 0 && room.mPlayers.Count >= 2)
             {
@@ -301,16 +301,18 @@ namespace GameServer
             CheckAllDone(room);
         }
 
-        /// 都交了或弃了：每道排名次，算分，S→C CC_SD Room_ShowDown；亮完牌再发 Room_ShowDown_All（最后一局之前先 CC_GO）
+        /// 理牌中都交了或弃了（一局只结算一次）：每道排名次，算分乘房间倍数，S→C CC_SD Room_ShowDown；亮完牌再发 Room_ShowDown_All（最后一局之前先 CC_GO），不是最后一局就回到等待
         static void CheckAllDone(Room room)
         {
             Table table = GetTable(room);
-            if (room.mPlayers.Any(a => !table.mSeats[a.mPid].mSubmit && !table.mSeats[a.mPid].mGiveUp))
+            if (table.mState != TCCRoomState.Room_LockCard || room.mPlayers.Any(a => !table.mSeats[a.mPid].mSubmit && !table.mSeats[a.mPid].mGiveUp))
             {
                 return;
             }
             List<Seat> playing = room.mPlayers.Select(a => table.mSeats[a.mPid]).Where(s => s.mSubmit).ToList();
             int giveUps = room.mPlayers.Count - playing.Count;
+            List<MsgOtherInfo> kinds = room.mOptions.other_info_kind;
+            int multiple = kinds.Count > 2 && (kinds[2].info & 2) != 0 ? 2 : 1;   // other_info_kind[2]：1 倍 / 2 倍
             for (int row = 0; row < 3; row++)
             {
                 // 名次 1..n 不并列（一样大按座位），分数两两比：大的 +1，小的 -1，一样 0；每个弃牌的人输给每个交牌的人
@@ -324,8 +326,8 @@ namespace GameServer
                     {
                         score += Math.Sign(new KeyCompare().Compare(RowKey(data), RowKey(other.mRows[row])));
                     }
-                    data.single_score = score;
-                    order[i].mRoundScore += score;
+                    data.single_score = score * multiple;
+                    order[i].mRoundScore += score * multiple;
                 }
             }
             MsgCCPlayerGameLog log = new MsgCCPlayerGameLog();
@@ -334,7 +336,7 @@ namespace GameServer
                 Seat seat = table.mSeats[a.mPid];
                 if (seat.mGiveUp)
                 {
-                    seat.mRoundScore = -3 * playing.Count;
+                    seat.mRoundScore = -3 * playing.Count * multiple;
                 }
                 room.mScores[a.mPid] += seat.mRoundScore;
                 MsgCCPlayerCardLog cardLog = new MsgCCPlayerCardLog { action_id = a.mPid, giveup_card = seat.mGiveUp, score = (int)seat.mRoundScore, show_down_score = (int)seat.mRoundScore };
@@ -357,7 +359,17 @@ namespace GameServer
                 if (last)
                 {
                     room.Close();
+                    return;
                 }
+                SetState(room, TCCRoomState.Room_Wait, false);
+                // 自动继续的人清了玩家列表：那时还没准备的人收到等待中的房间
+                After(room, table.mRound, SHOWDOWN_SECONDS, () =>
+                {
+                    foreach (Account a in room.mPlayers.FindAll(a => !table.mSeats[a.mPid].mReady))
+                    {
+                        Room.Send(a, "CC_GI", RoomInfo(room, a));
+                    }
+                });
             });
         }
 

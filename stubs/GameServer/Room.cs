@@ -327,7 +327,7 @@ namespace GameServer
             return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         }
 
-        /// 按这一行的 costName 扣房卡；不够就不扣，返回 false
+        /// 按这一行的 costName 扣房卡，S→C ITEM MsgTipItem 新的张数（大厅的房卡）；不够就不扣，返回 false
         static bool TakeCards(Account account, XmlElement cost, string costName)
         {
             uint item = uint.Parse(cost.GetAttribute("item_id"));
@@ -339,6 +339,7 @@ namespace GameServer
                 return false;
             }
             account.mItems[item] = have - need;
+            Send(account, "ITEM", new MsgTipItem { item_id = item, count = (int)(have - need) });
             return true;
         }
 
