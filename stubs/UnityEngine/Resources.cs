@@ -64,7 +64,7 @@ namespace UnityEngine
     /// N entries, "field Type ..." for the component types that the child made for that field carries
     /// ("inactive" among them makes that child start inactive, "member=value" sets that serialized field of its components), and "field = name ..." for a field that refers to
     /// the object(s) held by the fields of those names on its own object or the nearest one above it
-    /// ("Type.field = name ..." for that field of that component type only).
+    /// ("Type.field = name ..." for that field of that component type only; "Type.field Type ..." likewise).
     /// </summary>
     internal class PrefabSpec
     {
@@ -186,9 +186,14 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>The object held by a field of that name on this object or the nearest one above it.</summary>
+        /// <summary>The object held by a field of that name on this object or the nearest one above it ("field/child" for a
+        /// named child of that object), or its component of the type asked for.</summary>
         static object Lookup(GameObject go, string name, Type type)
         {
+            int slash = name.IndexOf('/');
+            GameObject holder = slash < 0 ? null : (GameObject)Lookup(go, name.Substring(0, slash), typeof(GameObject));
+            Transform sub = holder == null ? null : holder.transform.Find(name.Substring(slash + 1));
+            if (sub != null) return type == typeof(GameObject) ? sub.gameObject : (object)sub.GetComponent(type);
             for (Transform t = go.transform; t != null; t = t.parent)
                 foreach (Component c in t.gameObject.mComponents)
                 {
@@ -196,6 +201,7 @@ namespace UnityEngine
                     object v = f == null ? null : f.GetValue(c);
                     if (v is Component && type == typeof(GameObject)) return ((Component)v).gameObject;
                     if (v != null && type.IsInstanceOfType(v)) return v;
+                    if (v is Component && typeof(Component).IsAssignableFrom(type) && ((Component)v).GetComponent(type) != null) return ((Component)v).GetComponent(type);
                 }
             return null;
         }
@@ -232,7 +238,8 @@ namespace UnityEngine
                     }
                     else if (Wireable(ft))
                     {
-                        if (value == null) f.SetValue(c, MakeChild(go, f.Name, ft, spec, chain));
+                        string typed = c.GetType().Name + "." + f.Name;   // "Type.field ..." for that component's field only
+                        if (value == null) f.SetValue(c, MakeChild(go, f.Name, ft, spec, chain, spec.FieldTypes.ContainsKey(typed) ? typed : null));
                     }
                     else if (ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
                     {
@@ -267,7 +274,7 @@ namespace UnityEngine
             List<string[]> values;
             if (spec.Values.TryGetValue(specName ?? name, out values))
                 foreach (string[] mv in values)
-                    foreach (Component c in child.mComponents)
+                    foreach (Object c in child.mComponents.Prepend<Object>(child))
                     {
                         FieldInfo f = c.GetType().GetField(mv[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                         if (f != null && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))) f.SetValue(c, Convert.ChangeType(mv[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));

@@ -72,12 +72,14 @@ public static class Program
         return 0;
     }
 
-    /// <summary>A tap on the widget, as on a phone: EasyTouch's touch at its screen point, then NGUI's click.</summary>
+    /// <summary>A tap on the widget, as on a phone: EasyTouch's touch at its screen point, then NGUI's click, which a
+    /// widget whose own collider is off does not get.</summary>
     static void Click(GameObject go)
     {
         Vector3 p = UICamera.currentCamera.WorldToScreenPoint(go.transform.position);
         HedgehogTeam.EasyTouch.EasyTouch.Tap(new Vector2(p.x, p.y));
-        go.SendMessage("OnClick");
+        BoxCollider collider = go.GetComponent<BoxCollider>();
+        if (collider == null || collider.enabled) go.SendMessage("OnClick");
     }
 
     /// <summary>The active screens, each with the widgets a person sees.</summary>
