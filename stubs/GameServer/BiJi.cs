@@ -14,7 +14,7 @@ namespace GameServer
     {
         public const int MAX_PLAYERS = 5;
         public const int DEAL_SECONDS = 2;          // 发牌动画之后进理牌
-        public const int REVEAL_SECONDS = 8;        // 桌上亮牌之后出结算界面
+        public const int REVEAL_SECONDS = 3;        // 桌上亮牌（每道每个交牌的人约 1 秒，BiJiGameGUI.ShowEndHandCardAniStep）之后出结算界面：3 + 3×交牌人数
         public const int SHOWDOWN_SECONDS = 10;     // 结算界面倒数（GameBiJi.xml showdown_time）后客户端自动继续，不发 CC_CG
         public const uint WITH_KING = 0x2;          // other_info_kind[0]：带双王
         public const uint GIVE_UP = 0x1;            // other_info_kind[1]：可弃牌
@@ -347,7 +347,7 @@ namespace GameServer
             room.mPlayedCount++;
             SetState(room, TCCRoomState.Room_ShowDown, false);
             room.SendAll("CC_SD", ShowDown(room, TCCRoomState.Room_ShowDown));
-            After(room, table.mRound, REVEAL_SECONDS, () =>
+            After(room, table.mRound, REVEAL_SECONDS + 3 * playing.Count, () =>
             {
                 bool last = room.mPlayedCount >= room.mGameCount;
                 if (last)
