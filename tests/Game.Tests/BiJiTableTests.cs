@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using BiJi;
 using SolnoVia;
 using UnityEngine;
@@ -149,14 +150,39 @@ public class BiJiTableTests
             }
             Assert.Equal(0, myResult.show_down_score + ownerResult.show_down_score);
             Assert.Equal(1u, scene.CurrGameCount);
+            Dissolve(owner);
+        }
+    }
 
-            // 收场：都同意解散，总结算点离开
-            owner.Send("CC_RE", new MsgBool { val = true });
-            ModuleManager.Instance.GetModule<BiJiPrivateRoomModule>().SendRequestRelieveRoom(true);
-            BiJiPrivateShowDownGUI final = null;
-            mClient.StepUntil(() => (final = mClient.Find<BiJiPrivateShowDownGUI>()) != null);
-            final.mButtonLeaveRoom.gameObject.SendMessage("OnClick");
-            mClient.WaitHall();
+    [Fact]
+    public void RoundIsSettledOnceThoughTheArrangingTimeRunsOut()
+    {
+        using (RawPlayer owner = new RawPlayer("bj-" + Guid.NewGuid().ToString("N")))
+        {
+            // 理牌 30 秒的房间，两人都弃牌就结算；理牌时间到了（开局后 32 秒）不再结算一次
+            Stopwatch clock = Stopwatch.StartNew();
+            BiJiGameScene scene = GiveUpRound(owner, true);
+            mClient.StepUntil(owner, () => clock.Elapsed.TotalSeconds > 38, 45);
+            Assert.Equal(1u, scene.CurrGameCount);
+            Assert.Null(owner.Find<MsgCCRoomShowDown>("CC_SD", s => s.game_count > 1));
+            Dissolve(owner);
+        }
+    }
+
+    [Fact]
+    public void ContinueAfterARoundKeepsThePlayersAtTheTable()
+    {
+        using (RawPlayer owner = new RawPlayer("bj-" + Guid.NewGuid().ToString("N")))
+        {
+            // 结算界面点继续：服务器回等待中的房间，桌上还是两个人，本家已准备
+            BiJiGameScene scene = GiveUpRound(owner);
+            BiJiShowDownGUI showDown = null;
+            mClient.StepUntil(() => (showDown = mClient.Find<BiJiShowDownGUI>()) != null);
+            showDown.mPlayingContinue.gameObject.SendMessage("OnClick");
+            mClient.StepUntil(() => scene.CurrRoleList.Count == 2);
+            Assert.NotNull(scene.GetRolePlayer(owner.Pid));
+            Assert.True(scene.GetRolePlayer(Me).IsReady());
+            Dissolve(owner);
         }
     }
 
@@ -183,6 +209,32 @@ public class BiJiTableTests
             mClient.WaitHall();
             mClient.StepUntil(owner, () => owner.LeftPids.Contains(owner.Pid));
         }
+    }
+
+    /// 房主建房，本家按房号进房，房主开局，两人都弃牌：结算了一局
+    private BiJiGameScene GiveUpRound(RawPlayer owner, bool shortLock = false)
+    {
+        MsgCCRoomInfo made = owner.CreateBiJiRoom(mClient, shortLock);
+        ModuleManager.Instance.GetModule<BiJiPrivateRoomModule>().JoinPrivateRoom((int)made.room_id);
+        WaitTable();
+        mClient.StepUntil(owner, () => owner.Room.player_list.Count == 2);
+        owner.Send("CC_SR", new MsgBool { val = true });
+        mClient.StepUntil(owner, () => owner.Room.room_state == TCCRoomState.Room_LockCard);
+        ModuleManager.Instance.GetModule<BiJiModule>().SendGiveUpCard();
+        owner.Send("CC_GUC", new MsgBool { val = true });
+        mClient.StepUntil(owner, () => owner.Room.room_state == TCCRoomState.Room_ShowDown);
+        return (BiJiGameScene)Game.Instance.CurScene;
+    }
+
+    /// 收场：都同意解散，总结算点离开
+    private void Dissolve(RawPlayer owner)
+    {
+        owner.Send("CC_RE", new MsgBool { val = true });
+        ModuleManager.Instance.GetModule<BiJiPrivateRoomModule>().SendRequestRelieveRoom(true);
+        BiJiPrivateShowDownGUI final = null;
+        mClient.StepUntil(() => (final = mClient.Find<BiJiPrivateShowDownGUI>()) != null);
+        final.mButtonLeaveRoom.gameObject.SendMessage("OnClick");
+        mClient.WaitHall();
     }
 
     private BiJiGameGUI WaitTable()

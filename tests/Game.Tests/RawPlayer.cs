@@ -85,14 +85,14 @@ public class RawPlayer : IDisposable
         }
     }
 
-    /// 建一个比鸡房：8 局，可弃牌；客户端照常跑帧
-    public MsgCCRoomInfo CreateBiJiRoom(ClientFixture client)
+    /// 建一个比鸡房：8 局，可弃牌（shortLock：理牌 30 秒）；客户端照常跑帧
+    public MsgCCRoomInfo CreateBiJiRoom(ClientFixture client, bool shortLock = false)
     {
         client.StepUntil(this, () => Pid != 0);
         MsgCreatePrivateRoom create = new MsgCreatePrivateRoom { room_type = "RF_BJ", consume_id = 1080 };
         for (int i = 0; i < 7; i++)
         {
-            create.other_info_kind.Add(new MsgOtherInfo { info = i == 1 ? 1u : 0u });
+            create.other_info_kind.Add(new MsgOtherInfo { info = i == 1 ? 1u : i == 5 && shortLock ? 2u : 0u });
         }
         Send("PCM", create);
         client.StepUntil(this, () => Room != null);
