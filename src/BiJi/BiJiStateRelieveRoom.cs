@@ -34,7 +34,8 @@ namespace BiJi
                 return;
             }
 
-            // 解散当作最后一局：结算界面直接去总结算（局数行读消息里打过的局数）
+            // A dissolved room counts as played out, so the result goes on to the final summary; the
+            // summary's round count row reads the rounds played from the message.
             scenes.CurrGameCount = scenes.CurrAllGameCount;
             Notification hideWaitSe = new Notification("BJ_BD_SS", this, null);
             hideWaitSe.Send();
