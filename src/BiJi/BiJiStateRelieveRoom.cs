@@ -34,6 +34,9 @@ namespace BiJi
                 return;
             }
 
+            // A dissolved room counts as played out, so the result goes on to the final summary; the
+            // summary's round count row reads the rounds played from the message.
+            scenes.CurrGameCount = scenes.CurrAllGameCount;
             Notification hideWaitSe = new Notification("BJ_BD_SS", this, null);
             hideWaitSe.Send();
 

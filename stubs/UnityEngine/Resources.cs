@@ -65,7 +65,7 @@ namespace UnityEngine
     /// N entries, "field Type ..." for the component types that the child made for that field carries
     /// ("inactive" among them makes that child start inactive, "member=value" sets that serialized field of its components), and "field = name ..." for a field that refers to
     /// the object(s) held by the fields of those names on its own object or the nearest one above it
-    /// ("Type.field = name ..." for that field of that component type only).
+    /// ("Type.field = name ..." for that field of that component type only; "Type.field Type ..." likewise).
     /// </summary>
     internal class PrefabSpec
     {
@@ -206,6 +206,7 @@ namespace UnityEngine
                     object v = f == null ? null : f.GetValue(c);
                     if (v is Component && type == typeof(GameObject)) return ((Component)v).gameObject;
                     if (v != null && type.IsInstanceOfType(v)) return v;
+                    if (v is Component && typeof(Component).IsAssignableFrom(type) && ((Component)v).GetComponent(type) != null) return ((Component)v).GetComponent(type);
                 }
             return null;
         }
@@ -242,7 +243,8 @@ namespace UnityEngine
                     }
                     else if (Wireable(ft))
                     {
-                        if (value == null) f.SetValue(c, MakeChild(go, f.Name, ft, spec, chain));
+                        string typed = c.GetType().Name + "." + f.Name;   // "Type.field ..." for that component's field only
+                        if (value == null) f.SetValue(c, MakeChild(go, f.Name, ft, spec, chain, spec.FieldTypes.ContainsKey(typed) ? typed : null));
                     }
                     else if (ft.IsArray || (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)))
                     {
@@ -277,7 +279,7 @@ namespace UnityEngine
             List<string[]> values;
             if (spec.Values.TryGetValue(specName ?? name, out values))
                 foreach (string[] mv in values)
-                    foreach (Component c in child.mComponents)
+                    foreach (Object c in child.mComponents.Prepend<Object>(child))
                     {
                         FieldInfo f = c.GetType().GetField(mv[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                         if (f != null && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))) f.SetValue(c, Convert.ChangeType(mv[1], f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
