@@ -187,6 +187,42 @@ public class BiJiTableTests
     }
 
     [Fact]
+    public void OwnerStartingWithAPlayerNotReadyRemindsThem()
+    {
+        using (RawPlayer owner = new RawPlayer("bj-" + Guid.NewGuid().ToString("N")))
+        {
+            // 一局后本家还没继续，房主点开始：本家的提醒框列出自己，点继续就开下一局
+            GiveUpRound(owner);
+            mClient.StepUntil(owner, () => owner.Room.room_state == TCCRoomState.Room_ShowDown_All);
+            owner.Send("CC_SR", new MsgBool { val = true });
+            BiJiRemindGUI remind = null;
+            Func<BiJiRemindGUICellGUI[]> names = () => remind.mHostGUI.SelectMany(h => h.mGrid.GetComponentsInChildren<BiJiRemindGUICellGUI>()).ToArray();
+            mClient.StepUntil(() => (remind = mClient.Find<BiJiRemindGUI>()) != null && names().Length > 0);
+            Assert.Equal(ModuleManager.Instance.GetModule<PlayerData>().NAME, Assert.Single(names()).mLabelName.text);
+            remind.mButtonContiniu.gameObject.SendMessage("OnClick");
+            mClient.StepUntil(owner, () => owner.Room.room_state == TCCRoomState.Room_LockCard);
+            Dissolve(owner);
+        }
+    }
+
+    [Fact]
+    public void ScoreTableListsThePlayersAndTheRounds()
+    {
+        using (RawPlayer owner = new RawPlayer("bj-" + Guid.NewGuid().ToString("N")))
+        {
+            // 一局后点工具栏的战绩：两个人的名字，一行一局
+            BiJiGameScene scene = GiveUpRound(owner);
+            UIManager.GetInstance().GetUI<BiJiGameGUI>(EnumUIType.BiJiGameGUI).mToolsList.mButtonInfo.gameObject.SendMessage("OnClick");
+            BiJiRoomInfoGUI info = null;
+            mClient.StepUntil(() => (info = mClient.Find<BiJiRoomInfoGUI>()) != null && info.mGrid.GetChildList().Count == 1);
+            Assert.Equal(new[] { scene.GetRolePlayer(owner.Pid).PlayerInfo.name, ModuleManager.Instance.GetModule<PlayerData>().NAME }.OrderBy(n => n),
+                info.mLableList.Take(2).Select(l => l.text).OrderBy(n => n));
+            info.mButtonClose.gameObject.SendMessage("OnClick");
+            Dissolve(owner);
+        }
+    }
+
+    [Fact]
     public void DissolveByVoteGoesBackToTheHall()
     {
         using (RawPlayer owner = new RawPlayer("bj-" + Guid.NewGuid().ToString("N")))
