@@ -40,7 +40,8 @@ namespace Net
                 list = new List<NetCallback>();
                 mCallbacks[cmd] = list;
             }
-            if (!list.Contains(callback))
+            // 同一个方法只收一次：模块加载了两次（BackPackModule），或子类经 base.OnLoad 再注册父类的命令（MJ_NRE），先注册的收
+            if (!list.Exists(c => c.Method == callback.Method))
             {
                 list.Add(callback);
             }
