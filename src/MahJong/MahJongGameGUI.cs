@@ -787,6 +787,8 @@ namespace MahJong
                 {
                     continue;
                 }
+                // 本局输赢加进总分（下一局的快照才会再带总分）
+                seats.GamePlayer.PlayerInfo.money += showDown.money + showDown.pack_score;
                 seats.RefreshShowDownCard(showDown, true);
                 if (showDown.hu_card != 0)
                 {

@@ -23,6 +23,8 @@ namespace MahJong
 
         public override void enter(MahJongGameScenes scenes)
         {
+            // 没点继续就开了下一局：上一局的状态和牌桌也清掉
+            scenes.ClearPrivateGameScenesData();
             scenes.AddExecState(State);
             if (null != mRoomData)
             {
@@ -37,6 +39,7 @@ namespace MahJong
             }
             UIManager.GetInstance().CloseUI(EnumUIType.RemindGUI);
             UIManager.GetInstance().CloseUI(EnumUIType.ShowDownGUI);
+            Send(NotificationNames.MAHJONG_RESET_DATA, false);
             Send(NotificationNames.MAHJONG_BIND_SEATS, null);
             Send(NotificationNames.MAHJONG_SHOW_STATE_HEAD, true);
             Send(NotificationNames.MAHJONG_STATE_START_GAME, null);
