@@ -29,6 +29,12 @@ namespace MahJong
                 scenes.RefreshPlayerlist(mRoomData.player_list);
                 scenes.RefreshSeats();
                 scenes.CurrRoomId = mRoomData.room_id;
+                // 牌桌起来了：还没准备就准备，四人都准备了服务器才开局
+                MsgMahJongPlayer self = mRoomData.player_list.Find(p => p.player_info.pid == scenes.CurrPlayerData.PID);
+                if (null != self && (self.state & 1) == 0)
+                {
+                    ModuleManager.Instance.GetModule<MahJongModule>().SendUserReady();
+                }
             }
             Send(NotificationNames.MAHJONG_HIDE_USER_CHOICE, null);
             // 清桌：头像回到等待的位置

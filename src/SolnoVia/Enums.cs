@@ -185,7 +185,7 @@ namespace SolnoVia
 
     public enum TDirection
     {
-        EM_DIRECTION_EAST = 0,
+        EM_DIRECTION_EAST = 1,
     }
 
     public enum TGameRoomKind

@@ -7,7 +7,7 @@ using SolnoVia;
 namespace GameServer
 {
     /// <summary>
-    /// 麻将：坐满四人就开局（坐下算准备，MJ_CR/MJ_SR 取消和再准备）；136 张牌，庄家 14 张；
+    /// 麻将：坐满四人、各人的牌桌都起来了（MJ_SR 准备，MJ_CR 取消）就开局；136 张牌，庄家 14 张；
     /// 摸牌出牌，别人能碰、明杠、胡就问他，自己摸牌后能暗杠、补杠、自摸；牌摸完流局。
     /// 只算输赢：胡的人每家收 1 分
     /// </summary>
@@ -29,14 +29,16 @@ namespace GameServer
         public const uint STATE_READY = 1;
         public const uint STATE_OWNER = 16;
         public const uint STATE_RELIEVE = 64;
+        public const uint STATE_LIMIT = 128;
         public const uint STATE_ONLINE = 512;
 
         /// 牌桌（Room.mTable）
         class Table
         {
             public TMahJongState mState = TMahJongState.EM_MAHJONG_STATE_WAIT_START;
-            public uint mRound;                       // 第几局（game_count）
+            public uint mRound;                       // 第几局（game_count，从 0 数）
             public HashSet<ulong> mReady = new HashSet<ulong>();
+            public HashSet<ulong> mLimit = new HashSet<ulong>();      // 房主开局时没准备的（限制开局）
             public List<uint> mWall = new List<uint>();
             public Dictionary<ulong, List<uint>> mHands = new Dictionary<ulong, List<uint>>();
             public Dictionary<ulong, List<uint>> mRivers = new Dictionary<ulong, List<uint>>();
@@ -63,6 +65,7 @@ namespace GameServer
             Server.Commands["MJ_SR"] = (session, body) => RevcReady(session, true);
             Server.Commands["MJ_CR"] = (session, body) => RevcReady(session, false);
             Server.Commands["MJ_CG"] = RevcContinue;
+            Server.Commands["MJ_CLG"] = (session, body) => RevcReady(session, true);
             Server.Commands["MJ_OC"] = RevcOutCard;
             Server.Commands["MJ_SP"] = RevcOperate;
             Server.Commands["MJ_RG"] = RevcRoomInfo;
@@ -74,18 +77,15 @@ namespace GameServer
             return SEATS;
         }
 
-        // 坐下算准备；大家收到新的房间，坐满就开局
+        // 大家收到新的房间；牌桌起来了客户端发 MJ_SR
         public override void Entered(Room room, Account account)
         {
-            Table table = GetTable(room);
-            table.mReady.Add(account.mPid);
             SendRoom(room, "MJ_GI");
-            TryStart(room);
         }
 
         public override bool Started(Room room)
         {
-            return GetTable(room).mRound > 0;
+            return GetTable(room).mState != TMahJongState.EM_MAHJONG_STATE_WAIT_START;
         }
 
         public override void Rejoin(Room room, Session session)
@@ -114,12 +114,13 @@ namespace GameServer
 
         #region 命令
 
-        // C→S MJ_SR / MJ_CR（空）：等开局时准备、取消，广播 MsgInt{pid}
+        // C→S MJ_SR / MJ_CR（空）：等开局时准备、取消；MJ_CLG（限制开局里点继续）：结算后也算继续；广播 MsgInt{pid}
         static void RevcReady(Session session, bool ready)
         {
             Room room;
             Table table;
-            if (!Find(session, out room, out table) || table.mState != TMahJongState.EM_MAHJONG_STATE_WAIT_START)
+            if (!Find(session, out room, out table) || (table.mState != TMahJongState.EM_MAHJONG_STATE_WAIT_START
+                && !(ready && table.mLimit.Contains(session.mAccount.mPid) && table.mState == TMahJongState.EM_MAHJONG_STATE_SHOWDOWN_END)))
             {
                 return;
             }
@@ -132,6 +133,7 @@ namespace GameServer
                 table.mReady.Remove(session.mAccount.mPid);
             }
             room.SendAll(ready ? "MJ_SR" : "MJ_CR", new MsgInt { value = (long)session.mAccount.mPid });
+            Remind(room, table, session.mAccount);
             TryStart(room);
         }
 
@@ -146,7 +148,29 @@ namespace GameServer
             }
             table.mReady.Add(session.mAccount.mPid);
             room.SendAll("MJ_SR", new MsgInt { value = (long)session.mAccount.mPid });
+            Remind(room, table, session.mAccount);
             TryStart(room);
+        }
+
+        // 房主准备、继续了还有人没准备：没准备的人限制开局，收到 MJ_SGC MsgRoleHostCount{没准备的人, 自己的状态位}
+        static void Remind(Room room, Table table, Account sender)
+        {
+            List<Account> notReady = room.mPlayers.FindAll(a => !table.mReady.Contains(a.mPid));
+            if (sender != room.mOwner || notReady.Count == 0 || room.mPlayers.Count < SEATS)
+            {
+                return;
+            }
+            MsgRoleHostCount remind = new MsgRoleHostCount();
+            foreach (Account a in notReady)
+            {
+                table.mLimit.Add(a.mPid);
+                remind.host_list.Add(new MsgRoleHost { host_id = 1, role_id = a.mPid });
+            }
+            foreach (Account a in notReady)
+            {
+                remind.role_state = PlayerState(room, a);
+                Room.Send(a, "MJ_SGC", remind);
+            }
         }
 
         // C→S MJ_OC MsgOutCard{card, index}：轮到的人出牌，广播 MJ_OC{id, card, index}，再问别人要不要
@@ -315,7 +339,7 @@ namespace GameServer
         static void StartRound(Room room)
         {
             Table table = GetTable(room);
-            table.mRound = room.mPlayedCount + 1;
+            table.mRound = room.mPlayedCount;
             table.mState = TMahJongState.EM_MAHJONG_STATE_START_GAME;
             table.mWall.Clear();
             table.mHands.Clear();
@@ -323,6 +347,7 @@ namespace GameServer
             table.mWeaves.Clear();
             table.mClaims.Clear();
             table.mAnswers.Clear();
+            table.mLimit.Clear();
             foreach (Account a in room.mPlayers)
             {
                 table.mHands[a.mPid] = new List<uint>();
@@ -580,7 +605,7 @@ namespace GameServer
                 player.player_info = a.ToPlayerInfo();
                 player.player_info.money = room.mScores[a.mPid];
                 player.state = PlayerState(room, a);
-                player.td = (TDirection)i;
+                player.td = (TDirection)(i + 1);
                 List<uint> cards;
                 if (table.mHands.TryGetValue(a.mPid, out cards))
                 {
@@ -606,13 +631,18 @@ namespace GameServer
         static uint PlayerState(Room room, Account a)
         {
             uint state = 0;
-            if (GetTable(room).mReady.Contains(a.mPid))
+            Table table = GetTable(room);
+            if (table.mReady.Contains(a.mPid))
             {
                 state |= STATE_READY;
             }
             if (a == room.mOwner)
             {
                 state |= STATE_OWNER;
+            }
+            if (table.mLimit.Contains(a.mPid) && !table.mReady.Contains(a.mPid))
+            {
+                state |= STATE_LIMIT;
             }
             if (room.mVoteAgree.Contains(a.mPid))
             {

@@ -121,7 +121,7 @@ public class MahJongTests
             Play(() => UIManager.GetInstance().IsOPenState(EnumUIType.ShowDownGUI), self => self.HandCard[self.HandCard.Count - 1].card, wik => (wik & 0x10) != 0, 0x10, 300);
             MsgShowDownCount showDown = mBots[0].Find<MsgShowDownCount>("MJ_SD", s => true);
             Assert.Equal(4, showDown.showdown_list.Count);
-            Assert.Equal(1u, showDown.game_count);
+            Assert.Equal(0u, showDown.game_count);
             Assert.False(showDown.game_over);
             Assert.Equal(4, ModuleManager.Instance.GetModule<ShowDownModule>().ShowDownlist.Count);
             mShowDownGUI result = UIManager.GetInstance().GetUI<mShowDownGUI>(EnumUIType.ShowDownGUI);
@@ -129,7 +129,7 @@ public class MahJongTests
 
             // 继续：大家都继续就开下一局
             result.mPlayingContinue.gameObject.SendMessage("OnClick");
-            Until(() => mBots[0].Find<MsgMahJongRoom>("MJ_GI", r => r.game_count == 2) != null && mScene.CurrGameCount == 2);
+            Until(() => mBots[0].Find<MsgMahJongRoom>("MJ_GI", r => r.game_count == 1) != null && mScene.CurrGameCount == 1);
             Assert.False(UIManager.GetInstance().IsOPenState(EnumUIType.ShowDownGUI));
         });
     }
@@ -336,7 +336,13 @@ public class MahJongTests
             switch (cmd)
             {
                 case "MJ_GI":
-                    Hand = new List<uint>(Read<MsgMahJongRoom>(body).hand_card);
+                    MsgMahJongRoom room = Read<MsgMahJongRoom>(body);
+                    Hand = new List<uint>(room.hand_card);
+                    // 牌桌起来了就准备
+                    if (room.room_state == SolnoVia.TMahJongState.EM_MAHJONG_STATE_WAIT_START)
+                    {
+                        Send("MJ_SR", null);
+                    }
                     break;
                 case "MJ_RA":
                     MsgUserAction action = Read<MsgUserAction>(body);
