@@ -14,7 +14,7 @@ namespace GameServer
     public class MahJong : RoomGame
     {
         public const int SEATS = 4;
-        public const int SHOWDOWN_SECONDS = 12;      // 结算界面倒计时之后，没点继续也开下一局
+        public const int SHOWDOWN_SECONDS = 15;      // 结算界面（晚 1.5 秒打开）倒计时 10 秒走完之后，没点继续也开下一局
         // 操作位（MJ_RA/MJ_UP/MJ_SP）
         public const uint ASK_HU = 0x10;
         public const uint ASK_GANG = 0x20;
