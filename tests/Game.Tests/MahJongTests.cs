@@ -134,12 +134,52 @@ public class MahJongTests
         });
     }
 
+    [Fact]
+    public void TotalsTakeInTheRoundJustEnded()
+    {
+        Run(() =>
+        {
+            // 都打最孤的牌、能胡就胡，直到有人胡的一局结算
+            foreach (Bot bot in mBots)
+            {
+                bot.PickDiscard = b => Loner(b.Hand);
+            }
+            Play(() => UIManager.GetInstance().IsOPenState(EnumUIType.ShowDownGUI) && mScene.CurrShowDownData.showdown_list.Exists(s => s.money != 0),
+                self => Loner(self.HandCard.ConvertAll(c => c.card)), wik => (wik & 0x10) != 0, 0x10, 300);
+            // 每人的总分就是服务器各局结算的和，不等下一局的快照
+            foreach (MahJongPlayer player in mScene.CurrRoleList)
+            {
+                long total = 0;
+                mBots[0].Find<MsgShowDownCount>("MJ_SD", sd => (total += sd.showdown_list.Find(s => s.roleid == player.PlayerInfo.pid).money) == long.MinValue);
+                Assert.Equal(total, player.PlayerInfo.money);
+            }
+        });
+    }
+
+    [Fact]
+    public void LastJoinerSeesTheDiceAndItsHand()
+    {
+        Run(() =>
+        {
+            // 本家最后进房：自己的牌桌起来了才开局，色子和自己的手牌都收到了
+            Assert.Equal(2, mScene.CurrDicelist.Count);
+            Assert.Equal(mScene.CurrBankerId == mMe ? 14 : 13, Self().HandCard.Count);
+        }, true);
+    }
+
     #region 牌桌
 
+    // 同样的、相邻的牌最少的那张
+    private static uint Loner(List<uint> hand)
+    {
+        Func<uint, int> near = c => hand.FindAll(x => x == c || (c < 0x30 && (x == c - 1 || x == c + 1))).Count;
+        return hand.Find(c => hand.TrueForAll(x => near(c) <= near(x)));
+    }
+
     /// <summary>
-    /// 建房、三人进房、发好牌，跑 body，最后投票解散回大厅
+    /// 建房、三人进房（lastJoin：三人先建房进房，本家最后按房号进），发好牌，跑 body，最后投票解散回大厅
     /// </summary>
-    private void Run(Action body)
+    private void Run(Action body, bool lastJoin = false)
     {
         ControllerHandler onOutCard = n => mOutCardSent++;
         ControllerHandler onOutCardShown = n => mOutCardShown += ((MsgOutCard)n.Content).id == mMe ? 1 : 0;
@@ -152,23 +192,37 @@ public class MahJongTests
 
             // 建房界面（编辑器里接好的按钮打开它）：选晃晃，点创建；大厅先取到房卡数
             mClient.StepUntil(() => ModuleManager.Instance.GetModule<BackPackModule>().GetItemCount(5009001) > 0);
-            UIManager.GetInstance().OpenUI(EnumUIType.CreateMahJongPrivateRoomGUI);
-            CreateMahJongPrivateRoomGUI create = null;
-            mClient.StepUntil(() => (create = UIManager.GetInstance().GetUI<CreateMahJongPrivateRoomGUI>(EnumUIType.CreateMahJongPrivateRoomGUI)) != null);
-            create.mToggleHuangHuang.gameObject.SendMessage("OnClick");
-            create.mButtonCreateRoom.gameObject.SendMessage("OnClick");
-            mClient.StepUntil(() => (mScene = Game.Instance.CurScene as MahJongGameScenes) != null
-                && (mGui = UIManager.GetInstance().GetUI<MahJongGameGUI>(EnumUIType.MahJongPrivateGameGUI)) != null);
-            Assert.Equal("MJ_202", mScene.CurrPlayerData.SelectRoom);
-            Assert.InRange(mScene.CurrRoomId, 100000UL, 999999UL);
+            if (!lastJoin)
+            {
+                UIManager.GetInstance().OpenUI(EnumUIType.CreateMahJongPrivateRoomGUI);
+                CreateMahJongPrivateRoomGUI create = null;
+                mClient.StepUntil(() => (create = UIManager.GetInstance().GetUI<CreateMahJongPrivateRoomGUI>(EnumUIType.CreateMahJongPrivateRoomGUI)) != null);
+                create.mToggleHuangHuang.gameObject.SendMessage("OnClick");
+                create.mButtonCreateRoom.gameObject.SendMessage("OnClick");
+                WaitTable();
+                Assert.Equal("MJ_202", mScene.CurrPlayerData.SelectRoom);
+                Assert.InRange(mScene.CurrRoomId, 100000UL, 999999UL);
+            }
 
-            // 另外三个人按房号进来，坐满就开局发牌
+            // 另外三个人按房号进来，坐满就开局发牌（lastJoin：第一个人建房，本家最后进）
             for (int i = 0; i < 3; i++)
             {
                 Bot bot = new Bot("mjbot-" + Guid.NewGuid().ToString("N"));
                 mBots.Add(bot);
                 Until(() => bot.Pid != 0);
-                bot.Send("EPR", new MsgEnterPrivateRoom { room_id = mScene.CurrRoomId, app_name = "HY_BJ" });
+                if (lastJoin && i == 0)
+                {
+                    bot.Send("PCM", new MsgCreatePrivateRoom { consume_id = 2021, room_type = "MJ_202" });
+                    Until(() => bot.Find<MsgMahJongRoom>("MJ_GI", r => true) != null);
+                    continue;
+                }
+                bot.Send("EPR", new MsgEnterPrivateRoom { room_id = lastJoin ? mBots[0].Find<MsgMahJongRoom>("MJ_GI", r => true).room_id : mScene.CurrRoomId, app_name = "HY_BJ" });
+            }
+            if (lastJoin)
+            {
+                Until(() => mBots[0].Find<MsgMahJongRoom>("MJ_GI", r => r.player_list.Count == 3) != null);
+                ModuleManager.Instance.GetModule<PrivateRoomModule>().JoinPrivateRoom((int)mBots[0].Find<MsgMahJongRoom>("MJ_GI", r => true).room_id);
+                WaitTable();
             }
             Until(() => mScene.IsExecState(SolnoVia.TMahJongState.EM_MAHJONG_STATE_FIRST_BRAND));
             Assert.Equal(4, mScene.CurrRoleList.Count);
@@ -301,6 +355,12 @@ public class MahJongTests
         return pairs;
     }
 
+    private void WaitTable()
+    {
+        Until(() => (mScene = Game.Instance.CurScene as MahJongGameScenes) != null
+            && (mGui = UIManager.GetInstance().GetUI<MahJongGameGUI>(EnumUIType.MahJongPrivateGameGUI)) != null);
+    }
+
     // 客户端一帧一帧跑，协议玩家处理收到的消息
     private void Until(Func<bool> done, int seconds = 30)
     {
@@ -317,7 +377,7 @@ public class MahJongTests
     #endregion
 
     /// <summary>
-    /// 协议玩家：登录后按规则应答：轮到自己打 PickDiscard 选的牌，问到吃碰杠胡都过，结算后继续，有人申请解散就同意
+    /// 协议玩家：登录后按规则应答：轮到自己能自摸就胡，不然打 PickDiscard 选的牌，问到胡就胡、吃碰杠都过，结算后继续，有人申请解散就同意
     /// </summary>
     private class Bot : RawPlayer
     {
@@ -352,11 +412,17 @@ public class MahJongTests
                         {
                             Hand.Add(action.card);
                         }
+                        if ((action.wik & 0x10) != 0)
+                        {
+                            Send("MJ_SP", new MsgUserOperate { wik = 0x10 });
+                            break;
+                        }
                         OutCard();
                     }
                     break;
                 case "MJ_UP":
-                    Send("MJ_SP", new MsgUserOperate());
+                    // 能胡就胡，别的都过
+                    Send("MJ_SP", new MsgUserOperate { wik = Read<MsgUserPower>(body).wik & 0x10 });
                     break;
                 case "MJ_TC":
                 case "MJ_BC":
