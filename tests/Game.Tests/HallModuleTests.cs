@@ -32,6 +32,18 @@ public class HallModuleTests
     }
 
     [Fact]
+    public void WriteMailAsksForATitleThenCloses()
+    {
+        UIManager.GetInstance().OpenUI(EnumUIType.WriteMailGUI);
+        WriteMailGUI write = mClient.Find<WriteMailGUI>();
+        Assert.Equal("Please Input Your Title", mClient.WaitNotification(NotificationNames.BOARD_MESSAGE, () => mClient.Click(write.BtnSend)));
+        write.InputTitle.value = "房卡";
+        write.InputContent.value = "还有吗";
+        mClient.Click(write.BtnSend);
+        mClient.StepUntil(() => mClient.Find<WriteMailGUI>() == null);
+    }
+
+    [Fact]
     public void FirstHallEntryOfTheDaySignsIn()
     {
         // 新账号第一次进大厅：签到第 1 天，签到界面列出每天的奖励
