@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// 大厅：邮件、签到、商店、手机绑定、截图分享、GM
+/// 大厅：邮件、写邮件、签到、买房卡和商店、手机绑定、截图分享、GM
 [Collection("Client")]
 public class HallModuleTests
 {
@@ -58,17 +58,20 @@ public class HallModuleTests
     }
 
     [Fact]
-    public void BuyingRoomCardsIsAnsweredUnpaid()
+    public void BuyingRoomCardsShowsWhomToAskAndTheShopCopiesTheNumber()
     {
-        int before = mClient.RoomCards();
-        ShopCurrencyModule currency = ModuleManager.Instance.GetModule<ShopCurrencyModule>();
-        PayModule pay = ModuleManager.Instance.GetModule<PayModule>();
-        currency.currentId = "roomcard10";
-        Assert.Equal(1u, currency.PurchaseID);
-        pay.ChangePayDate();
-        pay.ZhiFuBaoPay();
-        mClient.StepUntil(() => mClient.ServerLog.Exists(l => l.StartsWith("web >> /alipay")));
-        Assert.Equal(before, mClient.RoomCards());
+        // 大厅的买房卡：微信房卡界面说找谁买
+        mClient.Click(mClient.Hall.mButtonBuyRoomCard);
+        WechatRoomCardGUI buy = mClient.Find<WechatRoomCardGUI>();
+        Assert.Equal(MessageConfig.Instance.GetString((int)NormalMessage.LABELBUY), buy.mLabelBuy.text);
+        mClient.Click(buy.mSpriteCloseUI);
+        mClient.StepUntil(() => mClient.Find<WechatRoomCardGUI>() == null);
+
+        // 商店的复制按钮：号码进剪贴板
+        UIManager.GetInstance().OpenUI(EnumUIType.ShopGUI);
+        ShopGUI shop = mClient.Find<ShopGUI>();
+        Assert.Equal("复制成功!", mClient.WaitNotification(NotificationNames.BOARD_MESSAGE, () => mClient.Click(shop.mButtonCopyKeFu)));
+        UIManager.GetInstance().CloseUI(EnumUIType.ShopGUI);
     }
 
     [Fact]
