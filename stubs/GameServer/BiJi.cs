@@ -143,18 +143,12 @@ namespace GameServer
             {
                 return;
             }
-            // 限时开始：没准备的人收到 CC_SGC MsgRoleHostCount{没准备的人, 自己的状态位}
-            MsgRoleHostCount remind = new MsgRoleHostCount();
+            // 限时开始：没准备的人收到 CC_SGC
             foreach (Account a in notReady)
             {
                 table.mSeats[a.mPid].mLimit = true;
-                remind.host_list.Add(new MsgRoleHost { host_id = 1, role_id = a.mPid });
             }
-            foreach (Account a in notReady)
-            {
-                remind.role_state = State(room, a);
-                Room.Send(a, "CC_SGC", remind);
-            }
+            Room.SendLimitStart(notReady, "CC_SGC", a => State(room, a));
         }
 
         /// 开局：Room_StartGame，洗牌发 9 张（Room_SendCard），过一会儿理牌（Room_LockCard）

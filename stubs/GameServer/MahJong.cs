@@ -152,7 +152,7 @@ namespace GameServer
             TryStart(room);
         }
 
-        // 房主准备、继续了还有人没准备：没准备的人限制开局，收到 MJ_SGC MsgRoleHostCount{没准备的人, 自己的状态位}
+        // 房主准备、继续了还有人没准备：没准备的人限制开局，收到 MJ_SGC
         static void Remind(Room room, Table table, Account sender)
         {
             List<Account> notReady = room.mPlayers.FindAll(a => !table.mReady.Contains(a.mPid));
@@ -160,17 +160,11 @@ namespace GameServer
             {
                 return;
             }
-            MsgRoleHostCount remind = new MsgRoleHostCount();
             foreach (Account a in notReady)
             {
                 table.mLimit.Add(a.mPid);
-                remind.host_list.Add(new MsgRoleHost { host_id = 1, role_id = a.mPid });
             }
-            foreach (Account a in notReady)
-            {
-                remind.role_state = PlayerState(room, a);
-                Room.Send(a, "MJ_SGC", remind);
-            }
+            Room.SendLimitStart(notReady, "MJ_SGC", a => PlayerState(room, a));
         }
 
         // C→S MJ_OC MsgOutCard{card, index}：轮到的人出牌，广播 MJ_OC{id, card, index}，再问别人要不要

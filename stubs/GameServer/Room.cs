@@ -322,6 +322,21 @@ namespace GameServer
             }
         }
 
+        /// 限制开局：没准备的人各收到 cmd MsgRoleHostCount{没准备的人, 自己的状态位}
+        public static void SendLimitStart(List<Account> notReady, string cmd, Func<Account, uint> state)
+        {
+            MsgRoleHostCount remind = new MsgRoleHostCount();
+            foreach (Account a in notReady)
+            {
+                remind.host_list.Add(new MsgRoleHost { host_id = 1, role_id = a.mPid });
+            }
+            foreach (Account a in notReady)
+            {
+                remind.role_state = state(a);
+                Send(a, cmd, remind);
+            }
+        }
+
         public static uint Now()
         {
             return (uint)DateTimeOffset.UtcNow.ToUnixTimeSeconds();

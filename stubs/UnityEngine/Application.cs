@@ -39,7 +39,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; private set; }
-        public static float time { get; private set; }
+        public static float time { get { return (float)mTime; } }
         public static int frameCount { get; private set; }
         static readonly System.Diagnostics.Stopwatch mClock = System.Diagnostics.Stopwatch.StartNew();
 
@@ -53,7 +53,6 @@ namespace UnityEngine
             // summed in double: a float time loses the step of a very short frame
             mTime += step;
             deltaTime = (float)step;
-            time = (float)mTime;
             frameCount++;
         }
     }
