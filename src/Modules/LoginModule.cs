@@ -17,6 +17,9 @@ public class LoginModule : BaseObject, IUpdate
     private int mReloginTimerID = 0;
     // 登录后断线：1 等提示框打开，2 等提示框关闭（关闭时它重连）
     private int mReconnectState = 0;
+    // LoginGUI 输入的账号密码：服务器接受了才存进本地库
+    private string mTypedAcc = null;
+    private string mTypedPwd = null;
 
     public LoginModule()
     {
@@ -134,15 +137,20 @@ public class LoginModule : BaseObject, IUpdate
     private void SendLogin()
     {
         LoginTable table = UnityDBCS.GetInstance().GetLoginTable();
-        if (mServerList == null || string.IsNullOrEmpty(table.Acc))
+        SendLogin(table.Acc, table.Pwd);
+    }
+
+    private void SendLogin(string acc, string pwd)
+    {
+        if (mServerList == null || string.IsNullOrEmpty(acc))
         {
             return;
         }
         Notification notify = new Notification("ZHUAN_JU_HUA", this, 5);
         notify.Send();
         MsgLogin msg = new MsgLogin();
-        msg.acc = table.Acc;
-        msg.pwd = table.Pwd;
+        msg.acc = acc;
+        msg.pwd = pwd;
         Net.NetManager.GetInstance().SendMsgToServer("LOGIN", msg);
     }
 
@@ -153,6 +161,7 @@ public class LoginModule : BaseObject, IUpdate
         {
             return;
         }
+        mTypedAcc = null;
         UnityDBCS.GetInstance().GetLoginTable().Acc = account;
         UnityDBCS.GetInstance().GetLoginTable().Pwd = string.Empty;
         UnityDBCS.GetInstance().OnSaveLoginTable();
@@ -162,6 +171,7 @@ public class LoginModule : BaseObject, IUpdate
     // 清除登录信息：回到登录界面，再登录时重新进大厅
     private void OnWeChatClear()
     {
+        mTypedAcc = null;
         UnityDBCS.GetInstance().GetLoginTable().Acc = string.Empty;
         UnityDBCS.GetInstance().GetLoginTable().Pwd = string.Empty;
         UnityDBCS.GetInstance().OnSaveLoginTable();
@@ -178,13 +188,18 @@ public class LoginModule : BaseObject, IUpdate
         LoginGUI loginGUI = notify.Sender as LoginGUI;
         if (loginGUI != null)
         {
-            UnityDBCS.GetInstance().GetLoginTable().Acc = loginGUI.mLabelInputUser.text;
-            UnityDBCS.GetInstance().GetLoginTable().Pwd = loginGUI.mLabelInputPassword.text;
-            UnityDBCS.GetInstance().OnSaveLoginTable();
+            mTypedAcc = loginGUI.mLabelInputUser.text;
+            mTypedPwd = loginGUI.mLabelInputPassword.text;
         }
-        if (string.IsNullOrEmpty(UnityDBCS.GetInstance().GetLoginTable().Acc))
+        string acc = loginGUI != null ? mTypedAcc : UnityDBCS.GetInstance().GetLoginTable().Acc;
+        if (string.IsNullOrEmpty(acc))
         {
             WeChatLogin.instance.Login();
+            return;
+        }
+        if (loginGUI != null)
+        {
+            SendLogin(mTypedAcc, mTypedPwd);
             return;
         }
         SendLogin();
@@ -225,6 +240,13 @@ public class LoginModule : BaseObject, IUpdate
         MsgLoginRet ret = Game.Serial.Deserialize(ms, null, typeof(MsgLoginRet)) as MsgLoginRet;
         GAMETimer.GlobalTimerTrigger.RemoveTimerEvent(mReloginTimerID);
         mReloginTimerID = 0;
+        if (mTypedAcc != null)
+        {
+            UnityDBCS.GetInstance().GetLoginTable().Acc = mTypedAcc;
+            UnityDBCS.GetInstance().GetLoginTable().Pwd = mTypedPwd;
+            UnityDBCS.GetInstance().OnSaveLoginTable();
+            mTypedAcc = null;
+        }
 
         PlayerData playerData = ModuleManager.Instance.GetModule<PlayerData>();
         playerData.SavePlayerData(ret.player_info);

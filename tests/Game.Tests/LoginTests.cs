@@ -49,6 +49,7 @@ public class LoginTests
         LoginWith("account17", "wrong");
         mClient.StepUntil(() => error == TErrorType.ERR_LOGIN_PWD);
         Assert.Null(mClient.Find<HallGUI>());
+        Assert.NotEqual("wrong", db.UnityDBCS.GetInstance().GetLoginTable().Pwd);
 
         // 微信再登录回到这台设备原来的账号
         mClient.Click(mClient.Find<UpdateGUI>().mWeChatLoginButton);
