@@ -98,16 +98,9 @@ public class BiJiTableTests
     {
         using (RawPlayer owner = new RawPlayer("bj-" + Guid.NewGuid().ToString("N")))
         {
-            MsgCCRoomInfo made = owner.CreateBiJiRoom(mClient);
-            ModuleManager.Instance.GetModule<BiJiPrivateRoomModule>().JoinPrivateRoom((int)made.room_id);
-            BiJiGameGUI gui = WaitTable();
-
             // 房主开局（进房的人已准备）；理牌时各自九张
-            mClient.StepUntil(owner, () => owner.Room.player_list.Count == 2);
-            owner.Send("CC_SR", new MsgBool { val = true });
-            BiJiSetOutCardGUI setOut = null;
-            mClient.StepUntil(() => (setOut = UIManager.GetInstance().GetUI<BiJiSetOutCardGUI>(EnumUIType.BiJiSetOutCardGUI)) != null);
-            mClient.StepUntil(owner, () => owner.Room.room_state == TCCRoomState.Room_LockCard);
+            BiJiSetOutCardGUI setOut = DealRound(owner);
+            BiJiGameGUI gui = UIManager.GetInstance().GetUI<BiJiGameGUI>(EnumUIType.BiJiGameGUI);
             List<uint> ownerHand = owner.Room.player_list[0].card_info.Select(c => c.card).ToList();
             Assert.Equal(9, ownerHand.Count);
             List<BiJiCardUIPanel> hand = gui.mSeatsBottom.HandCardList;
@@ -151,6 +144,38 @@ public class BiJiTableTests
             Assert.Equal(0, myResult.show_down_score + ownerResult.show_down_score);
             Assert.Equal(1u, scene.CurrGameCount);
             Dissolve(owner);
+        }
+    }
+
+    [Fact]
+    public void SmallJokerLeftLastFillsTheEmptyRow()
+    {
+        using (RawPlayer owner = new RawPlayer("bj-" + Guid.NewGuid().ToString("N")))
+        {
+            BiJiSetOutCardGUI setOut = DealRound(owner);
+
+            // 最后一张手牌换成小王（房间不带王，牌里没有它）；前两墩各放三张别的，小王跟剩下两张自己进第一墩
+            List<BiJiCardUIPanel> hand = UIManager.GetInstance().GetUI<BiJiGameGUI>(EnumUIType.BiJiGameGUI).mSeatsBottom.HandCardList;
+            BiJiCardUIPanel joker = hand.Last(c => c.CardInfo != null);
+            joker.SetCardInfo(new BiJiCard(0x41));
+            foreach (MountCellItem mount in new[] { setOut.mThridMount, setOut.mSecondMount })
+            {
+                foreach (BiJiCardUIPanel card in hand.Where(c => c.canUseNow && c != joker).Take(3))
+                {
+                    card.IsUp = true;
+                }
+                mount.gameObject.SendMessage("OnClick");
+                mClient.Step(10);
+            }
+
+            // 墩里排序把小王的点写成 14：画的还是小王，交上去的还是 0x41
+            BiJiCardUIPanel row = Assert.Single(setOut.mFirstMount.list_card, c => c.CardInfo.card == 0x41);
+            Assert.Equal("num_joker_small", row.mNumSprite.spriteName);
+
+            // 还没打完一局：都同意解散就回大厅
+            owner.Send("CC_RE", new MsgBool { val = true });
+            ModuleManager.Instance.GetModule<BiJiPrivateRoomModule>().SendRequestRelieveRoom(true);
+            mClient.WaitHall();
         }
     }
 
@@ -247,15 +272,24 @@ public class BiJiTableTests
         }
     }
 
-    /// 房主建房，本家按房号进房，房主开局，两人都弃牌：结算了一局
-    private BiJiGameScene GiveUpRound(RawPlayer owner, bool shortLock = false)
+    /// 房主建房，本家按房号进房，房主开局：理牌界面开着，到了理牌
+    private BiJiSetOutCardGUI DealRound(RawPlayer owner, bool shortLock = false)
     {
         MsgCCRoomInfo made = owner.CreateBiJiRoom(mClient, shortLock);
         ModuleManager.Instance.GetModule<BiJiPrivateRoomModule>().JoinPrivateRoom((int)made.room_id);
         WaitTable();
         mClient.StepUntil(owner, () => owner.Room.player_list.Count == 2);
         owner.Send("CC_SR", new MsgBool { val = true });
+        BiJiSetOutCardGUI setOut = null;
+        mClient.StepUntil(() => (setOut = UIManager.GetInstance().GetUI<BiJiSetOutCardGUI>(EnumUIType.BiJiSetOutCardGUI)) != null);
         mClient.StepUntil(owner, () => owner.Room.room_state == TCCRoomState.Room_LockCard);
+        return setOut;
+    }
+
+    /// 开一局，两人都弃牌：结算了一局
+    private BiJiGameScene GiveUpRound(RawPlayer owner, bool shortLock = false)
+    {
+        DealRound(owner, shortLock);
         ModuleManager.Instance.GetModule<BiJiModule>().SendGiveUpCard();
         owner.Send("CC_GUC", new MsgBool { val = true });
         mClient.StepUntil(owner, () => owner.Room.room_state == TCCRoomState.Room_ShowDown);
