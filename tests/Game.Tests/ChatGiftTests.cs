@@ -60,14 +60,14 @@ public class ChatGiftTests : IDisposable
         MessageController.Instance.AddNotification("TipItem", onGift);
         try
         {
-            // 点他的头像：面板等 ROPI 到了才显示，下面是四个互动道具
+            // 点他的头像：面板等 ROPI 到了才显示，下面是三个互动道具
             RoleInfo peer = mGui.GetSeats(mPeerPid).RoleInfo;
             peer.mTextureHead.gameObject.SendMessage("OnClick");
             BiJiOtherPlayerGUI panel = null;
             mClient.StepUntil(() => (panel = mClient.Find<BiJiOtherPlayerGUI>()) != null && panel.mObjSelf.activeSelf);
             Assert.Equal(mPeerPid.ToString(), panel.mLabelID.text);
             List<Transform> cells = panel.mGridInteractProp.GetChildList();
-            Assert.Equal(4, cells.Count);
+            Assert.Equal(3, cells.Count);
             Assert.Equal("gift_flower1", cells[0].GetComponent<UISprite>().spriteName);
 
             // 送花：背包里没有，按价格扣 10 金币；同桌收到谁送给谁
