@@ -118,6 +118,9 @@ public static class Program
                     Console.WriteLine("== BoradMessageUI");
                     ShowTree(banner.gameObject, "BoradMessageUI");
                 }
+            // a Spine animation of its own (a gift flying to a head, its effect there) and where it is
+            if (root.activeSelf && root.GetComponent<SkeletonAnimation>() != null)
+                Console.WriteLine("== " + root.name + " (Spine) at " + root.transform.position);
         }
         Console.WriteLine("==");
     }
