@@ -39,7 +39,8 @@ public class MahJongTests
                 Assert.Equal(SolnoVia.TMahJongState.EM_MAHJONG_STATE_FIRST_BRAND, first.room_state);
                 Assert.Equal(first.banker_id == bot.Pid ? 14 : 13, first.hand_card.Count);
             }
-            Assert.Equal(mScene.CurrBankerId == mMe ? 14 : 13, Self().HandCard.Count);
+            // 本家手里 14 张只在轮到自己时：庄家，或上家（庄家）已经出牌、本家摸了一张
+            Assert.Equal(mScene.CurrActionUser == mMe ? 14 : 13, Self().HandCard.Count);
 
             // 别人打的牌都过，轮到本家打出手里最后一张
             uint card = 0;
@@ -161,9 +162,10 @@ public class MahJongTests
     {
         Run(() =>
         {
-            // 本家最后进房：自己的牌桌起来了才开局，色子和自己的手牌都收到了
+            // 本家最后进房：自己的牌桌起来了才开局，色子和自己的手牌都收到了（协议玩家不等本家：
+            // 上家是庄家时，它出的牌和本家摸的牌可能和发牌同一帧到，这时已轮到本家，14 张）
             Assert.Equal(2, mScene.CurrDicelist.Count);
-            Assert.Equal(mScene.CurrBankerId == mMe ? 14 : 13, Self().HandCard.Count);
+            Assert.Equal(mScene.CurrActionUser == mMe ? 14 : 13, Self().HandCard.Count);
         }, true);
     }
 
