@@ -243,6 +243,19 @@ public class MahJongTests
             final.mButtonLeaveRoom.gameObject.SendMessage("OnClick");
             mClient.WaitHall();
         }
+        catch
+        {
+            // 没走完：本家离开房间（牌桌的返回，开局后就是申请解散，协议玩家都同意），服务器放人，别的测试才能建房进房
+            Net.NetManager.GetInstance().SendMsgToServer("LR");
+            try
+            {
+                Until(() => mBots.TrueForAll(b => b.LeftPids.Count > 0 || b.Find<MsgShowDownCount>("MJ_SD", s => s.game_over) != null), 10);
+            }
+            catch (TimeoutException)
+            {
+            }
+            throw;
+        }
         finally
         {
             MessageController.Instance.RemoveNotification("MJ_DE_GBL", onOutCard);
