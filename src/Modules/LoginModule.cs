@@ -186,23 +186,20 @@ public class LoginModule : BaseObject, IUpdate
     private void NotifyGameStart(Notification notify)
     {
         LoginGUI loginGUI = notify.Sender as LoginGUI;
+        LoginTable table = UnityDBCS.GetInstance().GetLoginTable();
+        string acc = table.Acc;
+        string pwd = table.Pwd;
         if (loginGUI != null)
         {
-            mTypedAcc = loginGUI.mLabelInputUser.text;
-            mTypedPwd = loginGUI.mLabelInputPassword.text;
+            mTypedAcc = acc = loginGUI.mLabelInputUser.text;
+            mTypedPwd = pwd = loginGUI.mLabelInputPassword.text;
         }
-        string acc = loginGUI != null ? mTypedAcc : UnityDBCS.GetInstance().GetLoginTable().Acc;
         if (string.IsNullOrEmpty(acc))
         {
             WeChatLogin.instance.Login();
             return;
         }
-        if (loginGUI != null)
-        {
-            SendLogin(mTypedAcc, mTypedPwd);
-            return;
-        }
-        SendLogin();
+        SendLogin(acc, pwd);
     }
 
     private void NotifyNetTimeOut(Notification notify)
