@@ -427,7 +427,7 @@ namespace BiJi
 
         /// <summary>
         /// Centres cards around zero with spacing CARDDIS * 0.02; e.g. 4 cards and spacing 1 give a
-        /// start of -(2 + 0.5) = -2.5, so positions -2.5, -1.5, -0.5, 0.5.
+        /// start of -(2 - 0.5) = -1.5, so positions -1.5, -0.5, 0.5, 1.5.
         /// </summary>
         public float GetOffsetX(int i)
         {
@@ -436,7 +436,7 @@ namespace BiJi
             float CardHeight = BiJiCardConfig.Instance.HeightLayout[0];
             float offsetX = BiJiGlobal.CARDDIS * 0.02f;
             float halfOffsetX = CardAmount * 0.5f * offsetX;
-            float startOffsetX = -(halfOffsetX + 0.5f * offsetX);
+            float startOffsetX = -(halfOffsetX - 0.5f * offsetX);
 
             return startOffsetX + offsetX * i;
 
