@@ -39,6 +39,11 @@ public class CenterHint : MonoBehaviour {
         mGameScenes = Game.Instance.CurScene as MahJongGameScenes;
     }
 
+    void OnDestroy()
+    {
+        GlobalTimerTrigger.RemoveTimerEvent(mTimerID);
+    }
+
     /// <summary>
     /// 刷新时间
     /// </summary>

@@ -25,6 +25,10 @@ namespace BiJi
 			this.mPlayerData = ModuleManager.Instance.GetModule<PlayerData>();
 			this.mGameScenes = (Game.Instance.CurScene as BiJiGameScene);
 		}
+		private void OnDestroy()
+		{
+			this.Destory();
+		}
 		private void Destory()
 		{
 			GAMETimer.GlobalTimerTrigger.RemoveTimerEvent(this.mTimerID);
