@@ -187,15 +187,17 @@ namespace BiJi
 			for (int i = cardList.Count - 1; i >= 0; i--) //打最大的
 			{
 				uint num = 1;	
-				for (int j = i; j > 0;) { 	
+				for (int j = i; j > 0; j--) { 	
 					if (GetCardLogicValue (cardList [j].card) == GetCardLogicValue (cardList [j - 1].card)) { 
 						num++;
 						tempList.Add (cardList [j]);
 						if (num == 3) { 
 							tempList.Add (cardList [j - 1]);
 							mThreeCardList.Add (tempList); 
-							continue;
+							tempList = new List<BiJiCard> ();
+							break;
 						} 
+						continue;
 					} else {
 						tempList = new List<BiJiCard> ();
 						num = 1; 
