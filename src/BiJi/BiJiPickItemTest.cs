@@ -58,6 +58,9 @@ namespace BiJi
             EasyTouch.On_TouchStart += HandleOn_TouchStart; //手指按下
             EasyTouch.On_TouchUp += HandleOn_TouchUp; //手指抬起
             EasyTouch.On_SwipeEnd += HandleOn_SwipeEnd;
+            EasyTouch.On_DragStart += HandleOn_DragStart;
+            EasyTouch.On_Drag += HandleOn_Drag;
+            EasyTouch.On_DragEnd += HandleOn_DragEnd;
 
             //锁住此层功能（按牌，触摸等）
             MessageController.Instance.AddNotification("MJ_ST_TO", NotifiRefreshTouch);
@@ -70,6 +73,9 @@ namespace BiJi
             EasyTouch.On_TouchStart -= HandleOn_TouchStart; //手指按下
             EasyTouch.On_TouchUp -= HandleOn_TouchUp; //手指抬起
             EasyTouch.On_SwipeEnd -= HandleOn_SwipeEnd;
+            EasyTouch.On_DragStart -= HandleOn_DragStart;
+            EasyTouch.On_Drag -= HandleOn_Drag;
+            EasyTouch.On_DragEnd -= HandleOn_DragEnd;
 
             MessageController.Instance.RemoveNotification("MJ_ST_TO", NotifiRefreshTouch);
         }

@@ -16,6 +16,7 @@ namespace HedgehogTeam.EasyTouch
 #pragma warning disable CS0067 // a tap has no swipe or drag
         public static event GestureHandler On_Swipe;
         public static event GestureHandler On_SwipeEnd;
+        public static event GestureHandler On_DragStart;
         public static event GestureHandler On_Drag;
         public static event GestureHandler On_DragEnd;
 #pragma warning restore CS0067
