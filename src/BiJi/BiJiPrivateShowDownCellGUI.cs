@@ -220,11 +220,19 @@ namespace BiJi
 
         private void NotificationRefreshNetWorkHead(Notification notify)
         {
+            if (null == mPlayerData)
+            {
+                return;
+            }
             RefreshHead();
         }
 
         private void NotificationRefreshNetWorkName(Notification notify)
         {
+            if (null == mPlayerData)
+            {
+                return;
+            }
             RefreshName();
         }
     }

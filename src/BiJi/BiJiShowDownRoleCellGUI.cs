@@ -171,6 +171,10 @@ namespace BiJi
 
         private void NotificationRefreshNetWorkName(Notification notify)
         {
+            if (null == mPlayerData)
+            {
+                return;
+            }
             RefreshName();
         }
 
