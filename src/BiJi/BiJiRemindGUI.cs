@@ -127,11 +127,11 @@ namespace BiJi
                 }
                 HostGUI.ShowRoleHostGUI();
                 // A panel that already has name cells is treated as done; ids added to its group
-                // later never appear, and the remaining groups are skipped.
+                // later never appear.
                 if (HostGUI.mGrid.transform.childCount > 0)
                 {
                     //如果已经生成了，就不再生成了
-                    return;
+                    continue;
                 }
                 //刷新托管玩家名字
                 for (int i = 0; i < RoleHostIDList.Count; i++)
