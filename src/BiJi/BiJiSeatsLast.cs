@@ -174,9 +174,10 @@ namespace BiJi
                 mLabelScore[i].text = cardList[i].single_score.ToString();
                 mLabelScore[i].transform.gameObject.SetActive(true);
                 yield return new WaitForSeconds(0.5f);
-                // The lambda captures the loop variable i, so the label passed to OnComplete is
-                // read when the tween ends, not when it starts.
-                mLabelScore[i].transform.DOMove(new Vector3(endPos.x, endPos.y, endPos.z), 0.5f).OnComplete(() => { OnComplete(mLabelScore[i]); });
+                // The row's label is held in a local, so the label passed to OnComplete is the one
+                // chosen when the tween starts.
+                UILabel rowLabel = mLabelScore[i];
+                rowLabel.transform.DOMove(new Vector3(endPos.x, endPos.y, endPos.z), 0.5f).OnComplete(() => { OnComplete(rowLabel); });
                 yield return new WaitForSeconds(0.5f);
             }
         }
