@@ -1550,12 +1550,14 @@ public class BiJiGameGUI : BaseUI
     /// <returns></returns>
     public int CompareToCardSort2(BiJiCard card1, BiJiCard card2)
     {
-        // This writes 14 back into the card objects being sorted, so after the first sort an ace
-        // keeps value 14 for as long as those objects live.
-        if (card1.value == 1) { card1.value = 14; }
-        if (card2.value == 1) { card2.value = 14; }
-        if (card1.value < card2.value) { return 1; }
-        else if (card1.value > card2.value) { return -1; }
+        // Local copies are used, so an ace ranks as 14 only within the comparison and the card
+        // objects keep their values.
+        uint v1 = card1.value;
+        uint v2 = card2.value;
+        if (v1 == 1) { v1 = 14; }
+        if (v2 == 1) { v2 = 14; }
+        if (v1 < v2) { return 1; }
+        else if (v1 > v2) { return -1; }
         else
         {
             if (card1.flower_index < card2.flower_index) { return 1; }

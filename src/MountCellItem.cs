@@ -78,8 +78,7 @@ public class MountCellItem : MonoBehaviour {
         List<BiJiCard> cardValueList = new List<BiJiCard>();
 
         for (int i = 0; i < handcardList.Count; ++i) {
-            // The copies are sorted later, and the sort can rewrite a card's value, so the hand's
-            // own CardInfo is left untouched.
+            // The slot gets copies, so the hand's own CardInfo objects are not shared with it.
             BiJiCard card = new BiJiCard();
             card.Copy(handcardList[i].CardInfo);
             cardValueList.Add(card);
@@ -148,24 +147,26 @@ public class MountCellItem : MonoBehaviour {
     }
 
     /// <summary>
-    /// Comparer used by the sort. It rewrites value 1 to 14 on the objects passed in, so a sorted
-    /// ace keeps value 14 afterwards.
+    /// Comparer used by the sort. Value 1 ranks as 14 in local copies only, so the cards keep
+    /// their values.
     /// </summary>
     public int CompareToCardSort(BiJiCard card1,BiJiCard card2)
     {
-        if (card1.value == 1)
+        uint value1 = card1.value;
+        uint value2 = card2.value;
+        if (value1 == 1)
         {
-            card1.value = 14;
+            value1 = 14;
         }
-        if (card2.value == 1)
+        if (value2 == 1)
         {
-            card2.value = 14;
+            value2 = 14;
         }
-        if (card1.value < card2.value)
+        if (value1 < value2)
         {
             return -1;
         }
-        else if (card1.value > card2.value)
+        else if (value1 > value2)
         {
             return 1;
         }

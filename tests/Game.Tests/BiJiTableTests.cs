@@ -168,7 +168,7 @@ public class BiJiTableTests
                 mClient.Step(10);
             }
 
-            // 墩里排序把小王的点写成 14：画的还是小王，交上去的还是 0x41
+            // 墩里排序不改小王的点：画的还是小王，交上去的还是 0x41
             BiJiCardUIPanel row = Assert.Single(setOut.mFirstMount.list_card, c => c.CardInfo.card == 0x41);
             Assert.Equal("num_joker_small", row.mNumSprite.spriteName);
 
