@@ -345,8 +345,13 @@ public class BiJiOtherPlayerGUI : BaseUI
         {
             return;
         }
+        bool firstData = null == mOtherPlayerData;
         mOtherPlayerData = msgOtherPlayer;
         OnRefreshGUI();
+        if( firstData )
+        {
+            InitGPSData();
+        }
     }
 
     public void NotificationRefreshHead(Notification notify)
@@ -360,8 +365,12 @@ public class BiJiOtherPlayerGUI : BaseUI
             return;
         }
 
-        // Loads the local user's head, not the viewed player's, into the same texture.
-        Texture2D texture = mHeadPoolModule.GetWeChatTextData( mPlayerData.USERNAME ,mPlayerData.PID);
+        // Loads the viewed player's head into the texture.
+        if( null == mGamePlayer )
+        {
+            return;
+        }
+        Texture2D texture = mHeadPoolModule.GetWeChatTextData( mGamePlayer.PlayerInfo.username, mGamePlayer.PlayerInfo.pid );
         if( null != texture )
         {
             mTextureHead.mainTexture = texture;
