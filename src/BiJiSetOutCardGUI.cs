@@ -581,9 +581,9 @@ public class BiJiSetOutCardGUI : BaseUI
             }
             // GetRange copies the entries out of the snapshot, so later ChangeCardInfo calls still
             // read the layout from before the swap.
-            mFirstMount.ChangeCardInfo(cardInfo.GetRange(FirstTureIndex * 3, 3), localpos.GetRange(FirstTureIndex * 3, 3));
-            mSecondMount.ChangeCardInfo(cardInfo.GetRange(MiddleTureIndex * 3, 3), localpos.GetRange(MiddleTureIndex * 3, 3));
-            mThridMount.ChangeCardInfo(cardInfo.GetRange(BackTureIndex * 3, 3), localpos.GetRange(BackTureIndex * 3, 3));
+            mMountCellList[FirstTureIndex].ChangeCardInfo(cardInfo.GetRange(0, 3), localpos.GetRange(0, 3));
+            mMountCellList[MiddleTureIndex].ChangeCardInfo(cardInfo.GetRange(3, 3), localpos.GetRange(3, 3));
+            mMountCellList[BackTureIndex].ChangeCardInfo(cardInfo.GetRange(6, 3), localpos.GetRange(6, 3));
             // The reply goes out only after the rows have been rearranged on screen.
             StartCoroutine(Delay(mMsgCCClientCardData));
         }
