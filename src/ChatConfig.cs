@@ -186,6 +186,7 @@ public class ChatConfig
             // Each parser checks the element name and returns at once when it is not its own, so
             // every element is offered to all of them and the call order does not matter.
             AnalysisQuickWords(chatelem);
+            AnalysisPaoMaDengQuickWords(chatelem);
             AnalyVolumeSDK(chatelem);
             AnalyChangeText(chatelem);
             AnalyChatChannel(chatelem);
