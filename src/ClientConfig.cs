@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// isCanOpenGMGUI is an integer flag from the gm row; 1 makes Game load GMModule.
@@ -288,6 +289,7 @@ public class ClientConfig
         mDictPlayerTitle.Clear();
         mDictGameTypeImage.Clear();
         mDictNameString.Clear();
+        mDictEffectString.Clear();
         mDictGiftSpineData.Clear();
         mDictAudioInt.Clear();
 		mDicShowScore.Clear();
@@ -400,13 +402,13 @@ public class ClientConfig
         }
         string _Type = rootNode.Attributes["game_type"].Value;
         GiftSpineData GiftSpineData = new GiftSpineData();
-        // float.Parse uses the current culture, so on a machine that uses a comma as the decimal
-        // separator a value like "1.5" is read differently or throws.
-        GiftSpineData.scale = float.Parse(rootNode.Attributes["scale"].Value);
-        GiftSpineData.speed = float.Parse(rootNode.Attributes["speed"].Value);
-        GiftSpineData.offset_x = float.Parse(rootNode.Attributes["offset_x"].Value);
-        GiftSpineData.offset_y = float.Parse(rootNode.Attributes["offset_y"].Value);
-        GiftSpineData.life_time = float.Parse(rootNode.Attributes["life_time"].Value);
+        // float.Parse uses the invariant culture, so a value like "1.5" is read the same way on
+        // every machine.
+        GiftSpineData.scale = float.Parse(rootNode.Attributes["scale"].Value, CultureInfo.InvariantCulture);
+        GiftSpineData.speed = float.Parse(rootNode.Attributes["speed"].Value, CultureInfo.InvariantCulture);
+        GiftSpineData.offset_x = float.Parse(rootNode.Attributes["offset_x"].Value, CultureInfo.InvariantCulture);
+        GiftSpineData.offset_y = float.Parse(rootNode.Attributes["offset_y"].Value, CultureInfo.InvariantCulture);
+        GiftSpineData.life_time = float.Parse(rootNode.Attributes["life_time"].Value, CultureInfo.InvariantCulture);
         // Keyed by game_type; a repeated game type throws and stops the load.
         mDictGiftSpineData.Add(_Type, GiftSpineData);
     }

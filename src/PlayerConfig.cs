@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Xml;
 using System;
+using System.Globalization;
 
 public class SpineResData
 {
@@ -220,7 +221,7 @@ public class PlayerConfig
         int Sex = Convert.ToInt32(rootNode.Attributes["type"].Value);
         SpineResData data = new SpineResData();
         data.del_name = rootNode.Attributes["res_name"].Value;
-        data.del_scale = float.Parse(rootNode.Attributes["scale"].Value);
+        data.del_scale = float.Parse(rootNode.Attributes["scale"].Value, CultureInfo.InvariantCulture);
         data.atlasname = rootNode.Attributes["atlasname"].Value;
         data.del_animpoint = Convert.ToInt32(rootNode.Attributes["mahjong_animpoint"].Value);
 
