@@ -12,10 +12,9 @@ public class CreatRoomModule : BaseObject
 
     protected override void OnLoad()
     {
-        // OnLoad ends by calling base.OnRelease rather than base.OnLoad.
         mPlayerData = ModuleManager.Instance.GetModule<PlayerData>();
         
-        base.OnRelease();
+        base.OnLoad();
     }
     protected override void OnRelease()
     {
