@@ -464,8 +464,7 @@ public class CreateMahJongPrivateRoomGUI:BaseUI
 	}
 	/// <summary>
 	/// Rebinds the cells after a variant switch and reselects the first entry. It indexes the new
-	/// list by cell position, so the new type must have at least as many entries as there are
-	/// cells.
+	/// list by cell position; cells beyond the new list are hidden.
 	/// </summary>
 	private void RefreshCellButtonEvent()
 	{
@@ -483,6 +482,14 @@ public class CreateMahJongPrivateRoomGUI:BaseUI
 		mPrivateRoomModule.ConsumeID = createRoomDataList[0].id;
 		for (int i = 0; i < mCreateInningCellGUI.Count; i++)
 		{
+			bool hasData = i < createRoomDataList.Count;
+			mCreateInningCellGUI[i].gameObject.SetActive(hasData);
+			if (!hasData)
+			{
+				continue;
+			}
+			mCreateInningCellGUI[i].RefreshGUI(createRoomDataList[i]);
+			mCreateInningCellGUI[i].OnRefresh(mPrivateRoomModule.AAPay);
 			// Existing handlers are removed first; otherwise a click would fire the old and new
 			// bindings.
 			UIManager.RemoveButtonAllEventHandler(mCreateInningCellGUI[i].gameObject);
@@ -493,5 +500,6 @@ public class CreateMahJongPrivateRoomGUI:BaseUI
 			}
 			mCreateInningCellGUI[i].GetComponent<UIToggle>().value = true;
 		}
+		mInningGrid.Reposition();
 	}
 }
