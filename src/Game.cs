@@ -104,12 +104,16 @@ public class Game : MonoBehaviour, IGame
 
     void Awake()
     {
-        // Only the first Game starts loading. A later copy skips OnLoad but is still kept across
-        // scenes.
+        // Only the first Game starts loading and is kept across scenes. A later copy is removed.
         if (null == mInstance)
         {
             mInstance = this;
             OnLoad();
+        }
+        else if (mInstance != this)
+        {
+            Destroy(this);
+            return;
         }
 
         DontDestroyOnLoad(this);
@@ -211,6 +215,7 @@ public class Game : MonoBehaviour, IGame
     /// </summary>
     public void OnDestroy()
     {
+        if (mInstance != this) return;
         Net.UdpClient.GetInstance().CloseThreads();
         Net.TcpClient.GetInstance().CloseThreads();
     }
@@ -402,6 +407,7 @@ public class Game : MonoBehaviour, IGame
         scene.FileName = Instance.LoadingSceneFile.FileName;
 
         IsLoading = false;
+        HandleLoadCompleted(data, System.EventArgs.Empty);
     }
 
     /// <summary>
@@ -431,7 +437,7 @@ public class Game : MonoBehaviour, IGame
     {
         enumUI = ui;
         uiParam = uiParams;
-        if (LoadingSceneFile.FileName == scene)
+        if (LoadingSceneFile != null && LoadingSceneFile.FileName == scene)
         {
             if (enumUI == EnumUIType.none) return;
             UIManager.GetInstance().OpenUI(ui, uiParams);
