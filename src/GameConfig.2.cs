@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Xml;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using MahJong;
 
 public partial class GameConfig {
@@ -162,13 +163,21 @@ public partial class GameConfig {
             // early on null, so no separate check is needed in this loop.
             XmlElement node = nodeList[index] as XmlElement;
             // Each element is offered to every parser and each one acts only on its own tag name,
-            // so the order of these calls does not matter. The formula, VIP, friend, bonus, safe
-            // box, input, cooling, visitor, backpack and score-clear parsers are not called from
-            // this loop, so those holders keep their defaults after Load.
+            // so the order of these calls does not matter.
             AnalysisRoomData(node);
             AnalysisSystemData(node);
             AnalyGameUrl(node);
             AnalyPaoMaDengShowData(node);
+            AnalysisFormulaData(node);
+            AnalysisVipPlusData(node);
+            AnalysisFriendLimit(node);
+            AnalyBonusData(node);
+            AnalySafaSaveMoneyData(node);
+            AnalyInputData(node);
+            AnalysisCooling(node);
+            AnalyVisitorData(node);
+            AnalyBackpackData(node);
+            AnalyJiFenClearData(node);
         }
     }
 
@@ -235,9 +244,9 @@ public partial class GameConfig {
         if (node.Name != "vip_time_plus")
             return;
 
-        mVipPlusData.shop_plus     =   Convert.ToDouble(node.Attributes["shop_plus"].Value);
-        mVipPlusData.bonus_plus    =   Convert.ToDouble(node.Attributes["bonus_plus"].Value);
-        mVipPlusData.signin_plus   =   Convert.ToDouble(node.Attributes["signin_plus"].Value);
+        mVipPlusData.shop_plus     =   Convert.ToDouble(node.Attributes["shop_plus"].Value, CultureInfo.InvariantCulture);
+        mVipPlusData.bonus_plus    =   Convert.ToDouble(node.Attributes["bonus_plus"].Value, CultureInfo.InvariantCulture);
+        mVipPlusData.signin_plus   =   Convert.ToDouble(node.Attributes["signin_plus"].Value, CultureInfo.InvariantCulture);
 
     }
 
@@ -346,7 +355,7 @@ public partial class GameConfig {
 
         // The delay is stored in seconds with 10 seconds of slack added, e.g. bonus_time_minute =
         // 5 gives 5 * 60 + 10 = 310.
-        mBonusData.bonus_Time = Convert.ToDouble(rootNode.Attributes["bonus_time_minute"].Value) * 60 + 10;
+        mBonusData.bonus_Time = Convert.ToDouble(rootNode.Attributes["bonus_time_minute"].Value, CultureInfo.InvariantCulture) * 60 + 10;
         mBonusData.bonus_Money = Convert.ToInt32(rootNode.Attributes["bonus_money"].Value);
         mBonusData.bonus_Count = Convert.ToInt32(rootNode.Attributes["bonus_day_max_cnt"].Value);
     }
@@ -360,7 +369,7 @@ public partial class GameConfig {
         mSafeSaveMoneyData.self_Money_Min = Convert.ToInt64(rootNode.Attributes["self_money_min"].Value);
         mSafeSaveMoneyData.free_Save_Rate_Money = Convert.ToInt64(rootNode.Attributes["free_save_rate_money"].Value);
         mSafeSaveMoneyData.max_Save_Rate_Money = Convert.ToInt64(rootNode.Attributes["max_save_rate_money"].Value);
-        mSafeSaveMoneyData.save_Rate = Convert.ToDouble(rootNode.Attributes["save_rate"].Value);
+        mSafeSaveMoneyData.save_Rate = Convert.ToDouble(rootNode.Attributes["save_rate"].Value, CultureInfo.InvariantCulture);
     }
 
     void AnalyInputData(XmlElement rootNode) {
