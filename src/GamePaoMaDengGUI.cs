@@ -96,8 +96,8 @@ public class GamePaoMaDengGUI : MonoBehaviour {
 		// 10 seconds.
 		mTweenPaoMaDeng.duration = (Mathf.Abs(mTweenPaoMaDeng.to.x/100) < 6) ? 6 : Mathf.Abs(mTweenPaoMaDeng.to.x/100);
 		mTweenPaoMaDeng.PlayForward();
-		// AddOnFinished appends, so each banner adds one more finish callback to the same tween.
-		mTweenPaoMaDeng.AddOnFinished(()=>{
+		// SetOnFinished replaces earlier callbacks, so only this banner's finish callback remains on the tween.
+		mTweenPaoMaDeng.SetOnFinished(()=>{
 			mPaoMaDengObj.gameObject.SetActive(false);
             mPaoMaDengBackGround.alpha = MahJongGlobal.MinAlpha;
 			mPaoMaDengModule.SetIsPlay(false); 	
@@ -144,7 +144,7 @@ public class GamePaoMaDengGUI : MonoBehaviour {
 
         mTweenPaoMaDeng.duration = (Mathf.Abs(mTweenPaoMaDeng.to.x / 100) < 6) ? 6 : Mathf.Abs(mTweenPaoMaDeng.to.x / 100);
         mTweenPaoMaDeng.PlayForward();
-        // SetOnFinished replaces earlier callbacks, unlike the announcement path above.
+        // SetOnFinished replaces earlier callbacks, as in the announcement path above.
         mTweenPaoMaDeng.SetOnFinished(new EventDelegate(this, "HorceLampCallBack"));
     }
     public void HorceLampCallBack()

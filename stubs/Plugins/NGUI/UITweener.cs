@@ -69,6 +69,7 @@ public abstract class UITweener : MonoBehaviour
     }
 
     public void SetOnFinished(EventDelegate del) { EventDelegate.Set(onFinished, del); }
+    public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, new EventDelegate(del)); }
     public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
 
     /// <summary>The tween of this type on the object (added if missing), set to play forward from its start.</summary>
