@@ -21,9 +21,8 @@ public class HallModule : BaseObject
         MessageController.Instance.AddNotification("NMTT", NotifyNetTimeOut);
         MessageController.Instance.AddNotification("MJ_HALL_FOCUS", NotifyHallFocusState);
 
-        // Like CreatRoomModule, OnLoad ends by calling base.OnRelease. The "LR" callback added
-        // here is not removed in OnRelease.
-        base.OnRelease();
+        // The "LR" callback added here is not removed in OnRelease.
+        base.OnLoad();
     }
     protected override void OnRelease()
     {
