@@ -75,9 +75,9 @@ public class HelpCreatRoomCellGUI : MonoBehaviour
     private void NiuNiuInfo(MsgTempRoomInfo info)
     {
         string mGameLabel = string.Empty;
-        // Only the count of other_info_kind is checked, yet entries up to index 6 are read, so a
-        // list shorter than seven entries throws.
-        if (info.other_info_kind.Count > 0)
+        // Entries up to index 6 of other_info_kind are read, so the rule text is built only when
+        // the list holds at least seven entries.
+        if (info.other_info_kind.Count > 6)
         {
             // Each entry is a bit set; every set bit appends one text from MessageConfig, joined
             // with commas.

@@ -757,7 +757,7 @@ public class ShareModule : BaseObject
             result = "房主付费,";
         }
 
-        if (mBiJiGameScene.CurrMsgPrivateRoom.private_room.other_info_kind.Count < 0)
+        if (mBiJiGameScene.CurrMsgPrivateRoom.private_room.other_info_kind.Count < 7)
         {
             return result;
         }
@@ -766,8 +766,8 @@ public class ShareModule : BaseObject
             result += string.Empty;
         }
 
-        // Indexes 0 through 4 and 6 are read directly, so other_info_kind must hold at least seven
-        // entries or this throws ArgumentOutOfRangeException.
+        // Indexes 0 through 4 and 6 are read directly, so the rule text is added only when
+        // other_info_kind holds at least seven entries.
         if ((mBiJiGameScene.CurrMsgPrivateRoom.private_room.other_info_kind[0].info & 0x01) > 0)
         {
             result += MessageConfig.Instance.GetString(600);
