@@ -11,6 +11,7 @@ public class HelpCreatRoomPeopleGUI : MonoBehaviour
     private ulong mPid;
     private HeadPoolModule mHeadPoolModule;
     private string mUserName;
+    private string mName = string.Empty;
 
     private void Awake()
     {
@@ -28,6 +29,7 @@ public class HelpCreatRoomPeopleGUI : MonoBehaviour
     public void Reset()
     {
         mLableName.text = string.Empty;
+        mName = string.Empty;
         headTexture.mainTexture = null;
     }
 
@@ -41,6 +43,7 @@ public class HelpCreatRoomPeopleGUI : MonoBehaviour
         mHeadPoolModule = ModuleManager.Instance.GetModule<HeadPoolModule>();
         mPid = pid;
         mUserName = userName;
+        mName = name;
         WeChatData mWeChatData = mHeadPoolModule.GetWeChatBaseData(mUserName, mPid);
         // Without cached WeChat data the server name is shown and the head texture stays as it
         // was.
@@ -72,8 +75,8 @@ public class HelpCreatRoomPeopleGUI : MonoBehaviour
         WeChatData mWeChatData = mHeadPoolModule.GetWeChatBaseData(mUserName, mPid);
         if (mWeChatData == null)
         {
-            // Falls back to the GameObject's name, not the player name passed to RefreshGUI.
-            mLableName.text = this.name;
+            // Falls back to the player name passed to RefreshGUI.
+            mLableName.text = mName;
             return;
         }
         mLableName.text = mWeChatData.Name;
