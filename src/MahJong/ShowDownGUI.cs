@@ -103,7 +103,7 @@ namespace MahJong
 
             // The screen is shown only when the state machine is in the settlement state; cells
             // are filled in either way.
-            if(mGameScenes.mFSM.State.State == TMahJongState.eMahJongStateJieSuan)
+            if(mGameScenes.mFSM.State != null && mGameScenes.mFSM.State.State == TMahJongState.eMahJongStateJieSuan)
             {
                 this.gameObject.SetActive(true);
             }

@@ -155,13 +155,13 @@ namespace MahJong
             // The self-drawn mark needs the self-drawn state and a set win kind. In the win state,
             // a set win kind marks the winner; otherwise a player with positive money gets the
             // discard mark.
-            if (gameScenes.mFSM.State.State == TMahJongState.eMahJongStateZiMo && mShowDownData.hukindSpecified)
+            if (gameScenes.mFSM.State != null && gameScenes.mFSM.State.State == TMahJongState.eMahJongStateZiMo && mShowDownData.hukindSpecified)
             {
                 mZiMoHuPai.alpha = 1;
             }
 
 
-            if (gameScenes.mFSM.State.State == TMahJongState.eMahJongStateHuPai)
+            if (gameScenes.mFSM.State != null && gameScenes.mFSM.State.State == TMahJongState.eMahJongStateHuPai)
             {
                 if (mShowDownData.hukindSpecified)
                 {

@@ -276,7 +276,7 @@ public class mShowDownGUI : BaseUI
             return;
         }
         // A round that ends in WS_END counts as a draw whatever the scores.
-        if (mGameScenes.mFSM.State.State == SolnoVia.TMahJongState.WS_END)
+        if (null != mGameScenes.mFSM.State && mGameScenes.mFSM.State.State == SolnoVia.TMahJongState.WS_END)
         {
             mPingJuObj.SetActive(true);
         }
