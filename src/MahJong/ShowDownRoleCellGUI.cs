@@ -243,7 +243,7 @@ namespace MahJong
     
             int Index = 0;
             // Only events found in the config table take a slot, so slots stay packed with no
-            // gaps. More matching events than slots would run past the end of the list.
+            // gaps. Matching events beyond the last slot are not shown.
             for (int i = 0; i < mShowDownEvent.Count; i++)
             {
                 MsgShowDownEvent msgShowDownEvent = mShowDownEvent[i];
@@ -252,7 +252,7 @@ namespace MahJong
                     continue;
                 }
 
-                if (Dict.ContainsKey(msgShowDownEvent.event_id))
+                if (Dict.ContainsKey(msgShowDownEvent.event_id) && Index < mScorelist.Count)
                 {
                     ShowDownScore Score = mScorelist[Index++];
                     if (null == Score)
@@ -265,7 +265,7 @@ namespace MahJong
             }
 
             // 因为假八的特殊性，无法获取假八的个数，只能判断假八出现时累计的分值
-            if (mShowDownData.hard_flower.Equals(8u))
+            if (mShowDownData.hard_flower.Equals(8u) && Index < mScorelist.Count)
             {
                 ShowDownScore Score = mScorelist[Index++];
                 if (null == Score)
