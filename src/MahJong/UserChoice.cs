@@ -73,6 +73,7 @@ namespace MahJong
             {
                 Destroy(mChoiceGrid.transform.GetChild(i).gameObject);
             }
+            mChoiceGrid.transform.DetachChildren();
         }
     }
 }

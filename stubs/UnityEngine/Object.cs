@@ -260,6 +260,7 @@ namespace UnityEngine
 
         public int childCount { get { return mChildren.Count; } }
         public Transform GetChild(int index) { return mChildren[index]; }
+        public void DetachChildren() { foreach (Transform c in mChildren.ToArray()) c.SetParent(null); }
         /// <summary>Finds a child by name, or by a path of names separated by '/'.</summary>
         public Transform Find(string path)
         {
