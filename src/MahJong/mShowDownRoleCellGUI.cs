@@ -159,10 +159,11 @@ namespace MahJong
             {
                 return;
             }
-            // Both marks are hidden first so a reused row does not keep the previous round's mark.
+            // All three marks are hidden first so a reused row does not keep the previous round's mark.
             mXiaoHuPai.alpha = 0;
             mZiMoHuPai.alpha = 0;
-            if (MahJongScenes.mFSM.State.State == SolnoVia.TMahJongState.MAHJONG_LOCAL_STATE_ONE_BALANCE_ALL)
+            mDianPaoPai.alpha = 0;
+            if (null != MahJongScenes.mFSM.State && MahJongScenes.mFSM.State.State == SolnoVia.TMahJongState.MAHJONG_LOCAL_STATE_ONE_BALANCE_ALL)
             {
                 if (mShowDownData.hukindSpecified)
                 {
@@ -175,7 +176,7 @@ namespace MahJong
                 
             }
 
-            if (MahJongScenes.mFSM.State.State == SolnoVia.TMahJongState.MAHJONG_LOCAL_STATE_ONE_BALANCE)
+            if (null != MahJongScenes.mFSM.State && MahJongScenes.mFSM.State.State == SolnoVia.TMahJongState.MAHJONG_LOCAL_STATE_ONE_BALANCE)
             {
                
                 if (mShowDownData.hukindSpecified)
@@ -341,7 +342,7 @@ namespace MahJong
                 mAholdShowDownCard.RefreshZMSprite(mShowDownData.hu_card);
             }
 
-            if(MahJongScenes.mFSM.State.State == SolnoVia.TMahJongState.MAHJONG_LOCAL_STATE_THREE)
+            if(null != MahJongScenes.mFSM.State && MahJongScenes.mFSM.State.State == SolnoVia.TMahJongState.MAHJONG_LOCAL_STATE_THREE)
             {
                 // Hides child index 2 of the winning tile in this state, so the prefab must keep
                 // that child order.
