@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 using SolnoVia;
 
 public class FaPaiTime
@@ -86,7 +87,7 @@ public class MahJongConfig
             {
                 continue;
             }
-            // The SeatAudio parser is not called here, so mDicAudioGroup stays empty.
+            AnalySeatAudio(roomelem);
             AnalyFaPaiTime(roomelem);
             AnalyHuType(roomelem);
             AnalyMJMultiples(roomelem);//额外倍数
@@ -186,15 +187,15 @@ public class MahJongConfig
             string[] v = attr.Value.Split(',');
             if (field.FieldType == typeof(Vector3))
             {
-                field.SetValue(data, new Vector3(float.Parse(v[0]), float.Parse(v[1]), float.Parse(v[2])));
+                field.SetValue(data, new Vector3(float.Parse(v[0], CultureInfo.InvariantCulture), float.Parse(v[1], CultureInfo.InvariantCulture), float.Parse(v[2], CultureInfo.InvariantCulture)));
             }
             else if (field.FieldType == typeof(Vector2))
             {
-                field.SetValue(data, new Vector2(float.Parse(v[0]), float.Parse(v[1])));
+                field.SetValue(data, new Vector2(float.Parse(v[0], CultureInfo.InvariantCulture), float.Parse(v[1], CultureInfo.InvariantCulture)));
             }
             else
             {
-                field.SetValue(data, Convert.ChangeType(attr.Value, field.FieldType));
+                field.SetValue(data, Convert.ChangeType(attr.Value, field.FieldType, CultureInfo.InvariantCulture));
             }
         }
     }
@@ -252,7 +253,7 @@ public class MahJongConfig
         }
         FaPaiTime tf = new FaPaiTime();
         int gametype = Convert.ToInt32(rootNode.Attributes["gametype"].Value);
-        tf.mTime = float.Parse(rootNode.Attributes["time"].Value);
+        tf.mTime = float.Parse(rootNode.Attributes["time"].Value, CultureInfo.InvariantCulture);
         // A repeated gametype is logged and skipped, so the first row wins.
         if (!mDicFaPaiTime.ContainsKey(gametype))
         {
@@ -341,10 +342,10 @@ public class MahJongConfig
         foreach (XmlElement seatElem in rootNode.ChildNodes)
         {
             int seat = Convert.ToInt32(seatElem.Attributes["Seat"].Value);
-            Vector3 pos = new Vector3(float.Parse(seatElem.Attributes["Pos_X"].Value), float.Parse(seatElem.Attributes["Pos_Y"].Value), float.Parse(seatElem.Attributes["Pos_Z"].Value));
-            Vector3 ang = new Vector3(float.Parse(seatElem.Attributes["Ang_X"].Value), float.Parse(seatElem.Attributes["Ang_Y"].Value), float.Parse(seatElem.Attributes["Ang_Z"].Value));
+            Vector3 pos = new Vector3(float.Parse(seatElem.Attributes["Pos_X"].Value, CultureInfo.InvariantCulture), float.Parse(seatElem.Attributes["Pos_Y"].Value, CultureInfo.InvariantCulture), float.Parse(seatElem.Attributes["Pos_Z"].Value, CultureInfo.InvariantCulture));
+            Vector3 ang = new Vector3(float.Parse(seatElem.Attributes["Ang_X"].Value, CultureInfo.InvariantCulture), float.Parse(seatElem.Attributes["Ang_Y"].Value, CultureInfo.InvariantCulture), float.Parse(seatElem.Attributes["Ang_Z"].Value, CultureInfo.InvariantCulture));
             string Direction = seatElem.Attributes["Direction"].Value;
-            Vector3 pos1 = new Vector3(float.Parse(seatElem.Attributes["Pos1_X"].Value), float.Parse(seatElem.Attributes["Pos1_Y"].Value), float.Parse(seatElem.Attributes["Pos1_Z"].Value));
+            Vector3 pos1 = new Vector3(float.Parse(seatElem.Attributes["Pos1_X"].Value, CultureInfo.InvariantCulture), float.Parse(seatElem.Attributes["Pos1_Y"].Value, CultureInfo.InvariantCulture), float.Parse(seatElem.Attributes["Pos1_Z"].Value, CultureInfo.InvariantCulture));
             int shit_index = Convert.ToInt32(seatElem.Attributes["ShitIndex"].Value);
 
             SeatData seatData = new SeatData();
