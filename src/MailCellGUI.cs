@@ -43,6 +43,7 @@ public class MailCellGUI : MonoBehaviour
                     // ends the colour.
                     this.mLabelDescrption.text = data.Rontent + " [953333FF]房卡X" + data.ItemNum + "[-]";
                 }
+                this.mButtonReceive.alpha = 1.0f;
                 this.mButtonReceive.gameObject.SetActive(true);
             }
             UIManager.SetButtonEventHandler(this.mButtonReceive.gameObject, EnumButtonEvent.OnClick, RewardMail, 0, 0);
