@@ -204,11 +204,10 @@ public class NoticeGUI : BaseUI {
             }
         }
 
-        // Assumes grid children line up with list indices. When entries were skipped above, there
-        // are fewer children than listCount and GetChild can go out of range.
-        for (int i = 0; i < listCount; i++)
+        // Shows only the cells that were actually added above; skipped entries have no cell.
+        for (int i = 0; i < mObjList.Count; i++)
         {
-            GameObject tGameObject = mGridTexture.GetChild(i).gameObject;
+            GameObject tGameObject = mObjList[i];
 
             if (null == tGameObject)
                 continue;
@@ -226,7 +225,7 @@ public class NoticeGUI : BaseUI {
 
         // Only a multi-banner carousel gets centered on the first banner and a repeating timer;
         // mTextureTimerID stays 0 otherwise.
-        if (1 < listCount)
+        if (1 < mObjList.Count)
         {
             OnCenter(0);
 
@@ -366,11 +365,11 @@ public class NoticeGUI : BaseUI {
         if (mUIScrollViewTexture.isDragging)
             return;
 
-        // Steps to the next banner, wrapping at the dot count. Example: 3 dots with index 2
+        // Steps to the next banner, wrapping at the cell count. Example: 3 cells with index 2
         // centered gives 3, which wraps to 0.
         int index = int.Parse(mCoc.centeredObject.name) + 1;
 
-        if (mSpriteCircleList.Count <= index)
+        if (mObjList.Count <= index)
             index = 0;
 
         OnCenter(index);
