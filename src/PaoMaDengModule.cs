@@ -262,6 +262,7 @@ public class PaoMaDengModule : BaseObject
 
     // 拉取跑马灯设置信息
     private bool mIsNeedRefreshHorceLampData = true;
+    private WWWForm mHorceLampForm; // 最近一次请求的表单，重试时使用
     /// <summary>
     /// Static, so the notice list and play index are shared by all instances of this module.
     /// </summary>
@@ -293,6 +294,7 @@ public class PaoMaDengModule : BaseObject
         form.AddField("time", mServerTime.ToString());
         form.AddField("sig", sig);
 
+        mHorceLampForm = form;
         www = new WWW(url, form);
         Game.Instance.StartCoroutine(WaitForRequestHorceLampData(www, 0));
     }
@@ -303,11 +305,11 @@ public class PaoMaDengModule : BaseObject
         if (www.error != null)
         {
             GameDebug.Log("fail to RequestHorceLampData" + www.error);
-            // Gives up to three retries after the first failure. The same WWW object is passed on
-            // again rather than a new request.
+            // Gives up to three retries after the first failure. Each retry sends a new request
+            // with the same url and form.
             if (nCount < 3)
             {
-                Game.Instance.StartCoroutine(WaitForRequestHorceLampData(www, ++nCount));
+                Game.Instance.StartCoroutine(WaitForRequestHorceLampData(new WWW(www.url, mHorceLampForm), ++nCount));
             }
         }
         else
