@@ -298,12 +298,13 @@ public class PrototypeManager : ILoad
     }
 
     /// <summary>
-    /// Attribute definitions and column lists are kept, so calling Load again makes InitData skip
-    /// existing keys but LoadData throws on the repeated m_DicTypeAllData.Add.
+    /// Attribute definitions are kept, so calling Load again makes InitData skip existing keys;
+    /// column lists are cleared and rebuilt by LoadData.
     /// </summary>
     public void Release()
     {
         mAllPrototypeDict.Clear();
+        m_DicTypeAllData.Clear();
         mAllPrototyByType.Clear();
         m_DicAllStaticTable.Clear();
     }
