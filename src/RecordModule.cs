@@ -106,8 +106,7 @@ public class RecordModule : BaseObject
         //代开房间信息
         NetManager.GetInstance().AddCallback("GKPI", RevcHelpCreatRoom);
         NetManager.GetInstance().AddCallback("SFR_INFO", RevcRecordNodeList);
-        // The load hook calls the base release, not the base load.
-        base.OnRelease();
+        base.OnLoad();
     }
 
     protected override void OnRelease()
