@@ -173,7 +173,7 @@ public class SettingGUI : BaseUI {
     //关闭时保存状态
     private void OnSaveSettingTable()
     {
-        // Copies each control back only when it differs, then always saves.
+        // Copies each control back only when it differs (not a volume that its off toggle zeroed), then always saves.
         if (mSettingModule.MusicSettingState != mToggleMusic.value)
         {
             mSettingModule.MusicSettingState = mToggleMusic.value;
@@ -182,11 +182,11 @@ public class SettingGUI : BaseUI {
         {
             mSettingModule.SoundEffictSettingState = mToggleSoundEffict.value;
         }
-        if (mSettingModule.SoundVolum != mSliderSound.value)
+        if ((mToggleSoundEffict.value || mSliderSound.value > 0f) && mSettingModule.SoundVolum != mSliderSound.value)
         {
             mSettingModule.SoundVolum = mSliderSound.value;
         }
-        if (mSettingModule.MusicVolum != mSliderMusic.value)
+        if ((mToggleMusic.value || mSliderMusic.value > 0f) && mSettingModule.MusicVolum != mSliderMusic.value)
         {
             mSettingModule.MusicVolum = mSliderMusic.value;
         }
