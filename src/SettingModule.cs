@@ -20,8 +20,7 @@ public class SettingModule : BaseObject
         // The player data is cached here because SaveSettingState writes its PID as the row ID.
         mPlayerData = ModuleManager.Instance.GetModule<PlayerData>();
         UnityDBCS.GetInstance().QuerySettingTable(mPlayerData.PID);
-        // This calls base.OnRelease, not base.OnLoad, during loading.
-        base.OnRelease();
+        base.OnLoad();
     }
 
     /// <summary>模块释放清理方法。</summary>
