@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 using UnityEngine;
 
 using SolnoVia;
@@ -277,12 +278,12 @@ public class ShopConfig
         shopData.name = rootNode.Attributes["title"].Value;
         shopData.sku = rootNode.Attributes["sku"].Value;
         shopData.weight = int.Parse(rootNode.Attributes["weight"].Value);
-        shopData.price = float.Parse(rootNode.Attributes["prices"].Value);
+        shopData.price = float.Parse(rootNode.Attributes["prices"].Value, CultureInfo.InvariantCulture);
         shopData.type = rootNode.Attributes["view_type"].Value;
         shopData.rmb = int.Parse(rootNode.Attributes["base_rmb"].Value);
         if (rootNode.Attributes["rmb_bonus"] != null)
         {
-            shopData.rmbBonus = float.Parse(rootNode.Attributes["rmb_bonus"].Value);
+            shopData.rmbBonus = float.Parse(rootNode.Attributes["rmb_bonus"].Value, CultureInfo.InvariantCulture);
         }
         if (rootNode.Attributes["description"] != null)
         {
@@ -331,7 +332,7 @@ public class ShopConfig
             {
                 ShopData shopData = new ShopData();
                 shopData.id = uint.Parse(rootNode.Attributes["id"].Value);
-                shopData.price = float.Parse(rootNode.Attributes["prices"].Value);
+                shopData.price = float.Parse(rootNode.Attributes["prices"].Value, CultureInfo.InvariantCulture);
                 shopData.money = int.Parse(rootNode.Attributes["base_money"].Value);
                 shopData.flag = (TPlayerFlagBit)Enum.Parse(typeof(TPlayerFlagBit), rootNode.Attributes["only_one"].Value);
 
@@ -348,7 +349,7 @@ public class ShopConfig
         shopData1.name = rootNode.Attributes["title"].Value;
         shopData1.sku = rootNode.Attributes["sku"].Value;
         shopData1.weight = int.Parse(rootNode.Attributes["weight"].Value);
-        shopData1.price = float.Parse(rootNode.Attributes["prices"].Value);
+        shopData1.price = float.Parse(rootNode.Attributes["prices"].Value, CultureInfo.InvariantCulture);
         shopData1.type = rootNode.Attributes["view_type"].Value;
         if (shopData1.IsShopMoney())
         {
@@ -356,7 +357,7 @@ public class ShopConfig
             if (rootNode.Attributes["bonus"] != null)
             {
                 // The "bonus" attribute is stored in rmbBonus; bonus itself is left unset.
-                shopData1.rmbBonus = float.Parse(rootNode.Attributes["bonus"].Value);
+                shopData1.rmbBonus = float.Parse(rootNode.Attributes["bonus"].Value, CultureInfo.InvariantCulture);
             }
         }
         else if (shopData1.IsShopDiamond())
@@ -364,7 +365,7 @@ public class ShopConfig
             shopData1.rmb = int.Parse(rootNode.Attributes["base_rmb"].Value);
             if (rootNode.Attributes["rmb_bonus"] != null)
             {
-                shopData1.rmbBonus = float.Parse(rootNode.Attributes["rmb_bonus"].Value);
+                shopData1.rmbBonus = float.Parse(rootNode.Attributes["rmb_bonus"].Value, CultureInfo.InvariantCulture);
             }
         }
         if (rootNode.Attributes["description"] != null)
@@ -481,7 +482,7 @@ public class VipConfig
         VipData vipData = new VipData();
         vipData.buy_back_add_num = System.Convert.ToInt32(rootNode.Attributes["buy_back_add_num"].Value);
         vipData.level_up_exp = System.Convert.ToInt32(rootNode.Attributes["level_up_exp"].Value);
-        vipData.buy_money = System.Convert.ToDouble(rootNode.Attributes["buy_money"].Value);
+        vipData.buy_money = System.Convert.ToDouble(rootNode.Attributes["buy_money"].Value, CultureInfo.InvariantCulture);
         vipData.bonus = System.Convert.ToInt32(rootNode.Attributes["bonus"].Value);
 
         mVipDataList.Add(vipData);
