@@ -376,8 +376,8 @@ public class ShopConfig
         PayG.PingguoValue = Convert.ToInt32(rootNode.Attributes["gold"].Value);
         PayG.Suppliers = rootNode.Attributes["currency"].Value;
 
-        // Keyed by the amount granted, so two packages giving the same amount throw on load.
-        mListPingguoGold.Add(PayG.PingguoValue, PayG);
+        // Keyed by load order, so two packages giving the same amount are both kept.
+        mListPingguoGold.Add(mListPingguoGold.Count, PayG);
     }
 
     private void AnalyJinCardType(XmlElement rootNode)
@@ -394,7 +394,7 @@ public class ShopConfig
         PayJ.PingguoPrice = Convert.ToInt32(rootNode.Attributes["acp_money"].Value);
         PayJ.PingguoValue = Convert.ToInt32(rootNode.Attributes["jinka"].Value);
         PayJ.Suppliers = rootNode.Attributes["currency"].Value;
-        mListPingguoJinCard.Add(PayJ.PingguoValue, PayJ);
+        mListPingguoJinCard.Add(mListPingguoJinCard.Count, PayJ);
     }
 
     private void AnalyMoneyType(XmlElement rootNode)
@@ -411,7 +411,7 @@ public class ShopConfig
         PayM.PingguoPrice = Convert.ToInt32(rootNode.Attributes["acp_money"].Value);
         PayM.PingguoValue = Convert.ToInt32(rootNode.Attributes["rmb"].Value);
         PayM.Suppliers = rootNode.Attributes["currency"].Value;
-        mListPingguoMoney.Add(PayM.PingguoValue, PayM);
+        mListPingguoMoney.Add(mListPingguoMoney.Count, PayM);
     }
 
     private void AnalyZuanShiType(XmlElement rootNode)
@@ -428,7 +428,7 @@ public class ShopConfig
         PayZ.PingguoPrice = Convert.ToInt32(rootNode.Attributes["acp_money"].Value);
         PayZ.PingguoValue = Convert.ToInt32(rootNode.Attributes["diamond"].Value);
         PayZ.Suppliers = rootNode.Attributes["currency"].Value;
-        mListPingguoZuanShi.Add(PayZ.PingguoValue, PayZ);
+        mListPingguoZuanShi.Add(mListPingguoZuanShi.Count, PayZ);
     }
 
     //第三方充值
@@ -448,7 +448,7 @@ public class ShopConfig
         PayG.PingguoValue = Convert.ToInt32(rootNode.Attributes["gold"].Value);
         PayG.Suppliers = rootNode.Attributes["currency"].Value;
 
-        mListThirdGold.Add(PayG.PingguoValue, PayG);
+        mListThirdGold.Add(mListThirdGold.Count, PayG);
     }
 
     private void AnalyJinCardThirdType(XmlElement rootNode)
@@ -465,7 +465,7 @@ public class ShopConfig
         PayJ.PingguoPrice = Convert.ToInt32(rootNode.Attributes["acp_money"].Value);
         PayJ.PingguoValue = Convert.ToInt32(rootNode.Attributes["jinka"].Value);
         PayJ.Suppliers = rootNode.Attributes["currency"].Value;
-        mListThirdJinCard.Add(PayJ.PingguoValue, PayJ);
+        mListThirdJinCard.Add(mListThirdJinCard.Count, PayJ);
     }
 
     private void AnalyMoneyThirdType(XmlElement rootNode)
@@ -482,7 +482,7 @@ public class ShopConfig
         PayM.PingguoPrice = Convert.ToInt32(rootNode.Attributes["acp_money"].Value);
         PayM.PingguoValue = Convert.ToInt32(rootNode.Attributes["rmb"].Value);
         PayM.Suppliers = rootNode.Attributes["currency"].Value;
-        mListThirdMoney.Add(PayM.PingguoValue, PayM);
+        mListThirdMoney.Add(mListThirdMoney.Count, PayM);
     }
 
     private void AnalyZuanShiThirdType(XmlElement rootNode)
@@ -499,7 +499,7 @@ public class ShopConfig
         PayZ.PingguoPrice = Convert.ToInt32(rootNode.Attributes["acp_money"].Value);
         PayZ.PingguoValue = Convert.ToInt32(rootNode.Attributes["diamond"].Value);
         PayZ.Suppliers = rootNode.Attributes["currency"].Value;
-        mListThirdZuanShi.Add(PayZ.PingguoValue, PayZ);
+        mListThirdZuanShi.Add(mListThirdZuanShi.Count, PayZ);
     }
 
     ///---------Shop Version---------
