@@ -146,6 +146,7 @@ public class ShopGUI: BaseUI
 
                 // index counts only matching entries, so child N shows the Nth diamond package in
                 // config order.
+                mGridParent.transform.GetChild(index).gameObject.SetActive(true);
                 mGridParent.transform.GetChild(index).GetComponent<ShopDWCellGUI>().RefreshInfo(mShopDataList[i]);
                 index++;
 
@@ -153,6 +154,11 @@ public class ShopGUI: BaseUI
             mGridParent.Reposition();
 
         }
+        for (int j = index; j < mGridParent.transform.childCount; j++)
+        {
+            mGridParent.transform.GetChild(j).gameObject.SetActive(false);
+        }
+        mGridParent.Reposition();
     }
     private void EventBuyCoin(ButtonScript obj, object args, int param1, int param2)
     {
@@ -163,8 +169,13 @@ public class ShopGUI: BaseUI
         {
             if (mShopDataList[i].IsShopMoney())
             {
-                // Reuses the children built for diamond packages. If there are more money packages
-                // than diamond ones, GetChild runs past the child count.
+                // Reuses the children built for diamond packages, adding cells when there are more
+                // money packages than diamond ones.
+                if (index >= mGridParent.transform.childCount)
+                {
+                    NGUITools.AddChild(mGridParent.gameObject, (GameObject)ResourcesManager.Instance.GetResources("Prefab/GUI/Player/shopcardItem"));
+                }
+                mGridParent.transform.GetChild(index).gameObject.SetActive(true);
                 mGridParent.transform.GetChild(index).GetComponent<ShopDWCellGUI>().RefreshInfo(mShopDataList[i]);
                 index++;
                
@@ -172,6 +183,11 @@ public class ShopGUI: BaseUI
             mGridParent.Reposition();
 
         }
+        for (int j = index; j < mGridParent.transform.childCount; j++)
+        {
+            mGridParent.transform.GetChild(j).gameObject.SetActive(false);
+        }
+        mGridParent.Reposition();
     }
     /// <summary>
     /// NGUI方式实现
