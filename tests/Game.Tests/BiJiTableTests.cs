@@ -180,6 +180,36 @@ public class BiJiTableTests
     }
 
     [Fact]
+    public void AceSortedBySizeIsDrawnAsAnAceInItsRow()
+    {
+        using (RawPlayer owner = new RawPlayer("bj-" + Guid.NewGuid().ToString("N")))
+        {
+            BiJiSetOutCardGUI setOut = DealRound(owner);
+
+            // 最后一张手牌换成方块 A，点“按大小”排手牌；抬起 A 和两张不是 A 的，点第一墩
+            List<BiJiCardUIPanel> hand = UIManager.GetInstance().GetUI<BiJiGameGUI>(EnumUIType.BiJiGameGUI).mSeatsBottom.HandCardList;
+            BiJiCardUIPanel ace = hand.Last(c => c.CardInfo != null);
+            ace.SetCardInfo(new BiJiCard(0x01));
+            setOut.mAnDaXiao.gameObject.SendMessage("OnClick");
+            ace.IsUp = true;
+            foreach (BiJiCardUIPanel card in hand.Where(c => c.canUseNow && c.CardInfo.value != 1).Take(2))
+            {
+                card.IsUp = true;
+            }
+            setOut.mFirstMount.gameObject.SendMessage("OnClick");
+
+            // 排序不改 A 的点：墩里画的是 A
+            BiJiCardUIPanel row = Assert.Single(setOut.mFirstMount.list_card, c => c.CardInfo.card == 0x01);
+            Assert.Equal(1u, row.CardInfo.value);
+            Assert.Equal("num_red_1", row.mNumSprite.spriteName);
+
+            owner.Send("CC_RE", new MsgBool { val = true });
+            ModuleManager.Instance.GetModule<BiJiPrivateRoomModule>().SendRequestRelieveRoom(true);
+            mClient.WaitHall();
+        }
+    }
+
+    [Fact]
     public void RoundIsSettledOnceThoughTheArrangingTimeRunsOut()
     {
         using (RawPlayer owner = new RawPlayer("bj-" + Guid.NewGuid().ToString("N")))
