@@ -66,6 +66,8 @@ public class ChatGiftTests : IDisposable
             BiJiOtherPlayerGUI panel = null;
             mClient.StepUntil(() => (panel = mClient.Find<BiJiOtherPlayerGUI>()) != null && panel.mObjSelf.activeSelf);
             Assert.Equal(mPeerPid.ToString(), panel.mLabelID.text);
+            // 第一次开没有缓存，ROPI 到了也列出 GPS：我这一行
+            Assert.Single(panel.mGPSGrid.GetChildList());
             List<Transform> cells = panel.mGridInteractProp.GetChildList();
             Assert.Equal(3, cells.Count);
             Assert.Equal("gift_flower1", cells[0].GetComponent<UISprite>().spriteName);
