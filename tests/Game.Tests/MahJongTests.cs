@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using MahJong;
 using SolnoVia;
 using UnityEngine;
@@ -167,6 +168,26 @@ public class MahJongTests
             Assert.Equal(2, mScene.CurrDicelist.Count);
             Assert.Equal(mScene.CurrActionUser == mMe ? 14 : 13, Self().HandCard.Count);
         }, true);
+    }
+
+    [Fact]
+    public void TableSettingsReadTheSameOnACommaDecimalPhone()
+    {
+        // 小数点是逗号的手机（德语）：牌桌配置的 "0.5"、"1.2"、"0.2" 照样是发牌 0.5 秒、出牌放大 1.2 倍、移牌 0.2 秒
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            MahJongConfig.Instance.Load();
+            Assert.Equal(0.5f, MahJongConfig.GetDefineFaPaiTime()[1].mTime);
+            Assert.Equal(1.2f, MahJongConfig.Instance.GetMahJongCommonData().fly_card_scale);
+            Assert.Equal(0.2f, MahJongConfig.Instance.GetMahJongInitData(0).bar_move_time);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+            MahJongConfig.Instance.Load();
+        }
     }
 
     #region 牌桌
