@@ -75,6 +75,21 @@ public class HallModuleTests
     }
 
     [Fact]
+    public void TheShopsCoinTabShowsNoRoomCardPackages()
+    {
+        // 商店的金币页只摆金币包（配置里没有）：房卡包的格子不留在这一页，回到房卡页又都在
+        UIManager.GetInstance().OpenUI(EnumUIType.ShopGUI);
+        ShopGUI shop = mClient.Find<ShopGUI>();
+        int cards = ShopConfig.Instance.GetShopDataList().FindAll(d => d.IsShopDiamond()).Count;
+        Assert.Equal(cards, shop.mGridParent.GetComponentsInChildren<ShopDWCellGUI>().Length);
+        mClient.Click(shop.mBuyCoin.transform);
+        Assert.Empty(shop.mGridParent.GetComponentsInChildren<ShopDWCellGUI>());
+        mClient.Click(shop.mBuyCard.transform);
+        Assert.Equal(cards, shop.mGridParent.GetComponentsInChildren<ShopDWCellGUI>().Length);
+        UIManager.GetInstance().CloseUI(EnumUIType.ShopGUI);
+    }
+
+    [Fact]
     public void PhoneIsBoundWithTheSmsCode()
     {
         // 大厅的手机验证：取验证码（服务器打在控制台上），填上绑定
