@@ -43,6 +43,30 @@ public class HallScreenTests
     }
 
     [Fact]
+    public void MusicTurnedOffAndOnAgainComesBackAtItsVolume()
+    {
+        // 调了音量再关音乐、关掉设置；再打开设置开音乐：音量回到调的那个，不是关音乐时的 0
+        SettingModule setting = ModuleManager.Instance.GetModule<SettingModule>();
+        mClient.Click(mClient.Hall.mButtonSetting);
+        SettingGUI gui = mClient.Find<SettingGUI>();
+        Assert.True(gui.mToggleMusic.value);
+        gui.mSliderMusic.value = 0.4f;
+        mClient.Click(gui.mToggleMusic);
+        Assert.Equal(0f, gui.mSliderMusic.value);
+        mClient.Click(gui.mButtonReturn);
+        mClient.StepUntil(() => mClient.Find<SettingGUI>() == null);
+
+        mClient.Click(mClient.Hall.mButtonSetting);
+        gui = mClient.Find<SettingGUI>();
+        mClient.Click(gui.mToggleMusic);
+        Assert.Equal(0.4f, gui.mSliderMusic.value);
+        mClient.Click(gui.mButtonReturn);
+        mClient.StepUntil(() => mClient.Find<SettingGUI>() == null);
+        setting.MusicVolum = 1f;
+        setting.SaveSettingState();
+    }
+
+    [Fact]
     public void JoinKeypadOpenedAgainStartsWithNoDigits()
     {
         // 两次打开加入房间的键盘：第二次不接着第一次的房号
