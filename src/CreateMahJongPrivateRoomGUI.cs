@@ -36,7 +36,7 @@ public class CreateMahJongPrivateRoomGUI:BaseUI
 	private List<BiJiJushuCell> 	mCreateInningCellGUI = new List<BiJiJushuCell>();
 	public override EnumUIType GetUIType ()
 	{
-		return (EnumUIType)EnumUIType.CreateMahJongPrivateRoomGUI;
+		return EnumUIType.CreateMahJongPrivateRoomGUI;
 	}
 	/// <summary>
 	/// Handlers are bound before the module is fetched, so no click can reach a handler during

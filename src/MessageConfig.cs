@@ -219,13 +219,13 @@ public class ActivityConfig
         //界面请求
         if (node.Name == "view")
         {
-            XmlElement _dec = node["url"] as XmlElement;
+            XmlElement _dec = node["url"];
             if (_dec != null)
             {
                 mViewUrl = _dec.InnerText;
             }
 
-            _dec = node["open_notice"] as XmlElement;
+            _dec = node["open_notice"];
             if (_dec != null)
             {
                 // int.Parse throws on empty or non-numeric content; later view elements overwrite

@@ -120,7 +120,7 @@ public class PrototypeManager : ILoad
 
         for (int i = 0; i < nodes.Count; i++)
         {
-            XmlNode node = nodes[i] as XmlNode;
+            XmlNode node = nodes[i];
             PrototypeData data = Activator.CreateInstance(t) as PrototypeData;
             data.LoadData(node);
             // First occurrence of an ID wins; duplicates are logged and not stored.
@@ -464,7 +464,7 @@ public class PrototypeManager : ILoad
 
         for (int i = 0; i < nodes.Count; i++)
         {
-            XmlNode node = nodes[i] as XmlNode;
+            XmlNode node = nodes[i];
             PrototypeData data = Activator.CreateInstance(t) as PrototypeData;
             data.LoadData(node);
             if (!mAllPrototypeDict.ContainsKey(data.mPrototypeID))

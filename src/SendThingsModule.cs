@@ -77,7 +77,7 @@ public class SendThingsModule : BaseObject
 
     private void RecvSendGift(Message msg)
     {
-        MemoryStream ms = new MemoryStream(msg.ReadBytes()) as MemoryStream;
+        MemoryStream ms = new MemoryStream(msg.ReadBytes());
 
         // The server's update is rebroadcast locally as a "TipItem" notification carrying the
         // deserialized packet.

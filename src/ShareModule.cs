@@ -131,7 +131,7 @@ public class ShareModule : BaseObject
         ShareContent content = new ShareContent();
         content.SetImagePath(FileTools.SaveFilePath() + "/shareImg");
         content.SetShareType(ContentType.Image);
-        ShareSDK.Instance.ShareContent((PlatformType)PlatformType.WeChatMoments, content);
+        ShareSDK.Instance.ShareContent(PlatformType.WeChatMoments, content);
     }
     public void NotificationShareWechatImage(Notification notify)
     {
@@ -171,7 +171,7 @@ public class ShareModule : BaseObject
 
             // This handler always shares an image, whatever MessageRetainImage says.
             content.SetShareType(ContentType.Image);
-            ShareSDK.Instance.ShareContent((PlatformType)PlatformType.WeChat, content);
+            ShareSDK.Instance.ShareContent(PlatformType.WeChat, content);
         }
     }
     public void NotificationShareQQImage(Notification notify)
@@ -215,7 +215,7 @@ public class ShareModule : BaseObject
                 }
 
                 content.SetShareType(mMessageRetainImage);
-                ShareSDK.Instance.ShareContent((PlatformType)PlatformType.QQ, content);
+                ShareSDK.Instance.ShareContent(PlatformType.QQ, content);
             }
         }
         catch (System.Exception ex)
@@ -265,7 +265,7 @@ public class ShareModule : BaseObject
                 content.SetSiteUrl(mshareProTotype.GetPrototypeValue<string>(ShareDef.Key.ShareUrl));
 
                 content.SetShareType(mMessageRetainImage);
-                ShareSDK.Instance.ShareContent((PlatformType)PlatformType.QZone, content);
+                ShareSDK.Instance.ShareContent(PlatformType.QZone, content);
 
             }
         }
@@ -313,7 +313,7 @@ public class ShareModule : BaseObject
                 content.SetUrl(mshareProTotype.GetPrototypeValue<string>(ShareDef.Key.ShareUrl));
 
                 content.SetShareType(mMessageRetainImage);
-                ShareSDK.Instance.ShareContent((PlatformType)PlatformType.WeChat, content);
+                ShareSDK.Instance.ShareContent(PlatformType.WeChat, content);
             }
         }
         catch (System.Exception ex)
@@ -363,7 +363,7 @@ public class ShareModule : BaseObject
                 content.SetUrl(mshareProTotype.GetPrototypeValue<string>(ShareDef.Key.ShareUrl));
 
                 content.SetShareType(mMessageRetainImage);
-                ShareSDK.Instance.ShareContent((PlatformType)PlatformType.WeChat, content);
+                ShareSDK.Instance.ShareContent(PlatformType.WeChat, content);
 
 
             }
@@ -420,7 +420,7 @@ public class ShareModule : BaseObject
                 content.SetUrl(mshareProTotype.GetPrototypeValue<string>(ShareDef.Key.ShareUrl));
 
                 content.SetShareType(mMessageRetainImage);
-                ShareSDK.Instance.ShareContent((PlatformType)PlatformType.WeChatMoments, content);
+                ShareSDK.Instance.ShareContent(PlatformType.WeChatMoments, content);
 
             }
         }
@@ -523,7 +523,7 @@ public class ShareModule : BaseObject
                 content.SetUrl(mShareUrl);
 
                 content.SetShareType(mMessageRetainImage);
-                ShareSDK.Instance.ShareContent((PlatformType)PlatformType.WeChat, content);
+                ShareSDK.Instance.ShareContent(PlatformType.WeChat, content);
 
             }
         }
@@ -598,7 +598,7 @@ public class ShareModule : BaseObject
                 content.SetUrl(mShareUrl);
 
                 content.SetShareType(mMessageRetainImage);
-                ShareSDK.Instance.ShareContent((PlatformType)PlatformType.WeChat, content);
+                ShareSDK.Instance.ShareContent(PlatformType.WeChat, content);
             }
         }
         catch (System.Exception ex)
@@ -651,7 +651,7 @@ public class ShareModule : BaseObject
                 content.SetUrl(mShareUrl);
 
                 content.SetShareType(mMessageRetainImage);
-                ShareSDK.Instance.ShareContent((PlatformType)PlatformType.WeChat, content);
+                ShareSDK.Instance.ShareContent(PlatformType.WeChat, content);
             }
         }
         catch (System.Exception ex)
@@ -709,7 +709,7 @@ public class ShareModule : BaseObject
                 content.SetUrl(mShareUrl);
 
                 content.SetShareType(mMessageRetainImage);
-                ShareSDK.Instance.ShareContent((PlatformType)PlatformType.WeChat, content);
+                ShareSDK.Instance.ShareContent(PlatformType.WeChat, content);
             }
         }
         catch (System.Exception ex)

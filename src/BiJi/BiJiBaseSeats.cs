@@ -848,7 +848,7 @@ namespace BiJi
             // shows the new total.
             Vector3 endPos = mLabelScore[mLabelScore.Count - 1].transform.localPosition;
 
-            float hapyNum = (float)(happy);
+            float hapyNum = happy;
             mLableHappy.bitmapFont = hapyNum >= 0 ? mFont_1 : mFont_2;
 
             mLableHappy.alpha = 1;

@@ -40,7 +40,7 @@ namespace BiJi
 		/// </summary>
 		public bool isValid ()
 		{
-			return ((uint)0) != value;
+			return 0 != value;
 		}
 
 		public bool CardEqual (uint card)

@@ -59,7 +59,7 @@ namespace BiJi
 		}
 		public void ShowTimeState(bool state)
 		{
-			this.mTimeLabel.alpha = (float)((!state) ? 0 : 1);
+			this.mTimeLabel.alpha = (!state) ? 0 : 1;
 		}
 		public void SetInfo(string info)
 		{
@@ -90,7 +90,7 @@ namespace BiJi
 		}
 		public void SetCenterState(bool state)
 		{
-			this.mTimeLabel.alpha = (float)((!state) ? 0 : 1);
+			this.mTimeLabel.alpha = (!state) ? 0 : 1;
 		}
 	}
 }

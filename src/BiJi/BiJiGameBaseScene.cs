@@ -35,7 +35,7 @@ namespace BiJi
 
 		uint m_lastCardType;
 
-		uint[] m_arrLogicValue = new uint[(int)BiJiGlobal.MAX_COUNT];
+		uint[] m_arrLogicValue = new uint[BiJiGlobal.MAX_COUNT];
 
 		private List<BiJiCard> mLastPlayerPutOutCards = new List<BiJiCard> ();
 

@@ -93,8 +93,8 @@ namespace BiJi
         {
             // The cast is redundant with the generic GetModule; a null texture leaves whatever
             // head image the row already shows.
-            HeadPoolModule module = ModuleManager.Instance.GetModule<HeadPoolModule>() as HeadPoolModule;
-            Texture2D uiTexture = module.GetWeChatTextData(mPlayerData.PlayerInfo.username, mPlayerData.PlayerInfo.pid) as Texture2D;
+            HeadPoolModule module = ModuleManager.Instance.GetModule<HeadPoolModule>();
+            Texture2D uiTexture = module.GetWeChatTextData(mPlayerData.PlayerInfo.username, mPlayerData.PlayerInfo.pid);
             if (null != uiTexture)
             {
                 mTextureHead.mainTexture = uiTexture;

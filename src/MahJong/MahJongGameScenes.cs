@@ -1316,13 +1316,13 @@ namespace MahJong
                 // Subtracting 1 from 0 on a uint wraps to a large number, which is not below 1. So
                 // a value of 0 would yield that large number rather than 9; only a value of
                 // exactly 1 takes the 9 branch.
-                MahJonType |= ((MaskVal - 1 < 1 ? (uint)9 : (MaskVal - 1)));
+                MahJonType |= ((MaskVal - 1 < 1 ? 9 : (MaskVal - 1)));
             }
             else if (MahJongGlobal.IsExistAllSidesCard(CurrHuiPiCard) || MahJongGlobal.IsExistAllZfbCard(CurrHuiPiCard))
             {
                 if (MahJongGlobal.IsExistAllZfbCard(CurrHuiPiCard))
                 {
-                    MahJonType |= ((MaskVal + 1 > 7 ? (uint)1 : MaskVal + 1));
+                    MahJonType |= ((MaskVal + 1 > 7 ? 1 : MaskVal + 1));
                 }
                 else
                 {

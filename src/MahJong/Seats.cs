@@ -587,7 +587,7 @@ namespace MahJong
         {
             // The river never shows more cards than river_num or the slot array allows. An extra
             // card is dropped without moving the index.
-            if (RiverIDX >= (long)river_num) 
+            if (RiverIDX >= river_num) 
             {
                 return;
             }

@@ -73,7 +73,7 @@ namespace MahJong
             // The arrow's z rotation follows the source seat: 180, -90, 0 and 90 degrees for seats
             // 1 to 4; other seats leave the arrow untouched but still shown. Duration 0 applies it
             // at once.
-            switch ((MahJongSeats)PlayerRole.MahJongSeats)
+            switch (PlayerRole.MahJongSeats)
             {
                 case MahJongSeats.DIRECT1:
                     mSpriteJianTou.transform.DOLocalRotate(new Vector3(0, 0, 180), 0, RotateMode.Fast);

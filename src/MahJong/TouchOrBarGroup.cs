@@ -101,15 +101,15 @@ namespace MahJong
                 // LEFT builds rank, rank+1, rank+2; CENTER rank-1..rank+1; RIGHT rank-2..rank. The
                 // third tile gets the source arrow.
                 case (int)MahJongCardMePqAction.WIK_LEFT:
-                    RefreshEatCard(GetCardValue(value1, value2, 0), GetCardValue(value1, value2, (int)1), GetCardValue(value1, value2, (int)2));
+                    RefreshEatCard(GetCardValue(value1, value2, 0), GetCardValue(value1, value2, 1), GetCardValue(value1, value2, 2));
                     break;
 
                 case (int)MahJongCardMePqAction.WIK_CENTER:
-                    RefreshEatCard(GetCardValue(value1, value2, -(int)1), GetCardValue(value1, value2, (int)0), GetCardValue(value1, value2, (int)1));
+                    RefreshEatCard(GetCardValue(value1, value2, -1), GetCardValue(value1, value2, 0), GetCardValue(value1, value2, 1));
                     break;
 
                 case (int)MahJongCardMePqAction.WIK_RIGHT:
-                    RefreshEatCard(GetCardValue(value1, value2, -(int)2), GetCardValue(value1, value2, -(int)1), GetCardValue(value1, value2, (int)0));
+                    RefreshEatCard(GetCardValue(value1, value2, -2), GetCardValue(value1, value2, -1), GetCardValue(value1, value2, 0));
                     break;
                 default:
                     break;
@@ -152,7 +152,7 @@ namespace MahJong
                     continue;
                 // Pong tiles use offset 0, so every face tile dims when CardValue equals the meld
                 // card.
-                TouchOrBarCardGUI.SetColorValue(ShowMaskTouchMathFun(0, (int)0, CardValue));
+                TouchOrBarCardGUI.SetColorValue(ShowMaskTouchMathFun(0, 0, CardValue));
             }
         }
 
@@ -177,8 +177,8 @@ namespace MahJong
                     continue;
                 // The offset passed is derived from the wik flag value itself (minus 2 for RIGHT,
                 // minus 1 otherwise), combined with the tile index i.
-                TouchOrBarCardGUI.SetColorValue(ShowMaskTouchMathFun(mWeaveData.wik == (int)MahJongCardMePqAction.WIK_RIGHT ? mWeaveData.wik - (int)2 :
-                    mWeaveData.wik - (int)1, i, CardValue));
+                TouchOrBarCardGUI.SetColorValue(ShowMaskTouchMathFun(mWeaveData.wik == (int)MahJongCardMePqAction.WIK_RIGHT ? mWeaveData.wik - 2 :
+                    mWeaveData.wik - 1, i, CardValue));
             }
         }
         //碰牌显示更新

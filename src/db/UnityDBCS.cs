@@ -247,7 +247,7 @@ namespace db
                     // reference will not see the change.
                     foreach (LoginTable data in db.Select<LoginTable>("from t_login where ID=?", m_login.ID))
                     {
-                        m_login = data as LoginTable;
+                        m_login = data;
                     }
                 }
             }
@@ -291,7 +291,7 @@ namespace db
                 // With no row for roleID, the cached defaults stay in place.
                 foreach (CreatRoomTable data in db.Select<CreatRoomTable>("from t_creatroom where ID=?", roleID))
                 {
-                    m_creatroom = data as CreatRoomTable;
+                    m_creatroom = data;
                 }
             }
             catch (Exception e)
@@ -307,7 +307,7 @@ namespace db
             {
                 foreach (SettingTable data in db.Select<SettingTable>("from t_setting where ID=?", roleID))
                 {
-                    m_setting = data as SettingTable;
+                    m_setting = data;
                 }
 
             }
