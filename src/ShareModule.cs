@@ -982,7 +982,7 @@ public class ShareModule : BaseObject
     {
         // 12000003 needs ShowDownGUI to be open and every other ID needs PrivateShowDownGUI; if it
         // is not open the method returns early.
-        if (mCurrentShareID == 12000003)//结算界面
+        if (mCurrentShareID == (int)EnumShare.GameOver)//结算界面
         {
             ShowDownGUI mShowDownGUI = UIManager.GetInstance().GetUI<ShowDownGUI>(EnumUIType.ShowDownGUI);
             if (null == mShowDownGUI)

@@ -746,7 +746,7 @@ namespace MahJong
             {
                 return;
             }
-			if (WeaveData.wik != 16u) 
+			if (WeaveData.wik != (uint)EWeaveAction.WIK_PENGPENG) 
 			{
 				return;
 			}
@@ -758,7 +758,7 @@ namespace MahJong
 
         public virtual void ShowBarCard(SolnoVia.MsgCardData WeaveCard)
         {
-            if (WeaveCard.wik != 32u)
+            if (WeaveCard.wik != (uint)EWeaveAction.WIK_GANG)
             {
                 return;
             }
@@ -794,7 +794,7 @@ namespace MahJong
 
         public virtual void ShowSanZhiJianCard(SolnoVia.MsgCardData WeaveData)
         {
-            if (WeaveData.wik != 256u)
+            if (WeaveData.wik != (uint)EWeaveAction.WIK_SAN_GENG)
             {
                 return ;
             }
@@ -806,7 +806,7 @@ namespace MahJong
 
         public virtual void ShowSiXiFengCard(SolnoVia.MsgCardData WeaveData)
         {
-            if (WeaveData.wik != 512u)
+            if (WeaveData.wik != (uint)EWeaveAction.WIK_SI_GENG)
             {
                 return;
             }

@@ -118,7 +118,7 @@ namespace MahJong
             // Without a current state the countdown falls back to 10 seconds; otherwise the length
             // comes from the configured time for that state in the selected room.
             mTimeTotal = mGameScenes.mFSM.State == null ? 10 : (int)MahJongConfig.Instance.GetStateTime(mGameScenes.mFSM.State.State, mPlayerData.SelectRoom);
-            mDownTime.text = string.Format(MessageConfig.Instance.GetString(51), mTimeTotal.ToString());
+            mDownTime.text = string.Format(MessageConfig.Instance.GetString((int)MaJiang.CASH_RETURN_CLIENT_SHOWDOWNTIME), mTimeTotal.ToString());
 
             // A nonzero ID means a timer is already running, so a second load never stacks another
             // once-per-second tick.
@@ -163,7 +163,7 @@ namespace MahJong
             // The decrement follows the checks, so the label already shows the next second's
             // value.
             mTimeTotal--;
-            mDownTime.text = string.Format(MessageConfig.Instance.GetString(51), mTimeTotal.ToString());
+            mDownTime.text = string.Format(MessageConfig.Instance.GetString((int)MaJiang.CASH_RETURN_CLIENT_SHOWDOWNTIME), mTimeTotal.ToString());
         }
 
         IEnumerator DelayOpenShowDownGUI()
@@ -185,7 +185,7 @@ namespace MahJong
 
         private void EventFlaunt(ButtonScript obj, object args, int param1, int param2)
         {
-            mShareModule.CurrentShareID = 12000003;
+            mShareModule.CurrentShareID = (int)EnumShare.GameOver;
             UIManager.GetInstance().OpenUI(EnumUIType.ShareGUI);
         }
 

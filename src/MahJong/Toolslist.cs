@@ -249,7 +249,7 @@ namespace MahJong
                 mLabelRoomNumber.gameObject.SetActive(State);
                 // Room ids shorter than six digits are zero-padded, so 4321 shows as 004321.
                 string roomID = mGameScenes.CurrRoomId.ToString().PadLeft(6, '0'); ;
-                mLabelRoomNumber.text = string.Format(MessageConfig.Instance.GetString(163), roomID);
+                mLabelRoomNumber.text = string.Format(MessageConfig.Instance.GetString((int)MaJiang.ROOMNUMBER_PLAYINGSCENESGUI), roomID);
             }
             else
             {

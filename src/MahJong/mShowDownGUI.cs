@@ -197,7 +197,7 @@ public class mShowDownGUI : BaseUI
     private void EventFlaunt(ButtonScript obj, object args, int param1, int param2)
     {
         // Selects the share entry passed on to ShareGUI.
-        mShareModule.CurrentShareID = 12000003;
+        mShareModule.CurrentShareID = (int)EnumShare.GameOver;
         UIManager.GetInstance().OpenUI(EnumUIType.ShareGUI, new object[] { });
     }
     //继续
