@@ -120,7 +120,7 @@ public class PrototypeManager : ILoad
 
         for (int i = 0; i < nodes.Count; i++)
         {
-            XmlNode node = nodes[i] as XmlNode;
+            XmlNode node = nodes[i];
             PrototypeData data = Activator.CreateInstance(t) as PrototypeData;
             data.LoadData(node);
             // First occurrence of an ID wins; duplicates are logged and not stored.
@@ -298,12 +298,13 @@ public class PrototypeManager : ILoad
     }
 
     /// <summary>
-    /// Attribute definitions and column lists are kept, so calling Load again makes InitData skip
-    /// existing keys but LoadData throws on the repeated m_DicTypeAllData.Add.
+    /// Attribute definitions are kept, so calling Load again makes InitData skip existing keys;
+    /// column lists are cleared and rebuilt by LoadData.
     /// </summary>
     public void Release()
     {
         mAllPrototypeDict.Clear();
+        m_DicTypeAllData.Clear();
         mAllPrototyByType.Clear();
         m_DicAllStaticTable.Clear();
     }
@@ -463,7 +464,7 @@ public class PrototypeManager : ILoad
 
         for (int i = 0; i < nodes.Count; i++)
         {
-            XmlNode node = nodes[i] as XmlNode;
+            XmlNode node = nodes[i];
             PrototypeData data = Activator.CreateInstance(t) as PrototypeData;
             data.LoadData(node);
             if (!mAllPrototypeDict.ContainsKey(data.mPrototypeID))

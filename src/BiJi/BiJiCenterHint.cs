@@ -25,6 +25,10 @@ namespace BiJi
 			this.mPlayerData = ModuleManager.Instance.GetModule<PlayerData>();
 			this.mGameScenes = (Game.Instance.CurScene as BiJiGameScene);
 		}
+		private void OnDestroy()
+		{
+			this.Destory();
+		}
 		private void Destory()
 		{
 			GAMETimer.GlobalTimerTrigger.RemoveTimerEvent(this.mTimerID);
@@ -55,7 +59,7 @@ namespace BiJi
 		}
 		public void ShowTimeState(bool state)
 		{
-			this.mTimeLabel.alpha = (float)((!state) ? 0 : 1);
+			this.mTimeLabel.alpha = (!state) ? 0 : 1;
 		}
 		public void SetInfo(string info)
 		{
@@ -86,7 +90,7 @@ namespace BiJi
 		}
 		public void SetCenterState(bool state)
 		{
-			this.mTimeLabel.alpha = (float)((!state) ? 0 : 1);
+			this.mTimeLabel.alpha = (!state) ? 0 : 1;
 		}
 	}
 }

@@ -197,7 +197,7 @@ public class mShowDownGUI : BaseUI
     private void EventFlaunt(ButtonScript obj, object args, int param1, int param2)
     {
         // Selects the share entry passed on to ShareGUI.
-        mShareModule.CurrentShareID = 12000003;
+        mShareModule.CurrentShareID = (int)EnumShare.GameOver;
         UIManager.GetInstance().OpenUI(EnumUIType.ShareGUI, new object[] { });
     }
     //继续
@@ -276,7 +276,7 @@ public class mShowDownGUI : BaseUI
             return;
         }
         // A round that ends in WS_END counts as a draw whatever the scores.
-        if (mGameScenes.mFSM.State.State == SolnoVia.TMahJongState.WS_END)
+        if (null != mGameScenes.mFSM.State && mGameScenes.mFSM.State.State == SolnoVia.TMahJongState.WS_END)
         {
             mPingJuObj.SetActive(true);
         }

@@ -168,11 +168,41 @@ public class BiJiTableTests
                 mClient.Step(10);
             }
 
-            // 墩里排序把小王的点写成 14：画的还是小王，交上去的还是 0x41
+            // 墩里排序不改小王的点：画的还是小王，交上去的还是 0x41
             BiJiCardUIPanel row = Assert.Single(setOut.mFirstMount.list_card, c => c.CardInfo.card == 0x41);
             Assert.Equal("num_joker_small", row.mNumSprite.spriteName);
 
             // 还没打完一局：都同意解散就回大厅
+            owner.Send("CC_RE", new MsgBool { val = true });
+            ModuleManager.Instance.GetModule<BiJiPrivateRoomModule>().SendRequestRelieveRoom(true);
+            mClient.WaitHall();
+        }
+    }
+
+    [Fact]
+    public void AceSortedBySizeIsDrawnAsAnAceInItsRow()
+    {
+        using (RawPlayer owner = new RawPlayer("bj-" + Guid.NewGuid().ToString("N")))
+        {
+            BiJiSetOutCardGUI setOut = DealRound(owner);
+
+            // 最后一张手牌换成方块 A，点“按大小”排手牌；抬起 A 和两张不是 A 的，点第一墩
+            List<BiJiCardUIPanel> hand = UIManager.GetInstance().GetUI<BiJiGameGUI>(EnumUIType.BiJiGameGUI).mSeatsBottom.HandCardList;
+            BiJiCardUIPanel ace = hand.Last(c => c.CardInfo != null);
+            ace.SetCardInfo(new BiJiCard(0x01));
+            setOut.mAnDaXiao.gameObject.SendMessage("OnClick");
+            ace.IsUp = true;
+            foreach (BiJiCardUIPanel card in hand.Where(c => c.canUseNow && c.CardInfo.value != 1).Take(2))
+            {
+                card.IsUp = true;
+            }
+            setOut.mFirstMount.gameObject.SendMessage("OnClick");
+
+            // 排序不改 A 的点：墩里画的是 A
+            BiJiCardUIPanel row = Assert.Single(setOut.mFirstMount.list_card, c => c.CardInfo.card == 0x01);
+            Assert.Equal(1u, row.CardInfo.value);
+            Assert.Equal("num_red_1", row.mNumSprite.spriteName);
+
             owner.Send("CC_RE", new MsgBool { val = true });
             ModuleManager.Instance.GetModule<BiJiPrivateRoomModule>().SendRequestRelieveRoom(true);
             mClient.WaitHall();
