@@ -93,7 +93,7 @@ public class CallQQGUI : BaseUI {
         WWWForm form = new WWWForm();
         form.AddField("uid", mUid.ToString());
         form.AddField("pid", mUlPid.ToString());
-        form.AddField("name'", mUserName);
+        form.AddField("name", mUserName);
         form.AddField("email", Email);
         form.AddField("msg", message);
         form.AddField("timestamp", timestamp);

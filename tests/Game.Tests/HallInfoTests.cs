@@ -55,7 +55,8 @@ public class HallInfoTests
         string msg = Convert.ToBase64String(Encoding.UTF8.GetBytes("房卡用完了"));
         lock (mClient.ServerLog)
         {
-            Assert.Contains(mClient.ServerLog, l => l.StartsWith("web << /retmsg") && l.Contains("msg=" + msg));
+            Assert.Contains(mClient.ServerLog, l => l.StartsWith("web << /retmsg") && l.Contains("msg=" + msg)
+                && l.Contains("&name=" + ModuleManager.Instance.GetModule<PlayerData>().USERNAME + "&"));
         }
     }
 
