@@ -60,10 +60,10 @@ public abstract class BaseAction : IAction, ICommand
 
     public void Execute()
     {
-        // OnExecute runs before the state becomes Start. If it calls Finish synchronously,
-        // listeners get Completed first, then Start, and the action ends up in the Start state.
-        this.OnExecute();
+        // The state becomes Start before OnExecute runs, so an OnExecute that calls Finish
+        // synchronously leaves the action Completed.
         this.State = EnumActionState.Start;
+        this.OnExecute();
     }
 
     protected virtual void OnExecute()
