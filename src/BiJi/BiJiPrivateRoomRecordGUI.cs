@@ -35,11 +35,15 @@ namespace BiJi
                 return;
             }
             WeChatData WeChatData = mHeadPoolModule.GetWeChatBaseData(Data.PlayerInfo.username, Data.PlayerInfo.pid);
+            // Until the head pool has the WeChat profile, the game's player name stands in.
             if (WeChatData == null)
             {
-                return;
+                mLabelName.text = Data.PlayerInfo.name;
             }
-            mLabelName.text = WeChatData.Name;
+            else
+            {
+                mLabelName.text = WeChatData.Name;
+            }
             mLabelScore.text = Data.CurrScore.ToString();
         }
     }
